@@ -1,0 +1,90 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+
+namespace Selmerix.DiveAssistant
+{
+	/// <summary>
+	/// The MDI main window. It owns what every window shares: the data folder, the divers, the
+	/// current diver's dives, the licence object and the statistics pane.
+	/// </summary>
+	public class formMain : Form
+	{
+		public static string DataDirectory;
+		public static Divers DiverList;
+		public static Dives dives;
+		public static Registration registration;
+
+		public formStatistics fStatistics;
+
+		private MainMenu mainMenu;
+		private MenuItem menuItemFile;
+		private MenuItem menuItemExit;
+		private MenuItem menuItemLog;
+		private MenuItem menuItemWindow;
+
+		[STAThread]
+		public static void Main()
+		{
+			if (DataDirectory == null)
+				DataDirectory = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Selmerix\\Dive Assistant");
+			Application.Run(new formMain());
+		}
+
+		public formMain()
+		{
+			InitializeComponent();
+			LoadData();
+			registration = new Registration();
+		}
+
+		private void InitializeComponent()
+		{
+			this.mainMenu = new MainMenu();
+			this.menuItemFile = new MenuItem("&File");
+			this.menuItemExit = new MenuItem("E&xit", new EventHandler(this.menuItemExit_Click));
+			this.menuItemLog = new MenuItem("&Log");
+			this.menuItemWindow = new MenuItem("&Window");
+			this.menuItemWindow.MdiList = true;
+			this.menuItemFile.MenuItems.Add(this.menuItemExit);
+			this.mainMenu.MenuItems.AddRange(new MenuItem[] { this.menuItemFile, this.menuItemLog, this.menuItemWindow });
+
+			this.ClientSize = new Size(800, 560);
+			this.IsMdiContainer = true;
+			this.Menu = this.mainMenu;
+			this.Name = "formMain";
+			this.Text = "Dive Assistant";
+			this.Load += new EventHandler(this.formMain_Load);
+		}
+
+		/// <summary>
+		/// Loads the divers and the current diver's dives, and primes the id counters.
+		/// </summary>
+		public static void LoadData()
+		{
+			DiverList = new Divers();
+			dives = new Dives(DiverList.getCurrentDiver());
+			Dives.LoadMaxId();
+			DecoStops.LoadMaxId();
+		}
+
+		private void formMain_Load(object sender, EventArgs e)
+		{
+			fStatistics = new formStatistics();
+			fStatistics.MdiParent = this;
+			fStatistics.Show();
+			loadStatistics();
+		}
+
+		public void loadStatistics()
+		{
+			fStatistics.LoadStatistics();
+		}
+
+		private void menuItemExit_Click(object sender, EventArgs e)
+		{
+			Close();
+		}
+	}
+}
