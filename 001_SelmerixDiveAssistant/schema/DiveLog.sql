@@ -101,4 +101,17 @@ CREATE TABLE Delete_tab (
 	ID INTEGER NOT NULL
 );
 
+-- Buddies, operators, weightings and the handheld exchange
+
+
+
+-- The dive's tanks, photos, kit links and GPS points
+
+
+
+-- Locations and dive sites
+
+
+
+-- Initial data: one diver, so that a fresh install has a current diver.
 INSERT INTO Divers_tab (Id, FirstName, LastName, Selected, LastUpdated) VALUES (1, 'New', 'Diver', 1, '2000-01-01 00:00:00');

@@ -67,6 +67,10 @@ namespace Selmerix.DiveAssistant
 			dives = new Dives(DiverList.getCurrentDiver());
 			Dives.LoadMaxId();
 			DecoStops.LoadMaxId();
+
+			// dive tables
+
+			// locations
 		}
 
 		private void formMain_Load(object sender, EventArgs e)
@@ -81,6 +85,14 @@ namespace Selmerix.DiveAssistant
 		{
 			fStatistics.LoadStatistics();
 		}
+
+		// Dive log window
+
+		// Locations and dive sites windows
+
+		// Dive tables window
+
+		// Handheld exchange
 
 		private void menuItemExit_Click(object sender, EventArgs e)
 		{
