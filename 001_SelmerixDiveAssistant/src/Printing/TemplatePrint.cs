@@ -469,7 +469,7 @@ namespace Selmerix.DiveAssistant.Printing
                     fontFamily = family;
                 }
             }
-            logItem.FontFamily = fontFamily;
+            logItem.Font = fontFamily;
 
 
             xChildNode = xmlLabel["size"];
