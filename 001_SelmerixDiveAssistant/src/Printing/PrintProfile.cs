@@ -11,7 +11,7 @@ namespace Selmerix.DiveAssistant.Printing
     /// Draws one dive's depth profile inside the rectangle given by Location and ImageSize; set
     /// those, the colours, the width and ShowBorder before calling Print.
     /// </summary>
-    class PrintProfile
+    public class PrintProfile
     {
         #region VARIABLES
 
