@@ -10,7 +10,7 @@ namespace DiveAssistant.TemplateBuilder
     using System.Threading;
     using System.Windows.Forms;
     using System.Xml;
-    using System.Xml.Schema;
+    using Selmerix.DiveAssistant.Printing;
 
     using log4net;
     
@@ -4192,7 +4192,7 @@ namespace DiveAssistant.TemplateBuilder
 
                     foreach (string file in newfiles)
                     {
-                        int index = file.LastIndexOf("\\");
+                        int index = file.LastIndexOf(Path.DirectorySeparatorChar);
                         string filename = file.Substring(index + 1);
                         files.Add(filename);
                     }
@@ -4232,7 +4232,7 @@ namespace DiveAssistant.TemplateBuilder
             string path = System.Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
             path += "\\Selmerix\\Dive Assistant\\templates\\images\\" + this.comboBoxImageList.Text;
 
-            Bitmap image = new Bitmap(path);
+            Bitmap image = new Bitmap(path.Replace('\\', Path.DirectorySeparatorChar));
             Bitmap resized = null;
 
             Size imageSize = image.Size;
@@ -4853,7 +4853,7 @@ namespace DiveAssistant.TemplateBuilder
             folder += "\\Selmerix\\Dive Assistant\\templates\\images\\";
             try 
             {
-                printGraphics.DrawImage(Image.FromFile(folder + image.ImagePath), image.Location.X, image.Location.Y, image.ImageSize.Width, image.ImageSize.Height);
+                printGraphics.DrawImage(Image.FromFile((folder + image.ImagePath).Replace('\\', Path.DirectorySeparatorChar)), image.Location.X, image.Location.Y, image.ImageSize.Width, image.ImageSize.Height);
             }
             catch (Exception) 
             {
