@@ -244,6 +244,8 @@ namespace Selmerix.DiveAssistant.Printing
 
         private void LoadProfilePoints()
         {
+            // The list and maxima are reset, so a second Print plots only this dive's points.
+            profilePoints.Clear(); maxTime = 0; maxDepth = 0.0f;
             // The profile is "time,depth" pairs separated by '|', such as "0,0|60,5.5|120,12"; an
             // entry without a comma or with non-numeric text throws.
             if (dive.DiveProfile != "")
@@ -261,8 +263,6 @@ namespace Selmerix.DiveAssistant.Printing
                 // string must already be sorted by time.
                 arr = line.Split(new Char[] { '|' });
 
-                // Points are appended to the list and it is never cleared, so a second Print on
-                // the same instance plots the earlier dive's points as well.
                 foreach (String s in arr)
                 {
                     items = s.Split(new Char[] { ',' });

@@ -13,7 +13,7 @@ namespace Selmerix.DiveAssistant.Printing
     /// Builds one printed page from an XML template. Items are drawn in the order they appear in
     /// the template, so later items paint over earlier ones.
     /// </summary>
-    class TemplatePrint
+    public class TemplatePrint
     {
         protected string orientation;
         
@@ -58,10 +58,10 @@ namespace Selmerix.DiveAssistant.Printing
                 {
                     foreach (string file in Directory.GetFiles(templateFolder, filter))
                     {
-                        // Everything after the last backslash is kept, so
+                        // Everything after the last backslash or slash is kept, so
                         // "...\templates\basic.xml" gives "basic.xml", which LoadTemplate joins
                         // back to the same folder.
-                        int end = file.LastIndexOf(@"\");
+                        int end = file.LastIndexOfAny(new char[] { '\\', '/' });
                         string filename = file.Substring(end + 1);
                         templates.Add(filename);
                     }
@@ -149,14 +149,14 @@ namespace Selmerix.DiveAssistant.Printing
         #endregion
 
         /// <summary>
-        /// Always returns true; whether the template loaded is not checked. printItems is never
-        /// cleared, so calling this again on the same instance prints the previous template's items
-        /// as well.
+        /// Always returns true; whether the template loaded is not checked. printItems is cleared
+        /// first, so one instance can print several dives in turn.
         /// </summary>
         public bool PrintDive(Dive dive, Diver diver)
         {
             this.diver = diver;
             this.dive = dive;
+            printItems.Clear();
 
             LoadTemplate(diver.DiverSettings.SelectedPrintTemplate);
 
