@@ -3725,9 +3725,6 @@ namespace DiveAssistant.TemplateBuilder
             // off.
             ListViewItem lvi = listViewPrintItems.SelectedItems[0];
            
-            // keep track of current lvi
-            selectedLvi = lvi;
-
             object printItem = lvi.Tag;
 
             if (printItem is PrintLogItem) 
@@ -3735,7 +3732,7 @@ namespace DiveAssistant.TemplateBuilder
                 // log item
                 PrintLogItem logItem = (PrintLogItem) printItem;
                 // Switching tabs raises the Selecting handler, which may reset forms and clear
-                // selectedLvi, so selectedLvi is set before the tab changes.
+                // selectedLvi, so selectedLvi is set after the tab changes.
                 tabControlProfile.SelectTab(tabPageLogItem);
                 PopulateLogItemTab(logItem);
             }
@@ -3769,6 +3766,9 @@ namespace DiveAssistant.TemplateBuilder
                 tabControlProfile.SelectTab(tabPageLabel);
                 PopulateLabelTab(label);
             }
+
+            // keep track of current lvi
+            selectedLvi = lvi;
         }
 
         /// <summary>

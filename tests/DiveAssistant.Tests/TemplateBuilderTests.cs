@@ -6,6 +6,7 @@ using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using DiveAssistant.TemplateBuilder;
+using Selmerix.DiveAssistant;
 using Selmerix.DiveAssistant.Printing;
 using Xunit;
 
@@ -58,34 +59,37 @@ namespace DiveAssistant.Tests
 		}
 
 		/// <summary>
-		/// Answers the next modal window that has a button with the given text: types fileName
-		/// into it first if it is a file dialog (whose fields are Mono's own), then presses the
-		/// button. Returns a list that then holds the window's type.
+		/// Presses the button with the given text in the next modal window that has one, once
+		/// the window is shown. Returns a list that then holds the window's type.
 		/// </summary>
-		static ArrayList Answer(string button, string fileName)
+		static ArrayList Answer(string button)
 		{
 			ArrayList seen = new ArrayList();
 			Timer timer = new Timer();
-			timer.Interval = 100;
+			timer.Interval = 200;
 			timer.Tick += delegate
 			{
 				foreach (Form f in new ArrayList(Application.OpenForms))
 				{
 					Button b = FindButton(f, button);
-					if (!f.Modal || b == null)
+					if (!f.Modal || !f.Visible || b == null)
 						continue;
 					timer.Stop();
-					FieldInfo owner = f.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance);
-					FileDialog dialog = owner == null ? null : owner.GetValue(f) as FileDialog;
-					seen.Add(dialog == null ? f.GetType() : dialog.GetType());
-					if (dialog != null)
-						((Control)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).Text = fileName;
+					seen.Add(f.GetType());
 					b.PerformClick();
 					return;
 				}
 			};
 			timer.Start();
 			return seen;
+		}
+
+		/// <summary>Runs a File menu command whose file dialog is answered with the given file.</summary>
+		static void WithFile(Form form, string command, string dialog, string button, string file)
+		{
+			((FileDialog)Field(form, dialog)).FileName = file;
+			Answer(button);
+			Call(form, command);
 		}
 
 		static Button FindButton(Control parent, string text)
@@ -114,14 +118,20 @@ namespace DiveAssistant.Tests
 			Call(form, "buttonLineCancel_Click");
 			Type(form, "textBoxLineFromX", x1.ToString(), "textBoxLineFromY", y1.ToString(), "textBoxLineToX", x2.ToString(), "textBoxLineToY", y2.ToString());
 			((ColorDialog)Field(form, "colorDialog1")).Color = colour;
-			Answer("OK", null);
+			Answer("OK");
 			Call(form, "panel1_MouseClick");
 			((ComboBox)C(form, "comboBoxLineWidth")).SelectedIndex = 4;
 			Call(form, "buttonLineAdd_Click");
 		}
 
-		[Fact]
-		public void ItemsOfEachKindAreListedAndDrawn()
+		/// <summary>An empty folder of its own, so that the file dialogs list little.</summary>
+		static string NewFolder()
+		{
+			return Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "tb-" + Guid.NewGuid().ToString("N"))).FullName;
+		}
+
+		/// <summary>A 40x20 blue picture in the templates' images folder; returns its file name.</summary>
+		static string NewImage()
 		{
 			string image = "tb-" + Guid.NewGuid().ToString("N") + ".png";
 			Directory.CreateDirectory(Images);
@@ -131,33 +141,60 @@ namespace DiveAssistant.Tests
 					g.Clear(Color.Blue);
 				blue.Save(Path.Combine(Images, image), System.Drawing.Imaging.ImageFormat.Png);
 			}
+			return image;
+		}
+
+		/// <summary>A label, a log item, the image, a red line and a profile box, each from its tab.</summary>
+		static void AddOneOfEach(Form form, string image)
+		{
+			Type(form, "textBoxLabelText", "My dives", "textBoxLabelLocationX", "10", "textBoxLabelLocationY", "20");
+			((CG.FontCombo.CGFontCombo)Field(form, "m_fontCombo")).SelectedFontFamily = FontFamily.GenericSansSerif;
+			((ComboBox)C(form, "comboBoxLabelFontSize")).Text = "14";
+			Call(form, "buttonLabelAdd_Click");
+
+			((ComboBox)C(form, "comboBoxLogItem")).Text = "Dive Site";
+			Type(form, "textBoxLogItemLocationX", "10", "textBoxLogItemLocationY", "60");
+			((CG.FontCombo.CGFontCombo)Field(form, "m_fontComboLog")).SelectedFontFamily = FontFamily.GenericSerif;
+			((ComboBox)C(form, "comboBoxLogItemFontSize")).Text = "12";
+			((CheckBox)C(form, "checkBoxLogItemFontBold")).Checked = true;
+			Call(form, "buttonLogItemAdd_Click");
+
+			Call(form, "buttonImageReload_Click");
+			((ComboBox)C(form, "comboBoxImageList")).Text = image;
+			Assert.Equal("40", C(form, "textBoxImageSizeX").Text);
+			Type(form, "textBoxImageLocationX", "300", "textBoxImageLocationY", "0", "textBoxImageSizeX", "80", "textBoxImageSizeY", "40");
+			Call(form, "buttonImageAdd_Click");
+
+			AddLine(form, 0, 200, 400, 200, Color.Red);
+
+			Type(form, "textBoxProfileLocationX", "0", "textBoxProfileLocationY", "300", "textBoxProfileSizeX", "150", "textBoxProfileSizeY", "120");
+			((ComboBox)C(form, "comboBoxProfileLineWidth")).Text = "2";
+			Call(form, "buttonProfileAdd_Click");
+		}
+
+		/// <summary>Each row's type, details, x and y, one row a line.</summary>
+		static string List(Form form)
+		{
+			string list = "";
+			foreach (ListViewItem row in Rows(form))
+				list += row.Text + "|" + row.SubItems[1].Text + "|" + row.SubItems[2].Text + "|" + row.SubItems[3].Text + "\n";
+			return list;
+		}
+
+		static void Select(Form form, int row)
+		{
+			Rows(form)[row].Selected = true;
+		}
+
+		[Fact]
+		public void ItemsOfEachKindAreListedAndDrawn()
+		{
+			string image = NewImage();
 			try
 			{
 				using (FormTemplateBuilder form = Builder())
 				{
-					Type(form, "textBoxLabelText", "My dives", "textBoxLabelLocationX", "10", "textBoxLabelLocationY", "20");
-					((CG.FontCombo.CGFontCombo)Field(form, "m_fontCombo")).SelectedFontFamily = FontFamily.GenericSansSerif;
-					((ComboBox)C(form, "comboBoxLabelFontSize")).Text = "14";
-					Call(form, "buttonLabelAdd_Click");
-
-					((ComboBox)C(form, "comboBoxLogItem")).Text = "Dive Site";
-					Type(form, "textBoxLogItemLocationX", "10", "textBoxLogItemLocationY", "60");
-					((CG.FontCombo.CGFontCombo)Field(form, "m_fontComboLog")).SelectedFontFamily = FontFamily.GenericSerif;
-					((ComboBox)C(form, "comboBoxLogItemFontSize")).Text = "12";
-					((CheckBox)C(form, "checkBoxLogItemFontBold")).Checked = true;
-					Call(form, "buttonLogItemAdd_Click");
-
-					Call(form, "buttonImageReload_Click");
-					((ComboBox)C(form, "comboBoxImageList")).Text = image;
-					Assert.Equal("40", C(form, "textBoxImageSizeX").Text);
-					Type(form, "textBoxImageLocationX", "300", "textBoxImageLocationY", "0", "textBoxImageSizeX", "80", "textBoxImageSizeY", "40");
-					Call(form, "buttonImageAdd_Click");
-
-					AddLine(form, 0, 200, 400, 200, Color.Red);
-
-					Type(form, "textBoxProfileLocationX", "0", "textBoxProfileLocationY", "300", "textBoxProfileSizeX", "150", "textBoxProfileSizeY", "120");
-					((ComboBox)C(form, "comboBoxProfileLineWidth")).Text = "2";
-					Call(form, "buttonProfileAdd_Click");
+					AddOneOfEach(form, image);
 
 					ListView.ListViewItemCollection rows = Rows(form);
 					Assert.Equal(5, rows.Count);
@@ -169,6 +206,7 @@ namespace DiveAssistant.Tests
 					Assert.Equal(new object[] { image, new Point(300, 0), new Size(80, 40) }, new object[] { picture.ImagePath, picture.Location, picture.ImageSize });
 					PrintLine line = (PrintLine)rows[3].Tag;
 					Assert.Equal(new object[] { "(0, 200) to (400, 200)", Color.Red.ToArgb(), 5 }, new object[] { rows[3].SubItems[1].Text, line.LineColor.ToArgb(), line.Width });
+					// The profile box is widened to its least width of 200 on leaving the field.
 					PrintProfile profile = (PrintProfile)rows[4].Tag;
 					Assert.Equal(new object[] { new Size(200, 120), 2, true }, new object[] { profile.ImageSize, profile.ProfileLineWidth, profile.ShowBorder });
 
@@ -183,6 +221,183 @@ namespace DiveAssistant.Tests
 			finally
 			{
 				File.Delete(Path.Combine(Images, image));
+			}
+		}
+
+		[Fact]
+		public void AListedItemIsEditedInPlaceMovedAndDeleted()
+		{
+			using (FormTemplateBuilder form = Builder())
+			{
+				AddLine(form, 1, 1, 9, 1, Color.Black);
+				AddLine(form, 2, 2, 9, 2, Color.Black);
+				AddLine(form, 3, 3, 9, 3, Color.Black);
+
+				Select(form, 1);
+				Call(form, "editToolStripMenuItem_Click");
+				Assert.Equal(new object[] { "2", "Edit" }, new object[] { C(form, "textBoxLineFromX").Text, C(form, "buttonLineAdd").Text });
+				Type(form, "textBoxLineFromX", "50");
+				Call(form, "buttonLineAdd_Click");
+				Assert.Equal("line|(1, 1) to (9, 1)|1|1\nline|(50, 2) to (9, 2)|50|2\nline|(3, 3) to (9, 3)|3|3\n", List(form));
+
+				Select(form, 1);
+				Call(form, "buttonUp_Click");
+				Assert.Equal("50,1,3", Rows(form)[0].SubItems[2].Text + "," + Rows(form)[1].SubItems[2].Text + "," + Rows(form)[2].SubItems[2].Text);
+				Select(form, 0);
+				Call(form, "buttonUp_Click");
+				Call(form, "buttonDown_Click");
+				Call(form, "buttonDown_Click");
+				Assert.Equal("1,3,50", Rows(form)[0].SubItems[2].Text + "," + Rows(form)[1].SubItems[2].Text + "," + Rows(form)[2].SubItems[2].Text);
+				Select(form, 2);
+				Call(form, "buttonDown_Click");
+				Assert.Equal("50", Rows(form)[2].SubItems[2].Text);
+
+				Select(form, 1);
+				Call(form, "deleteToolStripMenuItem_Click");
+				Assert.Equal("1,50", Rows(form)[0].SubItems[2].Text + "," + Rows(form)[1].SubItems[2].Text);
+			}
+		}
+
+		[Fact]
+		public void OrientationAndZoomReachThePreview()
+		{
+			using (FormTemplateBuilder form = Builder())
+			{
+				// Mono's preview draws a landscape page upright, so the page settings are what tell.
+				PageSettings settings = ((PrintDocument)Field(form, "printDocument1")).DefaultPageSettings;
+				((RadioButton)C(form, "radioButtonOrientationLandscape")).PerformClick();
+				Assert.True(settings.Landscape);
+				((RadioButton)C(form, "radioButtonOrientationPortrait")).PerformClick();
+				Assert.False(settings.Landscape);
+
+				PrintPreviewControl preview = (PrintPreviewControl)C(form, "printPreviewControl2");
+				Call(form, "toolStripMenuItemZoom25_Click");
+				Assert.Equal(0.25, preview.Zoom);
+				Call(form, "refreshToolStripMenuItem_Click");
+				Assert.Equal(0.25, preview.Zoom);
+				Call(form, "toolStripMenuItemZoom200_Click");
+				Assert.Equal(2.0, preview.Zoom);
+			}
+		}
+
+		[Fact]
+		public void ASavedTemplateOpensAfterNewWithEveryItem()
+		{
+			string image = NewImage();
+			string file = Path.Combine(NewFolder(), "template.xml");
+			string again = file.Replace(".xml", "-again.xml");
+			try
+			{
+				using (FormTemplateBuilder form = Builder())
+				{
+					AddOneOfEach(form, image);
+					((RadioButton)C(form, "radioButtonOrientationLandscape")).PerformClick();
+					string list = List(form);
+					WithFile(form, "saveToolStripMenuItem_Click", "saveFileDialog1", "Save", file);
+
+					ArrayList asked = Answer("No");
+					Call(form, "newToolStripMenuItem_Click");
+					Assert.Equal(typeof(MessageBox), ((System.Type)asked[0]).DeclaringType);
+					Assert.Equal(0, Rows(form).Count);
+					((RadioButton)C(form, "radioButtonOrientationPortrait")).PerformClick();
+
+					WithFile(form, "openToolStripMenuItem_Click", "openFileDialog1", "Open", file);
+					// Rows read from a file are typed "logitem", new ones "log item".
+					Assert.Equal(list.Replace("log item|", "logitem|"), List(form));
+					Assert.True(((RadioButton)C(form, "radioButtonOrientationLandscape")).Checked);
+					WithFile(form, "saveToolStripMenuItem_Click", "saveFileDialog1", "Save", again);
+					Assert.Equal(File.ReadAllText(file), File.ReadAllText(again));
+				}
+			}
+			finally
+			{
+				File.Delete(Path.Combine(Images, image));
+				Directory.Delete(Path.GetDirectoryName(file), true);
+			}
+		}
+
+		[Fact]
+		public void NewSavesAChangedTemplateWhenAsked()
+		{
+			string file = Path.Combine(NewFolder(), "template.xml");
+			try
+			{
+				using (FormTemplateBuilder form = Builder())
+				{
+					AddLine(form, 0, 10, 100, 10, Color.Green);
+					Answer("Yes");
+					WithFile(form, "newToolStripMenuItem_Click", "saveFileDialog1", "Save", file);
+					Assert.Equal(0, Rows(form).Count);
+					Assert.Contains("<startx>0</startx>", File.ReadAllText(file));
+
+					Call(form, "newToolStripMenuItem_Click");
+					Assert.Equal(0, Rows(form).Count);
+				}
+			}
+			finally
+			{
+				Directory.Delete(Path.GetDirectoryName(file), true);
+			}
+		}
+
+		[Fact]
+		public void TheSplashScreenShowsAtStartAndHelpAboutShowsTheAboutBox()
+		{
+			using (FormTemplateBuilder form = Builder())
+			{
+				bool splash = false;
+				for (int i = 0; i < 50 && !splash; i++)
+				{
+					Application.DoEvents();
+					System.Threading.Thread.Sleep(20);
+					foreach (Form f in new ArrayList(Application.OpenForms))
+						splash |= f is Splashscreen;
+				}
+				Assert.True(splash);
+
+				ArrayList shown = Answer("OK");
+				Call(form, "aboutToolStripMenuItem_Click");
+				Assert.Equal(typeof(FormAboutBox), shown[0]);
+			}
+		}
+
+		/// <summary>A TemplatePrint whose page is kept as a picture instead of going to the printer.</summary>
+		class PreviewTemplatePrint : TemplatePrint
+		{
+			public PreviewTemplatePrint() { printDocument.PrintController = new PreviewPrintController(); }
+			public Image Page { get { return ((PreviewPrintController)printDocument.PrintController).GetPreviewPageInfo()[0].Image; } }
+		}
+
+		[Fact]
+		public void ATemplateSavedInTheTemplatesFolderPrintsThroughTheDiveLog()
+		{
+			TestData.NewDataFolder();
+			TestData.Log("INSERT INTO Dives_tab (Id, DiverId, DiveNo, Site, Unit) VALUES (1, 1, 1, 'Blue Hole', 'metric');");
+			string image = NewImage();
+			string name = "tb-" + Guid.NewGuid().ToString("N") + ".xml";
+			string file = Path.Combine(Path.GetDirectoryName(Images), name);
+			try
+			{
+				using (FormTemplateBuilder form = Builder())
+				{
+					AddOneOfEach(form, image);
+					WithFile(form, "saveToolStripMenuItem_Click", "saveFileDialog1", "Save", file);
+				}
+				Assert.Contains(name, TemplatePrint.LoadTemplates());
+				Diver diver = new Diver(1);
+				diver.DiverSettings.SelectedPrintTemplate = name;
+				PreviewTemplatePrint print = new PreviewTemplatePrint();
+				print.PrintDive(new Dive(1), diver);
+				using (Bitmap page = new Bitmap(print.Page))
+				{
+					Assert.Equal(Color.Red.ToArgb(), page.GetPixel(200 * page.Width / 827, 200 * page.Height / 1169).ToArgb());
+					Assert.Equal(Color.Blue.ToArgb(), page.GetPixel(340 * page.Width / 827, 20 * page.Height / 1169).ToArgb());
+				}
+			}
+			finally
+			{
+				File.Delete(Path.Combine(Images, image));
+				File.Delete(file);
 			}
 		}
 	}
