@@ -2699,7 +2699,7 @@ namespace DiveAssistant.TemplateBuilder
             PrintLabel printFontText = new PrintLabel();
 
             // get the font
-            if (this.m_fontCombo.SelectedFontFamily.Name == "") 
+            if (this.m_fontCombo.SelectedFontFamily == null || this.m_fontCombo.SelectedFontFamily.Name == "") 
             {
                 // no font has been set, ignore
                 return;
@@ -4589,7 +4589,7 @@ namespace DiveAssistant.TemplateBuilder
                     if (result == DialogResult.Yes) 
                     {
                         // save the current item
-                        if (tabControlProfile.SelectedTab == tabPageLogItem) 
+                        if (selectedTabPage == tabPageLogItem) 
                         {
                             this.ProcessLogItem();
                             this.ResetLogItemForm();

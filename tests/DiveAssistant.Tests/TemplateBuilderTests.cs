@@ -400,5 +400,66 @@ namespace DiveAssistant.Tests
 				File.Delete(file);
 			}
 		}
+
+		[Fact]
+		public void AddMakesNoItemUntilAFieldChangesNorWithAnUnreadableNumberOrNoFont()
+		{
+			using (FormTemplateBuilder form = Builder())
+			{
+				Call(form, "buttonLineAdd_Click");
+				Type(form, "textBoxLineFromX", "ten", "textBoxLineFromY", "1", "textBoxLineToX", "9", "textBoxLineToY", "1");
+				Assert.Equal("", C(form, "textBoxLineFromX").Text);
+				Call(form, "buttonLineAdd_Click");
+
+				Type(form, "textBoxLabelText", "No font", "textBoxLabelLocationX", "1", "textBoxLabelLocationY", "1");
+				((ComboBox)C(form, "comboBoxLabelFontSize")).Text = "10";
+				Call(form, "buttonLabelAdd_Click");
+				Assert.Equal(0, Rows(form).Count);
+			}
+		}
+
+		[Fact]
+		public void LeavingATabWithAnUnaddedItemAddsItWhenAsked()
+		{
+			using (FormTemplateBuilder form = Builder())
+			{
+				TabControl tabs = (TabControl)C(form, "tabControlProfile");
+				tabs.SelectedTab = (TabPage)C(form, "tabPageLogItem");
+				((ComboBox)C(form, "comboBoxLogItem")).Text = "Buddy";
+				Type(form, "textBoxLogItemLocationX", "5", "textBoxLogItemLocationY", "6");
+				((CG.FontCombo.CGFontCombo)Field(form, "m_fontComboLog")).SelectedFontFamily = FontFamily.GenericSerif;
+				((ComboBox)C(form, "comboBoxLogItemFontSize")).Text = "12";
+				Answer("Yes");
+				tabs.SelectedTab = (TabPage)C(form, "tabPageLine");
+
+				Type(form, "textBoxLineFromX", "1", "textBoxLineFromY", "2", "textBoxLineToX", "3", "textBoxLineToY", "4");
+				Answer("Yes");
+				tabs.SelectedTab = (TabPage)C(form, "tabPageLabel");
+
+				Assert.Equal("log item|Buddy|5|6\nline|(1, 2) to (3, 4)|1|2\n", List(form));
+			}
+		}
+
+		[Fact]
+		public void OpenTakesAnUnknownFontAsSerifAndAnyOrientationButPortraitAsLandscape()
+		{
+			string file = Path.Combine(NewFolder(), "template.xml");
+			File.WriteAllText(file, "<root><page><orientation>Landscape</orientation></page>" +
+				"<label><font>No Such Font</font><color>-16777216</color><size>10</size><text>Site</text><bold>False</bold><italic>True</italic><x>50</x><y>100</y></label></root>");
+			try
+			{
+				using (FormTemplateBuilder form = Builder())
+				{
+					WithFile(form, "openToolStripMenuItem_Click", "openFileDialog1", "Open", file);
+					PrintLabel label = (PrintLabel)Rows(form)[0].Tag;
+					Assert.Equal(new object[] { FontFamily.GenericSerif.Name, true }, new object[] { label.Font.Name, label.Italic });
+					Assert.True(((RadioButton)C(form, "radioButtonOrientationLandscape")).Checked);
+				}
+			}
+			finally
+			{
+				Directory.Delete(Path.GetDirectoryName(file), true);
+			}
+		}
 	}
 }
