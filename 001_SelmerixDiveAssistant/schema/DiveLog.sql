@@ -111,6 +111,34 @@ CREATE TABLE Delete_tab (
 
 -- Locations and dive sites
 
+CREATE TABLE Locations_tab (
+	Id INTEGER PRIMARY KEY,
+	DiverId INTEGER NOT NULL DEFAULT 0,
+	Location TEXT NOT NULL DEFAULT '',
+	State TEXT NOT NULL DEFAULT '',
+	Country TEXT NOT NULL DEFAULT '',
+	LastUpdated TEXT NOT NULL DEFAULT '2000-01-01 00:00:00'
+);
+
+CREATE TABLE SynchronizeLocations_tab (
+	Desktop INTEGER NOT NULL,
+	PocketPC INTEGER NOT NULL,
+	SyncDate TEXT NOT NULL DEFAULT '2000-01-01 00:00:00'
+);
+
+CREATE TABLE DiveSites_tab (
+	Id INTEGER PRIMARY KEY,
+	LocationId INTEGER NOT NULL DEFAULT 0,
+	Name TEXT NOT NULL DEFAULT '',
+	LastUpdated TEXT NOT NULL DEFAULT '2000-01-01 00:00:00'
+);
+
+CREATE TABLE SynchronizeDiveSites_tab (
+	Desktop INTEGER NOT NULL,
+	PocketPC INTEGER NOT NULL,
+	SyncDate TEXT NOT NULL DEFAULT '2000-01-01 00:00:00'
+);
+
 
 
 -- Initial data: one diver, so that a fresh install has a current diver.

@@ -15,6 +15,7 @@ namespace Selmerix.DiveAssistant
 		public static Divers DiverList;
 		public static Dives dives;
 		public static Registration registration;
+		public static Locations locations;
 
 		public formStatistics fStatistics;
 
@@ -71,6 +72,9 @@ namespace Selmerix.DiveAssistant
 			// dive tables
 
 			// locations
+			locations = new Locations(DiverList.getCurrentDiver());
+			Locations.LoadMaxId();
+			DiveSites.LoadMaxId();
 		}
 
 		private void formMain_Load(object sender, EventArgs e)
