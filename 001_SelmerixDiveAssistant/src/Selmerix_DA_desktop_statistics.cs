@@ -3,12 +3,8 @@ using System.Text;
 using System.Data;
 using System.Xml;
 using System.Windows.Forms;
-using GeoFramework;
 using System.Data.OleDb;
 using System.Collections;
-using NPlot;
-using SourceGrid;
-using ICSharpCode.SharpZipLib.Zip;
 
 namespace Selmerix.DiveAssistant {
     public class SyncBuddies {
