@@ -16,6 +16,7 @@ namespace Selmerix.DiveAssistant
 		public static Dives dives;
 		public static Registration registration;
 		public static Locations locations;
+		public static DiveTables Tables;
 
 		public formStatistics fStatistics;
 
@@ -49,6 +50,7 @@ namespace Selmerix.DiveAssistant
 			this.menuItemWindow = new MenuItem("&Window");
 			this.menuItemWindow.MdiList = true;
 			this.menuItemFile.MenuItems.Add(this.menuItemExit);
+			this.menuItemLog.MenuItems.Add(new MenuItem("Dive &Tables", new EventHandler(this.menuItemDiveTables_Click)));
 			this.mainMenu.MenuItems.AddRange(new MenuItem[] { this.menuItemFile, this.menuItemLog, this.menuItemWindow });
 
 			this.ClientSize = new Size(800, 560);
@@ -70,6 +72,8 @@ namespace Selmerix.DiveAssistant
 			DecoStops.LoadMaxId();
 
 			// dive tables
+			Tables = new DiveTables();
+			DiveTables.LoadMaxId();
 
 			// locations
 			locations = new Locations(DiverList.getCurrentDiver());
@@ -95,6 +99,15 @@ namespace Selmerix.DiveAssistant
 		// Locations and dive sites windows
 
 		// Dive tables window
+		private void menuItemDiveTables_Click(object sender, EventArgs e)
+		{
+			if (formDiveTables.formUse())
+			{
+				formDiveTables form = new formDiveTables();
+				form.MdiParent = this;
+				form.Show();
+			}
+		}
 
 		// Handheld exchange
 

@@ -1,0 +1,229 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Selmerix.DiveAssistant;
+using Xunit;
+
+namespace DiveAssistant.Tests
+{
+	/// <summary>
+	/// Drives the windows as a user does: menu items, buttons, and the answer to the next modal
+	/// dialog (a message box or the file dialog) that a click opens.
+	/// </summary>
+	public static class Ui
+	{
+		/// <summary>
+		/// Shows a main window, runs the test on it and closes it, so that its windows' Closed
+		/// handlers run even when the test fails.
+		/// </summary>
+		public static void Run(Action<formMain> test)
+		{
+			using (formMain main = new formMain())
+			{
+				main.Show();
+				try
+				{
+					test(main);
+				}
+				finally
+				{
+					main.Close();
+				}
+			}
+		}
+
+		public static T Find<T>(Control parent, string name) where T : Control
+		{
+			return (T)parent.Controls.Find(name, true)[0];
+		}
+
+		public static void Click(Control parent, string name)
+		{
+			Find<Button>(parent, name).PerformClick();
+		}
+
+		public static void Menu(formMain main, string text)
+		{
+			main.Menu.MenuItems.Cast<MenuItem>().SelectMany(m => m.MenuItems.Cast<MenuItem>()).Single(m => m.Text == text).PerformClick();
+		}
+
+		public static T Child<T>(formMain main) where T : Form
+		{
+			return main.MdiChildren.OfType<T>().Last();
+		}
+
+		/// <summary>
+		/// Once the next modal dialog is open, types fileName into its focused box (if given) and
+		/// presses its button captioned button. Returns a function giving the dialog's title.
+		/// </summary>
+		public static Func<string> Answer(string button, string fileName = null)
+		{
+			string seen = null;
+			Timer timer = new Timer();
+			timer.Interval = 200;
+			timer.Tick += delegate
+			{
+				Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
+				if (dialog == null)
+					return;
+				timer.Stop();
+				seen = dialog.Text;
+				if (fileName != null)
+					dialog.Controls.OfType<ComboBox>().Single(c => c.Focused).Text = fileName;
+				dialog.Controls.OfType<Button>().Single(b => b.Text == button).PerformClick();
+			};
+			timer.Start();
+			return () => seen;
+		}
+	}
+
+	public class DiveTableTests
+	{
+		/// <summary>
+		/// Writes a .tab file of two depth rows and two pressure group columns whose times are
+		/// depth + column, and returns its path.
+		/// </summary>
+		private static string TabFile(string name, string unit)
+		{
+			string entries = "";
+			foreach (int row in new[] { 1, 2 })
+				foreach (int column in new[] { 1, 2 })
+					entries += "<entry><row>" + row + "</row><column>" + column + "</column><depth>" + (row * 10) + "</depth><pressure_group>" + (char)('A' + column - 1) +
+						"</pressure_group><time>" + (row * 10 + column) + "</time></entry>";
+			string file = Path.Combine(formMain.DataDirectory, name + "-" + unit + ".tab");
+			File.WriteAllText(file, "<divetable><header><name>" + name + "</name><unit>" + unit + "</unit><type>Repetitive</type><version>1.2</version></header><table>" +
+				"<columns><column><pos>1</pos><value>A</value></column><column><pos>2</pos><value>B</value></column></columns>" +
+				"<rows><row><pos>1</pos><value>10</value></row><row><pos>2</pos><value>20</value></row></rows>" +
+				"<entries>" + entries + "</entries></table></divetable>");
+			return file;
+		}
+
+		private static formDiveTables Open(formMain main)
+		{
+			Ui.Menu(main, "Dive &Tables");
+			return Ui.Child<formDiveTables>(main);
+		}
+
+		private static void Import(formDiveTables form, string file)
+		{
+			Ui.Answer("Open", file);
+			Ui.Click(form, "buttonImport");
+		}
+
+		private static string[] Rows(ListView list)
+		{
+			return list.Items.Cast<ListViewItem>().Select(i => string.Join("|", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text))).ToArray();
+		}
+
+		private static object TablesScalar(string sql)
+		{
+			string log = formMain.DataDirectory;
+			return TestData.Scalar("ATTACH DATABASE '" + Path.Combine(log, "DiveTables.db") + "' AS t; " + sql);
+		}
+
+		[Fact]
+		public void ImportedTablesAreStoredAndListed()
+		{
+			TestData.NewDataFolder();
+			Ui.Run(main =>
+			{
+				formDiveTables form = Open(main);
+				Import(form, TabFile("Navy", "metric"));
+				Import(form, TabFile("Navy", "imperial"));
+
+				Assert.Equal(new[] { "Navy|metric|Repetitive|1.2", "Navy|imperial|Repetitive|1.2" }, Rows(Ui.Find<ListView>(form, "listDiveTables")));
+				Assert.Equal("1:4,2:4", TablesScalar("SELECT group_concat(n) FROM (SELECT tableId || ':' || COUNT(*) AS n FROM t.RD_tab GROUP BY tableId)"));
+				Assert.Equal("2,2,2,2", TablesScalar("SELECT (SELECT COUNT(*) FROM t.DiveTables_tab) || ',' || (SELECT COUNT(*) FROM t.RDColumn_tab WHERE tableId=2) || ',' || (SELECT COUNT(*) FROM t.RDRow_tab WHERE tableId=1) || ',' || (SELECT Max(tableId) FROM t.DiveTables_tab)"));
+			});
+		}
+
+		[Fact]
+		public void OpenShowsTheEntriesByRowAndColumn()
+		{
+			TestData.NewDataFolder();
+			Ui.Run(main =>
+			{
+				formDiveTables form = Open(main);
+				Import(form, TabFile("Navy", "metric"));
+				Ui.Find<ListView>(form, "listDiveTables").Items[0].Selected = true;
+				Ui.Click(form, "cmdOK");
+
+				ListView table = Ui.Find<ListView>(Ui.Child<formDiveTableLookup>(main), "listTable");
+				Assert.Equal(new[] { "", "A", "B" }, table.Columns.Cast<ColumnHeader>().Select(c => c.Text));
+				Assert.Equal(new[] { "10|11|12", "20|21|22" }, Rows(table));
+			});
+		}
+
+		[Fact]
+		public void DeleteAsksThenRemovesTheTableAndItsRows()
+		{
+			TestData.NewDataFolder();
+			Ui.Run(main =>
+			{
+				formDiveTables form = Open(main);
+				Import(form, TabFile("Navy", "metric"));
+				Import(form, TabFile("Buehlmann", "metric"));
+				ListView list = Ui.Find<ListView>(form, "listDiveTables");
+				list.Items.Cast<ListViewItem>().Single(i => i.Text == "Navy").Selected = true;
+				MenuItem delete = list.ContextMenu.MenuItems.Cast<MenuItem>().Single(m => m.Text == "Delete");
+
+				Func<string> asked = Ui.Answer("No");
+				delete.PerformClick();
+				Assert.Equal("Confirm Delete", asked());
+				Assert.Equal(2, list.Items.Count);
+
+				Ui.Answer("Yes");
+				delete.PerformClick();
+				Assert.Equal(new[] { "Buehlmann|metric|Repetitive|1.2" }, Rows(list));
+				Assert.Equal(1, formMain.Tables.Count);
+				Assert.Equal("1,1,2,2,4", TablesScalar("SELECT (SELECT COUNT(*) FROM t.DiveTables_tab) || ',' || (SELECT COUNT(DISTINCT tableId) FROM t.RD_tab) || ',' || " +
+					"(SELECT COUNT(*) FROM t.RDColumn_tab) || ',' || (SELECT COUNT(*) FROM t.RDRow_tab) || ',' || (SELECT COUNT(*) FROM t.RD_tab WHERE tableId=2)"));
+			});
+		}
+
+		[Fact]
+		public void SortedListOpensTheSelectedTableOnEnterAndDoubleClick()
+		{
+			TestData.NewDataFolder();
+			Ui.Run(main =>
+			{
+				formDiveTables form = Open(main);
+				Import(form, TabFile("Navy", "metric"));
+				Import(form, TabFile("Buehlmann", "imperial"));
+				ListView list = Ui.Find<ListView>(form, "listDiveTables");
+				MethodInfo columnClick = typeof(ListView).GetMethod("OnColumnClick", BindingFlags.Instance | BindingFlags.NonPublic);
+				columnClick.Invoke(list, new object[] { new ColumnClickEventArgs(1) });
+				Assert.Equal(new[] { "imperial", "metric" }, list.Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text));
+				columnClick.Invoke(list, new object[] { new ColumnClickEventArgs(1) });
+				Assert.Equal(new[] { "metric", "imperial" }, list.Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text));
+
+				list.Items[1].Selected = true;
+				typeof(Control).GetMethod("OnKeyPress", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(list, new object[] { new KeyPressEventArgs('\r') });
+				Assert.Equal(new[] { "Dive Table - Buehlmann (imperial)" }, main.MdiChildren.OfType<formDiveTableLookup>().Select(f => f.Text));
+
+				list.Items[0].Selected = true;
+				typeof(ListView).GetMethod("OnDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(list, new object[] { EventArgs.Empty });
+				Assert.Equal("Dive Table - Navy (metric)", Ui.Child<formDiveTableLookup>(main).Text);
+			});
+		}
+
+		[Fact]
+		public void ATableAlreadyListedIsNotImportedAgain()
+		{
+			TestData.NewDataFolder();
+			Ui.Run(main =>
+			{
+				formDiveTables form = Open(main);
+				string file = TabFile("Navy", "metric");
+				Import(form, file);
+				Import(form, file);
+
+				Assert.Single(Ui.Find<ListView>(form, "listDiveTables").Items);
+				Assert.Equal(1, formMain.Tables.Count);
+				Assert.Equal("1,4", TablesScalar("SELECT (SELECT COUNT(*) FROM t.DiveTables_tab) || ',' || (SELECT COUNT(*) FROM t.RD_tab)"));
+			});
+		}
+	}
+}
