@@ -50,6 +50,8 @@ namespace Selmerix.DiveAssistant
 			this.menuItemWindow = new MenuItem("&Window");
 			this.menuItemWindow.MdiList = true;
 			this.menuItemFile.MenuItems.Add(this.menuItemExit);
+			this.menuItemLog.MenuItems.Add(new MenuItem("L&ocations", new EventHandler(this.menuItemLocations_Click)));
+			this.menuItemLog.MenuItems.Add(new MenuItem("Dive &Sites", new EventHandler(this.menuItemDiveSites_Click)));
 			this.menuItemLog.MenuItems.Add(new MenuItem("Dive &Tables", new EventHandler(this.menuItemDiveTables_Click)));
 			this.mainMenu.MenuItems.AddRange(new MenuItem[] { this.menuItemFile, this.menuItemLog, this.menuItemWindow });
 
@@ -97,6 +99,19 @@ namespace Selmerix.DiveAssistant
 		// Dive log window
 
 		// Locations and dive sites windows
+		private void menuItemLocations_Click(object sender, EventArgs e)
+		{
+			formLocations form = new formLocations();
+			form.MdiParent = this;
+			form.Show();
+		}
+
+		private void menuItemDiveSites_Click(object sender, EventArgs e)
+		{
+			FormDiveSites form = new FormDiveSites(null);
+			form.MdiParent = this;
+			form.Show();
+		}
 
 		// Dive tables window
 		private void menuItemDiveTables_Click(object sender, EventArgs e)
