@@ -1,4 +1,8 @@
 using System;
+using System.Collections;
+using System.Data.OleDb;
+using System.Globalization;
+using System.Reflection;
 
 namespace Selmerix.DiveAssistant
 {
@@ -457,6 +461,147 @@ namespace Selmerix.DiveAssistant
 		protected override void doSave()
 		{
 			Connection.SaveRecord(this, Connection.logConnection, "Dives_tab", "Id", ID, isNewObject, Columns);
+		}
+
+		/// <summary>
+		/// An unsaved copy of the dive with a fresh ID and the given number. Its deco stops are
+		/// copied, and stored at once, under the copy's ID.
+		/// </summary>
+		public Dive Duplicate(int diveNo)
+		{
+			EnsureLoaded();
+			Dive copy = new Dive();
+			copy.ProvideNewID(Dives.getNextId());
+			foreach (string column in Columns)
+			{
+				FieldInfo field = typeof(Dive).GetField("m_" + column, BindingFlags.Instance | BindingFlags.NonPublic);
+				field.SetValue(copy, field.GetValue(this));
+			}
+			copy.DiveNo = diveNo;
+			copy.LastUpdated = DateTime.Now;
+			copy.decostops.Duplicate(decostops);
+			return copy;
+		}
+
+		// The look-ups below read a dive table as DiveTable's import stores it
+		// (RepetitiveDiveTable.saveTable): RDColumn_tab holds the column headings, one pressure
+		// group each ("A", "B", ...), RDRow_tab the row headings, the table's depths in its unit,
+		// and RD_tab one entry per cell, naming its row and column by their pos and repeating its
+		// depth and pressure group, with a time in minutes. Such a table is read thus:
+		// - A dive counts at the table's first depth at or below it (depths compared as numbers).
+		// - At that depth, an entry's time is the bottom time that brings a diver into the entry's
+		//   pressure group; a diver who starts the dive in that group carries the same time as
+		//   residual nitrogen. After a dive the diver is in the group of the entry with the least
+		//   time that covers the total bottom time; past the last entry the dive is out of the table.
+		// - Entries with no depth make the surface interval credit table: in the column of the
+		//   group the diver surfaced with, an entry's time is the longest surface interval after
+		//   which the diver is in the entry's pressure group. Past the last one the diver has no
+		//   group left.
+
+		/// <summary>
+		/// The residual nitrogen time of a diver starting in startPG at the depth, in minutes;
+		/// -1 when the depth or the group is out of the table.
+		/// </summary>
+		public static int calcResidualNitrogen(int tableId, double depth, string startPG)
+		{
+			foreach (string[] entry in AtTableDepth(TableEntries(tableId, null), depth))
+			{
+				if (entry[1] == startPG)
+					return int.Parse(entry[2]);
+			}
+			return -1;
+		}
+
+		/// <summary>
+		/// The pressure group after tbt minutes at the depth; "" when out of the table.
+		/// </summary>
+		public static string FindPG(int tableId, int tbt, double depth)
+		{
+			return FirstCovering(AtTableDepth(TableEntries(tableId, null), depth), tbt);
+		}
+
+		/// <summary>
+		/// The pressure group after surfacing in prevPGOut and staying out for si; "" when the
+		/// interval clears the group.
+		/// </summary>
+		public static string FindSIPG(int tableId, string prevPGOut, SurfaceInterval si)
+		{
+			return FirstCovering(TableEntries(tableId, prevPGOut), si.Days * 1440 + si.Hours * 60 + si.Minutes);
+		}
+
+		/// <summary>
+		/// The entries (depth, pressure group, time) of the table: with a group, the surface
+		/// interval entries in that group's column, else all entries that have a depth.
+		/// </summary>
+		private static ArrayList TableEntries(int tableId, string group)
+		{
+			ArrayList entries = new ArrayList();
+			string statement = "SELECT RD_tab.depth, RD_tab.pressure_group, RD_tab.time FROM RD_tab WHERE RD_tab.tableId=? AND RD_tab.depth<>''";
+			if (group != null)
+				statement = "SELECT RD_tab.depth, RD_tab.pressure_group, RD_tab.time FROM RD_tab, RDColumn_tab WHERE RD_tab.tableId=? AND RD_tab.depth='' " +
+					"AND RDColumn_tab.tableId=RD_tab.tableId AND RDColumn_tab.pos=RD_tab.[column] AND RDColumn_tab.value=?";
+			OleDbConnection conn = new OleDbConnection(Connection.tableConnection);
+			try
+			{
+				conn.Open();
+				OleDbCommand cmd = new OleDbCommand(statement, conn);
+				cmd.Parameters.AddWithValue("@tableId", tableId);
+				if (group != null)
+					cmd.Parameters.AddWithValue("@group", group);
+				OleDbDataReader reader = cmd.ExecuteReader();
+				while (reader.Read())
+					entries.Add(new string[] { Connection.getString(reader, 0), Connection.getString(reader, 1), Connection.getString(reader, 2) });
+				reader.Close();
+			}
+			catch (Exception e)
+			{
+				Log.LogEntry(e.Message, "Dive", "TableEntries");
+			}
+			finally
+			{
+				conn.Close();
+			}
+			return entries;
+		}
+
+		/// <summary>
+		/// The entries at the table's first depth at or below the given one; none when deeper.
+		/// </summary>
+		private static ArrayList AtTableDepth(ArrayList entries, double depth)
+		{
+			double tableDepth = double.MaxValue;
+			foreach (string[] entry in entries)
+			{
+				double d = double.Parse(entry[0], CultureInfo.InvariantCulture);
+				if (d >= depth && d < tableDepth)
+					tableDepth = d;
+			}
+			ArrayList found = new ArrayList();
+			foreach (string[] entry in entries)
+			{
+				if (double.Parse(entry[0], CultureInfo.InvariantCulture) == tableDepth)
+					found.Add(entry);
+			}
+			return found;
+		}
+
+		/// <summary>
+		/// The pressure group of the entry with the least time of at least minutes; "" if none.
+		/// </summary>
+		private static string FirstCovering(ArrayList entries, int minutes)
+		{
+			string group = "";
+			int least = int.MaxValue;
+			foreach (string[] entry in entries)
+			{
+				int time = int.Parse(entry[2]);
+				if (time >= minutes && time < least)
+				{
+					least = time;
+					group = entry[1];
+				}
+			}
+			return group;
 		}
 	}
 }

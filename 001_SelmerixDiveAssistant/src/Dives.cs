@@ -104,6 +104,105 @@ namespace Selmerix.DiveAssistant
 			return total;
 		}
 
+		/// <summary>
+		/// The dive with the highest number below the given dive's, or null. The dive need not be
+		/// in the list (a new one is added only when saved).
+		/// </summary>
+		public Dive PreviousDive(Dive dive)
+		{
+			Dive previous = null;
+			for (int i = 0; i < Count; i++)
+			{
+				Dive d = getDive(i);
+				if (d.ID != dive.ID && d.DiveNo < dive.DiveNo && (previous == null || d.DiveNo > previous.DiveNo))
+					previous = d;
+			}
+			return previous;
+		}
+
+		/// <summary>
+		/// The time from the end of the previous dive (its date at its time out) to the start of
+		/// the dive (its date at its time in); blank times count as 0, and a dive that starts
+		/// before the previous one ended gives 0.
+		/// </summary>
+		public SurfaceInterval CalcSI(Dive previous, Dive dive)
+		{
+			TimeSpan gap = dive.DiveDate.Date.AddHours(Minutes(dive.TimeInHours)).AddMinutes(Minutes(dive.TimeInMinutes))
+				- previous.DiveDate.Date.AddHours(Minutes(previous.TimeOutHours)).AddMinutes(Minutes(previous.TimeOutMinutes));
+			SurfaceInterval si = new SurfaceInterval();
+			if (gap > TimeSpan.Zero)
+			{
+				si.Days = gap.Days;
+				si.Hours = gap.Hours;
+				si.Minutes = gap.Minutes;
+			}
+			return si;
+		}
+
+		/// <summary>
+		/// Removes the dive from the list and the log, with its deco stops. The dive and each
+		/// child that was paired with a handheld record have their delete queued for the
+		/// handheld, as DecoStops.DeleteDecoStop does for a stop.
+		/// </summary>
+		public void DeleteDive(int id)
+		{
+			Dive dive = null;
+			for (int i = 0; i < Count; i++)
+			{
+				if (getDive(i).ID == id)
+					dive = getDive(i);
+			}
+			if (dive == null)
+				return;
+			Remove(dive);
+
+			DecoStops stops = dive.decostops;
+			while (stops.Count > 0)
+				stops.DeleteDecoStop(stops.getDecoStop(0).ID);
+
+			OleDbConnection conn = new OleDbConnection(Connection.logConnection);
+			try
+			{
+				conn.Open();
+				OleDbCommand cmd = new OleDbCommand("DELETE FROM Dives_tab WHERE Id=?", conn);
+				cmd.Parameters.AddWithValue("@id", id);
+				cmd.ExecuteNonQuery();
+				QueueHandheldDelete(conn, "SynchronizeDives_tab", "Dive", id);
+			}
+			catch (Exception e)
+			{
+				Log.LogEntry(e.Message, "Dives", "DeleteDive");
+			}
+			finally
+			{
+				conn.Close();
+			}
+		}
+
+		/// <summary>
+		/// When the record is paired with a handheld record in mapTable, drops the pairing and
+		/// queues a delete of type for the handheld id, so the next export removes it there too.
+		/// </summary>
+		private static void QueueHandheldDelete(OleDbConnection conn, string mapTable, string type, int id)
+		{
+			OleDbCommand cmd = new OleDbCommand("SELECT PocketPC FROM " + mapTable + " WHERE Desktop=?", conn);
+			cmd.Parameters.AddWithValue("@desktop", id);
+			OleDbDataReader reader = cmd.ExecuteReader();
+			bool paired = reader.Read();
+			int ppcId = paired ? Connection.getInt(reader, 0) : 0;
+			reader.Close();
+			if (!paired)
+				return;
+
+			cmd = new OleDbCommand("DELETE FROM " + mapTable + " WHERE Desktop=?", conn);
+			cmd.Parameters.AddWithValue("@desktop", id);
+			cmd.ExecuteNonQuery();
+			cmd = new OleDbCommand("INSERT INTO Delete_tab VALUES(?, ?)", conn);
+			cmd.Parameters.AddWithValue("@type", type);
+			cmd.Parameters.AddWithValue("@id", ppcId);
+			cmd.ExecuteNonQuery();
+		}
+
 		private static int Minutes(string text)
 		{
 			int value;
