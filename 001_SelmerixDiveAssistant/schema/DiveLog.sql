@@ -107,6 +107,57 @@ CREATE TABLE Delete_tab (
 
 -- The dive's tanks, photos, kit links and GPS points
 
+CREATE TABLE GasMixes_tab (
+	Cylinder INTEGER PRIMARY KEY,
+	DiveId INTEGER NOT NULL DEFAULT 0,
+	TankSize TEXT NOT NULL DEFAULT '',
+	PressureStart TEXT NOT NULL DEFAULT '',
+	PressureEnd TEXT NOT NULL DEFAULT '',
+	O2 TEXT NOT NULL DEFAULT '',
+	N2 TEXT NOT NULL DEFAULT '',
+	He TEXT NOT NULL DEFAULT '',
+	LastUpdated TEXT NOT NULL DEFAULT '2000-01-01 00:00:00'
+);
+
+CREATE TABLE SynchronizeGasMixes_tab (
+	Desktop INTEGER NOT NULL,
+	PocketPC INTEGER NOT NULL,
+	SyncDate TEXT NOT NULL DEFAULT '2000-01-01 00:00:00'
+);
+
+CREATE TABLE Photos_tab (
+	Id INTEGER PRIMARY KEY,
+	DiveId INTEGER NOT NULL DEFAULT 0,
+	Description TEXT NOT NULL DEFAULT '',
+	Path TEXT NOT NULL DEFAULT '',
+	LastUpdated TEXT NOT NULL DEFAULT '2000-01-01 00:00:00'
+);
+
+-- The diver's kit items, and the links of a dive to the items used on it.
+CREATE TABLE DiveKit_tab (
+	Id INTEGER PRIMARY KEY,
+	DiverId INTEGER NOT NULL DEFAULT 0,
+	Type TEXT NOT NULL DEFAULT '',
+	Model TEXT NOT NULL DEFAULT '',
+	Brand TEXT NOT NULL DEFAULT '',
+	LastUpdated TEXT NOT NULL DEFAULT '2000-01-01 00:00:00'
+);
+
+CREATE TABLE KitDive_tab (
+	DiveId INTEGER NOT NULL,
+	KitId INTEGER NOT NULL,
+	LastUpdated TEXT NOT NULL DEFAULT '2000-01-01 00:00:00'
+);
+
+CREATE TABLE GPS_tab (
+	Id INTEGER PRIMARY KEY,
+	DiveId INTEGER NOT NULL DEFAULT 0,
+	Latitude TEXT NOT NULL DEFAULT '',
+	Longitude TEXT NOT NULL DEFAULT '',
+	Comment TEXT NOT NULL DEFAULT '',
+	LastUpdated TEXT NOT NULL DEFAULT '2000-01-01 00:00:00'
+);
+
 
 
 -- Locations and dive sites

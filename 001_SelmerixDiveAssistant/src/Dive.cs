@@ -73,6 +73,10 @@ namespace Selmerix.DiveAssistant
 		private bool m_Locked;
 		private DateTime m_LastUpdated = DateTime.Now;
 		private DecoStops m_decostops;
+		private Tanks m_tanks;
+		private Photos m_photos;
+		private KitsDive m_Kit;
+		private GPS m_gps;
 
 		public Dive()
 		{
@@ -449,6 +453,59 @@ namespace Selmerix.DiveAssistant
 			}
 		}
 
+		/// <summary>
+		/// The dive's gas cylinders, keyed by the dive's ID when first read.
+		/// </summary>
+		public Tanks tanks
+		{
+			get
+			{
+				if (m_tanks == null)
+					m_tanks = new Tanks(ID);
+				return m_tanks;
+			}
+		}
+
+		/// <summary>
+		/// The dive's photos, keyed by the dive's ID when first read.
+		/// </summary>
+		public Photos photos
+		{
+			get
+			{
+				if (m_photos == null)
+					m_photos = new Photos(ID);
+				return m_photos;
+			}
+		}
+
+		/// <summary>
+		/// The kit items used on the dive, keyed by the dive's ID when first read; the entry form's
+		/// SaveKit stores them.
+		/// </summary>
+		public KitsDive Kit
+		{
+			get
+			{
+				if (m_Kit == null)
+					m_Kit = new KitsDive(ID);
+				return m_Kit;
+			}
+		}
+
+		/// <summary>
+		/// The dive's GPS points, keyed by the dive's ID when first read.
+		/// </summary>
+		public GPS gps
+		{
+			get
+			{
+				if (m_gps == null)
+					m_gps = new GPS(ID);
+				return m_gps;
+			}
+		}
+
 		protected override void doLoad()
 		{
 			Connection.LoadRecord(this, Connection.logConnection, "Dives_tab", "Id", ID, Columns);
@@ -457,6 +514,15 @@ namespace Selmerix.DiveAssistant
 		protected override void doSave()
 		{
 			Connection.SaveRecord(this, Connection.logConnection, "Dives_tab", "Id", ID, isNewObject, Columns);
+			// The children read so far are saved with the dive, new and changed ones alike.
+			if (m_decostops != null)
+				m_decostops.SaveContents();
+			if (m_tanks != null)
+				m_tanks.SaveContents();
+			if (m_photos != null)
+				m_photos.SaveContents();
+			if (m_gps != null)
+				m_gps.SaveContents();
 		}
 	}
 }

@@ -96,5 +96,84 @@ namespace Selmerix.DiveAssistant
 				conn.Close();
 			}
 		}
+
+		/// <summary>
+		/// Saves every object of the list that has been read, so new and changed ones are written.
+		/// </summary>
+		public void SaveContents()
+		{
+			if (Loaded)
+				foreach (LoadableObject anObject in ListContents)
+					anObject.Save();
+		}
+
+		/// <summary>
+		/// Removes the object from the list and its row from the table. When syncTable pairs the
+		/// row with a handheld record, the pairing is dropped and a delete of deleteType is queued
+		/// in Delete_tab for the handheld id, as DecoStops.DeleteDecoStop does.
+		/// </summary>
+		protected void DeleteObject(LoadableObject anObject, string syncTable, string deleteType)
+		{
+			Remove(anObject);
+			OleDbConnection conn = new OleDbConnection(Connection.logConnection);
+			try
+			{
+				conn.Open();
+				OleDbCommand cmd = new OleDbCommand("DELETE FROM " + TableName + " WHERE " + IdColumnName + "=?", conn);
+				cmd.Parameters.AddWithValue("@id", anObject.ID);
+				cmd.ExecuteNonQuery();
+				if (syncTable == null)
+					return;
+				cmd = new OleDbCommand("SELECT PocketPC FROM " + syncTable + " WHERE Desktop=?", conn);
+				cmd.Parameters.AddWithValue("@id", anObject.ID);
+				OleDbDataReader reader = cmd.ExecuteReader();
+				bool paired = reader.Read();
+				int ppcId = paired ? reader.GetInt32(0) : 0;
+				reader.Close();
+				if (!paired)
+					return;
+				cmd = new OleDbCommand("DELETE FROM " + syncTable + " WHERE Desktop=?", conn);
+				cmd.Parameters.AddWithValue("@id", anObject.ID);
+				cmd.ExecuteNonQuery();
+				cmd = new OleDbCommand("INSERT INTO Delete_tab VALUES(?, ?)", conn);
+				cmd.Parameters.AddWithValue("@type", deleteType);
+				cmd.Parameters.AddWithValue("@id", ppcId);
+				cmd.ExecuteNonQuery();
+			}
+			catch (Exception e)
+			{
+				Log.LogEntry(e.Message, GetType().Name, "DeleteObject");
+			}
+			finally
+			{
+				conn.Close();
+			}
+		}
+
+		/// <summary>
+		/// Sets maxId to the largest id of table, or 0 when the table is empty; on error maxId is
+		/// left unchanged.
+		/// </summary>
+		protected static void ReadMaxId(string table, string idColumn, ref int maxId)
+		{
+			OleDbConnection conn = new OleDbConnection(Connection.logConnection);
+			try
+			{
+				conn.Open();
+				OleDbCommand cmd = new OleDbCommand("SELECT Max(" + idColumn + ") FROM " + table, conn);
+				OleDbDataReader reader = cmd.ExecuteReader();
+				reader.Read();
+				maxId = Connection.getInt(reader, 0);
+				reader.Close();
+			}
+			catch (Exception e)
+			{
+				Log.LogEntry(e.Message, table, "LoadMaxId");
+			}
+			finally
+			{
+				conn.Close();
+			}
+		}
 	}
 }

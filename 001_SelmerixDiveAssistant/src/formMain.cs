@@ -68,6 +68,11 @@ namespace Selmerix.DiveAssistant
 			Dives.LoadMaxId();
 			DecoStops.LoadMaxId();
 
+			// the dive's tanks, photos and GPS points
+			Tanks.LoadMaxId();
+			Photos.LoadMaxId();
+			GPS.LoadMaxId();
+
 			// dive tables
 
 			// locations
