@@ -140,67 +140,46 @@ namespace Selmerix.DiveAssistant
 		}
 
 		/// <summary>
-		/// Removes the dive from the list and the log, with its deco stops. The dive and each
-		/// child that was paired with a handheld record have their delete queued for the
-		/// handheld, as DecoStops.DeleteDecoStop does for a stop.
+		/// Removes the dive from the list and the log with its deco stops, tanks, GPS points, kit
+		/// links and photos. The dive and each child that was paired with a handheld record have
+		/// their delete queued for the handheld, as DecoStops.DeleteDecoStop does for a stop.
 		/// </summary>
 		public void DeleteDive(int id)
 		{
-			Dive dive = null;
 			for (int i = 0; i < Count; i++)
 			{
-				if (getDive(i).ID == id)
-					dive = getDive(i);
-			}
-			if (dive == null)
+				Dive dive = getDive(i);
+				if (dive.ID != id)
+					continue;
+
+				while (dive.decostops.Count > 0)
+					dive.decostops.DeleteDecoStop(dive.decostops.getDecoStop(0).ID);
+				while (dive.tanks.Count > 0)
+					dive.tanks.DeleteTank(dive.tanks.getTank(0));
+				while (dive.gps.Count > 0)
+					dive.gps.DeleteCoordinate(dive.gps.getCoordinate(0));
+				dive.Kit.DeleteDiveKits(id);
+
+				OleDbConnection conn = new OleDbConnection(Connection.logConnection);
+				try
+				{
+					conn.Open();
+					OleDbCommand cmd = new OleDbCommand("DELETE FROM Photos_tab WHERE DiveId=?", conn);
+					cmd.Parameters.AddWithValue("@diveId", id);
+					cmd.ExecuteNonQuery();
+				}
+				catch (Exception e)
+				{
+					Log.LogEntry(e.Message, "Dives", "DeleteDive");
+				}
+				finally
+				{
+					conn.Close();
+				}
+
+				DeleteObject(dive, "SynchronizeDives_tab", "Dive");
 				return;
-			Remove(dive);
-
-			DecoStops stops = dive.decostops;
-			while (stops.Count > 0)
-				stops.DeleteDecoStop(stops.getDecoStop(0).ID);
-
-			OleDbConnection conn = new OleDbConnection(Connection.logConnection);
-			try
-			{
-				conn.Open();
-				OleDbCommand cmd = new OleDbCommand("DELETE FROM Dives_tab WHERE Id=?", conn);
-				cmd.Parameters.AddWithValue("@id", id);
-				cmd.ExecuteNonQuery();
-				QueueHandheldDelete(conn, "SynchronizeDives_tab", "Dive", id);
 			}
-			catch (Exception e)
-			{
-				Log.LogEntry(e.Message, "Dives", "DeleteDive");
-			}
-			finally
-			{
-				conn.Close();
-			}
-		}
-
-		/// <summary>
-		/// When the record is paired with a handheld record in mapTable, drops the pairing and
-		/// queues a delete of type for the handheld id, so the next export removes it there too.
-		/// </summary>
-		private static void QueueHandheldDelete(OleDbConnection conn, string mapTable, string type, int id)
-		{
-			OleDbCommand cmd = new OleDbCommand("SELECT PocketPC FROM " + mapTable + " WHERE Desktop=?", conn);
-			cmd.Parameters.AddWithValue("@desktop", id);
-			OleDbDataReader reader = cmd.ExecuteReader();
-			bool paired = reader.Read();
-			int ppcId = paired ? Connection.getInt(reader, 0) : 0;
-			reader.Close();
-			if (!paired)
-				return;
-
-			cmd = new OleDbCommand("DELETE FROM " + mapTable + " WHERE Desktop=?", conn);
-			cmd.Parameters.AddWithValue("@desktop", id);
-			cmd.ExecuteNonQuery();
-			cmd = new OleDbCommand("INSERT INTO Delete_tab VALUES(?, ?)", conn);
-			cmd.Parameters.AddWithValue("@type", type);
-			cmd.Parameters.AddWithValue("@id", ppcId);
-			cmd.ExecuteNonQuery();
 		}
 
 		private static int Minutes(string text)

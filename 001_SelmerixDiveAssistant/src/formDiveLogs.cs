@@ -412,6 +412,7 @@ namespace Selmerix.DiveAssistant
 			this.Name = "formDiveLogs";
 			this.Text = "Dive Log";
 			this.Load += new System.EventHandler(this.formDiveLogs_Load);
+			this.Closed += new System.EventHandler(this.formDiveLogs_Closed);
 			this.groupStats.ResumeLayout(false);
 			this.groupStats.PerformLayout();
 			this.groupBoxDives.ResumeLayout(false);
@@ -537,8 +538,8 @@ namespace Selmerix.DiveAssistant
 		#endregion
 
 		/// <summary>
-		/// Returns true only on the first call in the process and false after; the flag is never
-		/// cleared here.
+		/// Returns true while no dive log window is open and marks it as in use;
+		/// formDiveLogs_Closed clears the flag again.
 		/// </summary>
 		public static bool formUse()
 		{
@@ -549,6 +550,11 @@ namespace Selmerix.DiveAssistant
 				isUsed = true;
 				return true;
 			}
+		}
+
+		private void formDiveLogs_Closed(object sender, System.EventArgs e)
+		{
+			isUsed = false;
 		}
 
 		private void listDiveLog_SelectedIndexChanged(object sender, System.EventArgs e)

@@ -49,6 +49,7 @@ namespace Selmerix.DiveAssistant
 			this.menuItemWindow = new MenuItem("&Window");
 			this.menuItemWindow.MdiList = true;
 			this.menuItemFile.MenuItems.Add(this.menuItemExit);
+			this.menuItemLog.MenuItems.Add(new MenuItem("&Dive Log", new EventHandler(this.menuItemDiveLog_Click)));
 			this.mainMenu.MenuItems.AddRange(new MenuItem[] { this.menuItemFile, this.menuItemLog, this.menuItemWindow });
 
 			this.ClientSize = new Size(800, 560);
@@ -68,6 +69,11 @@ namespace Selmerix.DiveAssistant
 			dives = new Dives(DiverList.getCurrentDiver());
 			Dives.LoadMaxId();
 			DecoStops.LoadMaxId();
+
+			// buddies, operators and weightings the dive log entry adds to
+			Buddies.LoadMaxId();
+			Operators.LoadMaxId();
+			Weightings.LoadMaxId();
 
 			// the dive's tanks, photos and GPS points
 			Tanks.LoadMaxId();
@@ -96,6 +102,15 @@ namespace Selmerix.DiveAssistant
 		}
 
 		// Dive log window
+		private void menuItemDiveLog_Click(object sender, EventArgs e)
+		{
+			if (formDiveLogs.formUse())
+			{
+				formDiveLogs form = new formDiveLogs(this);
+				form.MdiParent = this;
+				form.Show();
+			}
+		}
 
 		// Locations and dive sites windows
 

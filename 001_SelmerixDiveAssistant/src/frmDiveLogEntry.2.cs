@@ -5,9 +5,6 @@ using System.Windows.Forms;
 
 using System.Drawing.Printing;
 using System.Text;
-using TSWizards;
-using ICSharpCode.SharpZipLib.Zip;
-using GeoFramework.Gps;
 using System.Data.OleDb;
 
 

@@ -330,6 +330,7 @@ namespace Selmerix.DiveAssistant
             _signature.Location = areaSignature.Location;
             _signature.Size = areaSignature.Size;
             groupBoxVerification.Controls.Add(_signature);
+            _signature.MouseUp += new MouseEventHandler(signature_MouseUp);
             // The panel only marks where the signature goes. Hiding it keeps it from showing
             // alongside the signature control that now sits in its place.
             areaSignature.Hide();
