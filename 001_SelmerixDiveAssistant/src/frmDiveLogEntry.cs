@@ -8,9 +8,9 @@ namespace Selmerix.DiveAssistant
     public partial class frmDiveLogEntry : Form
     {
         /// <summary>
-        /// This decides how listViewProfile orders its rows once InitializeListView attaches it.
+        /// This orders listViewProfile's rows by time, as numbers; InitializeListView attaches it.
         /// </summary>
-        private ListViewColumnIntSorter lvwColumnSorter;
+        private ListViewColumnIntSorter lvwColumnSorter = new ListViewColumnIntSorter();
         private NPlot.Windows.PlotSurface2D plotSurface;
         private TabControl tabControl;
         private TabPage tabMain;
