@@ -58,10 +58,10 @@ namespace Selmerix.DiveAssistant
 		public bool SaveToDatabase(bool isNew)
 		{
 			if (m_Type == null && !isNew)
-				return SyncTable.SaveRow("BuddyList_tab", ID, false,
+				return SyncTable.SaveRow("BuddyList_tab", "Id", ID, false,
 					new string[] { "DiverId", "FirstName", "LastName", "Organisation", "Qualification", "MembershipNumber", "LastUpdated" },
 					new object[] { m_DiverId, m_FirstName, m_LastName, m_Organisation, m_Qualification, m_MembershipNumber, Connection.DateString(m_LastUpdated) });
-			return SyncTable.SaveRow("BuddyList_tab", ID, isNew, columns,
+			return SyncTable.SaveRow("BuddyList_tab", "Id", ID, isNew, columns,
 				new object[] { m_DiverId, m_FirstName, m_LastName, m_Type == null ? "" : m_Type, m_Organisation, m_Qualification, m_MembershipNumber, Connection.DateString(m_LastUpdated) });
 		}
 

@@ -394,11 +394,11 @@ namespace Selmerix.DiveAssistant
 				existingCylinder.DiveId = desktopDiveId;
 				if (existingCylinder.SaveToXML(ppcCylinder, xDoc, updatedMixes))
 				{
-					results.AddResult(true, ppcCylinder, "PPCID:" + ppcCylinder + " DesktopID:" + existingCylinder.Cylinder, "GasMix", "Update", "Download");				
+					results.AddResult(true, ppcCylinder, "PPCID:" + ppcCylinder + " DesktopID:" + existingCylinder.Cylinder, "GasMix", "Update", "Upload");				
 				}
 				else
 				{
-					results.AddResult(false, ppcCylinder, "PPCID:" + ppcCylinder + " DesktopID:" + existingCylinder.Cylinder, "GasMix", "Update", "Download");				
+					results.AddResult(false, ppcCylinder, "PPCID:" + ppcCylinder + " DesktopID:" + existingCylinder.Cylinder, "GasMix", "Update", "Upload");				
 				}
 			}
 		}

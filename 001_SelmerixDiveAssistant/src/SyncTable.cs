@@ -266,7 +266,7 @@ namespace Selmerix.DiveAssistant
 			}
 			names.Add("LastUpdated");
 			values.Add(Connection.DateString(record.LastUpdated));
-			return SaveRow(tableName, record.Id, isNew, (string[])names.ToArray(typeof(string)), values.ToArray());
+			return SaveRow(tableName, "Id", record.Id, isNew, (string[])names.ToArray(typeof(string)), values.ToArray());
 		}
 
 		private bool SaveToXML(SyncRecord record, int ppcId, XmlDocument doc, XmlNode parentNode)
@@ -378,9 +378,9 @@ namespace Selmerix.DiveAssistant
 		}
 
 		/// <summary>
-		/// Inserts the row with this Id (isNew) or updates it; false (and logged) on error.
+		/// Inserts the row with this id (isNew) or updates it; false (and logged) on error.
 		/// </summary>
-		public static bool SaveRow(string table, int id, bool isNew, string[] names, object[] values)
+		public static bool SaveRow(string table, string idColumn, int id, bool isNew, string[] names, object[] values)
 		{
 			object[] all = new object[values.Length + 1];
 			string sql;
@@ -388,13 +388,13 @@ namespace Selmerix.DiveAssistant
 			{
 				all[0] = id;
 				values.CopyTo(all, 1);
-				sql = "INSERT INTO " + table + " (Id, " + string.Join(", ", names) + ") VALUES (?" + new StringBuilder().Insert(0, ", ?", names.Length) + ")";
+				sql = "INSERT INTO " + table + " (" + idColumn + ", " + string.Join(", ", names) + ") VALUES (?" + new StringBuilder().Insert(0, ", ?", names.Length) + ")";
 			}
 			else
 			{
 				values.CopyTo(all, 0);
 				all[values.Length] = id;
-				sql = "UPDATE " + table + " SET " + string.Join("=?, ", names) + "=? WHERE Id=?";
+				sql = "UPDATE " + table + " SET " + string.Join("=?, ", names) + "=? WHERE " + idColumn + "=?";
 			}
 			return Run(sql, all);
 		}

@@ -1,0 +1,151 @@
+using System;
+using System.IO;
+using System.Xml;
+using Microsoft.Win32;
+using Selmerix.DiveAssistant;
+using Xunit;
+
+namespace DiveAssistant.Tests
+{
+	public class SyncTests
+	{
+		static SyncTests()
+		{
+			if (Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH") == null)
+				Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Path.GetTempPath(), "da-test-registry"));
+		}
+
+		/// <summary>
+		/// A fresh data folder, last exchanged at noon on 1 June 2010.
+		/// </summary>
+		private static string NewData()
+		{
+			string dir = TestData.NewDataFolder();
+			Registry.LocalMachine.CreateSubKey("SOFTWARE\\Selmerix\\Dive Assistant").SetValue("LastSynchronized", "2010-06-01 12:00:00");
+			return dir;
+		}
+
+		/// <summary>
+		/// A handheld export with every list the desktop reads, holding the given records (the
+		/// inner XML of divelog, whose lists go before the empty ones of the same name) and maxima.
+		/// </summary>
+		private static string PocketPCXml(string records)
+		{
+			XmlDocument doc = new XmlDocument();
+			doc.LoadXml("<divelog>" + records + "</divelog>");
+			string[] lists = { "deletes", "divers", "emergencies", "buddies", "locations", "divesites", "qualifications", "divekit",
+				"kitservices", "dives", "decostops", "mixes", "weightings", "operators", "gps", "kitdives" };
+			string[] maxima = { "diver", "emergency", "buddy", "location", "divesite", "qualification", "divekit", "kitservice",
+				"dive", "decostop", "mix", "weighting", "operator", "gps" };
+			foreach (string list in lists)
+				if (doc.DocumentElement[list] == null)
+					doc.DocumentElement.AppendChild(doc.CreateElement(list));
+			foreach (string max in maxima)
+				if (doc.DocumentElement["max_" + max + "id"] == null)
+					doc.DocumentElement.AppendChild(doc.CreateElement("max_" + max + "id")).InnerText = "20";
+			return doc.OuterXml;
+		}
+
+		/// <summary>
+		/// Runs the merge as formSync does on the given handheld export; returns desktop.xml.
+		/// </summary>
+		private static XmlDocument Exchange(string records)
+		{
+			string file = Path.Combine(formMain.DataDirectory, "sync", "pocketpc.xml");
+			File.WriteAllText(file, PocketPCXml(records));
+			DesktopSync sync = new DesktopSync();
+			sync.ProcessPocketPC(file, true);
+			sync.SyncData(file, true);
+			XmlDocument doc = new XmlDocument();
+			doc.Load(Path.Combine(formMain.DataDirectory, "sync", "desktop.xml"));
+			return doc;
+		}
+
+		private static string Dive(int id, int diverId, int diveNo, string updated)
+		{
+			string xml = "<dive><id>" + id + "</id><diver_id>" + diverId + "</diver_id>";
+			foreach (string column in Selmerix.DiveAssistant.Dive.Columns)
+			{
+				if (column == "DiverId" || column == "LastUpdated")
+					continue;
+				string value = column == "DiveNo" ? diveNo.ToString() : column == "Location" ? "Blue Hole" : "0";
+				xml += "<" + XmlName(column) + ">" + value + "</" + XmlName(column) + ">";
+			}
+			return xml + "<lastupdated>" + updated + "</lastupdated></dive>";
+		}
+
+		private static string XmlName(string column)
+		{
+			string name = "";
+			for (int i = 0; i < column.Length; i++)
+				name += (i > 0 && char.IsUpper(column[i]) && char.IsLower(column[i - 1]) ? "_" : "") + char.ToLower(column[i]);
+			return name;
+		}
+
+		[Fact]
+		public void NewRecordsTakeTheParentIdsOfTheOtherSide()
+		{
+			NewData();
+			TestData.Log("INSERT INTO SynchronizeDiver_tab VALUES (1, 3, '');" +
+				"INSERT INTO Dives_tab (Id, DiverId, DiveNo, LastUpdated) VALUES (4, 1, 12, '2010-06-02 08:00:00');");
+
+			XmlDocument desktop = Exchange(
+				"<divers><diver><id>7</id><first_name>Ann</first_name><last_name>Lee</last_name><unit>metric</unit><default_table></default_table>" +
+				"<gas>0</gas><deco>0</deco><support_lock>0</support_lock><auto_calc>0</auto_calc><lastupdated>2010-06-03 09:00:00</lastupdated></diver></divers>" +
+				"<dives>" + Dive(9, 7, 1, "2010-06-03 10:00:00") + "</dives>" +
+				"<decostops><decostop><id>2</id><dive_id>9</dive_id><depth>5</depth><time>3</time><lastupdated>2010-06-03 10:00:00</lastupdated></decostop></decostops>");
+
+			// The handheld's new diver, dive and stop hang together under desktop ids.
+			Assert.Equal("Ann", TestData.Scalar("SELECT FirstName FROM Divers_tab WHERE Id=2"));
+			Assert.Equal(2L, TestData.Scalar("SELECT DiverId FROM Dives_tab WHERE Location='Blue Hole'"));
+			Assert.Equal(5L, TestData.Scalar("SELECT DiveId FROM DecoStops_tab WHERE Time=3"));
+			// The desktop's new dive goes out under the next handheld id, with its diver's handheld id.
+			XmlNode sent = desktop.SelectSingleNode("/divelog/dives/new/dive");
+			Assert.Equal("21", sent["id"].InnerText);
+			Assert.Equal("3", sent["diver_id"].InnerText);
+			Assert.Equal("12", sent["dive_no"].InnerText);
+			Assert.Equal(1, desktop.SelectNodes("/divelog/dives/new/dive").Count);
+		}
+
+		[Fact]
+		public void BothSidesChangedTheLaterChangeWinsAndATieGoesToTheDesktop()
+		{
+			NewData();
+			TestData.Log("INSERT INTO SynchronizeDiver_tab VALUES (1, 1, '');INSERT INTO SynchronizeOperator_tab VALUES (1, 11, '');" +
+				"INSERT INTO SynchronizeOperator_tab VALUES (2, 12, '');INSERT INTO SynchronizeOperator_tab VALUES (3, 13, '');" +
+				"INSERT INTO Operators_tab VALUES (1, 1, 'Desk A', '2010-06-05 10:00:00');INSERT INTO Operators_tab VALUES (2, 1, 'Desk B', '2010-06-05 10:00:00');" +
+				"INSERT INTO Operators_tab VALUES (3, 1, 'Desk C', '2010-06-05 10:00:00');");
+
+			XmlDocument desktop = Exchange("<operators>" +
+				"<operator><id>11</id><diver_id>1</diver_id><name>PPC A</name><lastupdated>2010-06-05 10:00:01</lastupdated></operator>" +
+				"<operator><id>12</id><diver_id>1</diver_id><name>PPC B</name><lastupdated>2010-06-05 09:00:00</lastupdated></operator>" +
+				"<operator><id>13</id><diver_id>1</diver_id><name>PPC C</name><lastupdated>2010-06-05 10:00:00</lastupdated></operator></operators>");
+
+			Assert.Equal("PPC A", TestData.Scalar("SELECT Name FROM Operators_tab WHERE Id=1"));
+			Assert.Equal("Desk B", TestData.Scalar("SELECT Name FROM Operators_tab WHERE Id=2"));
+			Assert.Equal("Desk C", TestData.Scalar("SELECT Name FROM Operators_tab WHERE Id=3"));
+			XmlNodeList sent = desktop.SelectNodes("/divelog/operators/update/operator");
+			Assert.Equal(2, sent.Count);
+			Assert.Equal("12", sent[0]["id"].InnerText);
+			Assert.Equal("Desk B", sent[0]["name"].InnerText);
+			Assert.Equal("13", sent[1]["id"].InnerText);
+		}
+
+		[Fact]
+		public void DeletesAreCarriedOutBothWays()
+		{
+			NewData();
+			TestData.Log("INSERT INTO Dives_tab (Id, DiverId, DiveNo) VALUES (4, 1, 12);INSERT INTO SynchronizeDives_tab VALUES (4, 8, '');" +
+				"INSERT INTO DecoStops_tab VALUES (6, 1, 3, 3, '2000-01-01 00:00:00');INSERT INTO SynchronizeDecoStops_tab VALUES (6, 15, '');");
+			new DecoStops(1).DeleteDecoStop(6);
+
+			XmlDocument desktop = Exchange("<deletes><delete><type>Dive</type><id>8</id></delete><delete><type>Dive</type><id>99</id></delete></deletes>");
+
+			Assert.Equal(0L, TestData.Scalar("SELECT COUNT(*) FROM Dives_tab"));
+			Assert.Equal(0L, TestData.Scalar("SELECT COUNT(*) FROM SynchronizeDives_tab"));
+			XmlNode delete = desktop.SelectSingleNode("/divelog/deletes/delete");
+			Assert.Equal("DecoStop", delete["type"].InnerText);
+			Assert.Equal("15", delete["id"].InnerText);
+		}
+	}
+}
