@@ -71,7 +71,7 @@ namespace Selmerix.DiveAssistant
 	/// </summary>
 	public class SyncDiveSites : SyncTable
 	{
-		public SyncDiveSites() : base("DiveSites_tab", "LocationId", new string[] { "Site" }, "DiveSite", "divesites")
+		public SyncDiveSites() : base("DiveSites_tab", "LocationId", new string[] { "Name" }, "DiveSite", "divesites")
 		{
 		}
 
@@ -108,11 +108,11 @@ namespace Selmerix.DiveAssistant
 	}
 
 	/// <summary>
-	/// A diver's kit (DiveKits_tab).
+	/// A diver's kit (DiveKit_tab).
 	/// </summary>
 	public class SyncDiveKit : SyncTable
 	{
-		public SyncDiveKit() : base("DiveKits_tab", "DiverId", new string[] { "Brand", "Model", "Type" }, "DiveKit", "divekit")
+		public SyncDiveKit() : base("DiveKit_tab", "DiverId", new string[] { "Type", "Model", "Brand" }, "DiveKit", "divekit")
 		{
 		}
 
