@@ -15,6 +15,7 @@ namespace Selmerix.DiveAssistant
 		public static Divers DiverList;
 		public static Dives dives;
 		public static Registration registration;
+		public static Locations locations;
 
 		public formStatistics fStatistics;
 
@@ -68,9 +69,17 @@ namespace Selmerix.DiveAssistant
 			Dives.LoadMaxId();
 			DecoStops.LoadMaxId();
 
+			// the dive's tanks, photos and GPS points
+			Tanks.LoadMaxId();
+			Photos.LoadMaxId();
+			GPS.LoadMaxId();
+
 			// dive tables
 
 			// locations
+			locations = new Locations(DiverList.getCurrentDiver());
+			Locations.LoadMaxId();
+			DiveSites.LoadMaxId();
 		}
 
 		private void formMain_Load(object sender, EventArgs e)
