@@ -632,6 +632,7 @@ namespace Selmerix.DiveAssistant
 					// differ from the position in formMain.dives.
 					formMain.dives.DeleteDive(dive.ID);
 					LoadDives();
+					LoadStatistics();
 
 					// parent is only set by the constructor that takes formMain; the parameterless
 					// constructor leaves it null, so the main statistics are not refreshed.
@@ -718,6 +719,7 @@ namespace Selmerix.DiveAssistant
 						formMain.dives.Add(newdive);
 
 						LoadDives();
+						LoadStatistics();
 					}
 				}
 			}

@@ -132,7 +132,10 @@ namespace Selmerix.DiveAssistant
 			}
 
 			if (fLogs != null)
+			{
 				fLogs.LoadDives();
+				fLogs.LoadStatistics();
+			}
 			((formMain)MdiParent).loadStatistics();
 		}
 
