@@ -50,6 +50,7 @@ namespace Selmerix.DiveAssistant
 			this.menuItemWindow = new MenuItem("&Window");
 			this.menuItemWindow.MdiList = true;
 			this.menuItemFile.MenuItems.Add(this.menuItemExit);
+			this.menuItemLog.MenuItems.Add(new MenuItem("&Dive Log", new EventHandler(this.menuItemDiveLog_Click)));
 			this.menuItemLog.MenuItems.Add(new MenuItem("L&ocations", new EventHandler(this.menuItemLocations_Click)));
 			this.menuItemLog.MenuItems.Add(new MenuItem("Dive &Sites", new EventHandler(this.menuItemDiveSites_Click)));
 			this.menuItemLog.MenuItems.Add(new MenuItem("Dive &Tables", new EventHandler(this.menuItemDiveTables_Click)));
@@ -72,6 +73,16 @@ namespace Selmerix.DiveAssistant
 			dives = new Dives(DiverList.getCurrentDiver());
 			Dives.LoadMaxId();
 			DecoStops.LoadMaxId();
+
+			// buddies, operators and weightings the dive log entry adds to
+			Buddies.LoadMaxId();
+			Operators.LoadMaxId();
+			Weightings.LoadMaxId();
+
+			// the dive's tanks, photos and GPS points
+			Tanks.LoadMaxId();
+			Photos.LoadMaxId();
+			GPS.LoadMaxId();
 
 			// dive tables
 			Tables = new DiveTables();
@@ -97,6 +108,15 @@ namespace Selmerix.DiveAssistant
 		}
 
 		// Dive log window
+		private void menuItemDiveLog_Click(object sender, EventArgs e)
+		{
+			if (formDiveLogs.formUse())
+			{
+				formDiveLogs form = new formDiveLogs(this);
+				form.MdiParent = this;
+				form.Show();
+			}
+		}
 
 		// Locations and dive sites windows
 		private void menuItemLocations_Click(object sender, EventArgs e)

@@ -8,9 +8,9 @@ namespace Selmerix.DiveAssistant
     public partial class frmDiveLogEntry : Form
     {
         /// <summary>
-        /// This decides how listViewProfile orders its rows once InitializeListView attaches it.
+        /// This orders listViewProfile's rows by time, as numbers; InitializeListView attaches it.
         /// </summary>
-        private ListViewColumnIntSorter lvwColumnSorter;
+        private ListViewColumnIntSorter lvwColumnSorter = new ListViewColumnIntSorter();
         private NPlot.Windows.PlotSurface2D plotSurface;
         private TabControl tabControl;
         private TabPage tabMain;
@@ -330,6 +330,7 @@ namespace Selmerix.DiveAssistant
             _signature.Location = areaSignature.Location;
             _signature.Size = areaSignature.Size;
             groupBoxVerification.Controls.Add(_signature);
+            _signature.MouseUp += new MouseEventHandler(signature_MouseUp);
             // The panel only marks where the signature goes. Hiding it keeps it from showing
             // alongside the signature control that now sits in its place.
             areaSignature.Hide();
