@@ -6,7 +6,7 @@ namespace Selmerix.DiveAssistant
 {
 	/// <summary>
 	/// Edits one dive site: its name and its location, chosen from formMain.locations. OK saves
-	/// it and refreshes the open dive sites windows.
+	/// it and refreshes the open dive sites windows and the entry forms' dive site combos.
 	/// </summary>
 	public class FormDiveSite : System.Windows.Forms.Form
 	{
@@ -135,6 +135,8 @@ namespace Selmerix.DiveAssistant
 			{
 				if (child is FormDiveSites)
 					((FormDiveSites)child).LoadDiveSites();
+				else if (child is frmDiveLogEntry)
+					((frmDiveLogEntry)child).LoadDiveSites();
 			}
 			Close();
 		}

@@ -9,7 +9,8 @@ namespace Selmerix.DiveAssistant
 	/// <summary>
 	/// Shows one dive table as stored by an import: a row per RDRow_tab row, a column per
 	/// RDColumn_tab column, in file order, and in each cell the time of the RD_tab entry at that
-	/// row and column position.
+	/// row and column position, after its pressure group where that is not the column's heading
+	/// (as in the surface interval entries).
 	/// </summary>
 	public class formDiveTableLookup : System.Windows.Forms.Form
 	{
@@ -81,13 +82,18 @@ namespace Selmerix.DiveAssistant
 				}
 				reader.Close();
 
-				reader = Select(conn, "SELECT [row], [column], [time] FROM RD_tab WHERE tableId=?");
+				reader = Select(conn, "SELECT [row], [column], pressure_group, [time] FROM RD_tab WHERE tableId=?");
 				while (reader.Read())
 				{
 					int row = rowPos.IndexOf(Connection.getInt(reader, 0).ToString());
 					int column = columnPos.IndexOf(Connection.getInt(reader, 1).ToString());
 					if (row >= 0 && column >= 0)
-						listTable.Items[row].SubItems[column + 1].Text = Connection.getString(reader, 2);
+					{
+						string group = Connection.getString(reader, 2);
+						if (group == listTable.Columns[column + 1].Text)
+							group = "";
+						listTable.Items[row].SubItems[column + 1].Text = (group + " " + Connection.getString(reader, 3)).Trim();
+					}
 				}
 				reader.Close();
 			}

@@ -35,7 +35,7 @@ namespace Selmerix.DiveAssistant
 		/// Offers the dive sites of the location named in the location box, keeping the site the
 		/// box shows.
 		/// </summary>
-		private void LoadDiveSites()
+		public void LoadDiveSites()
 		{
 			string text = comboBoxDiveSites.Text;
 			comboBoxDiveSites.Items.Clear();
@@ -118,10 +118,16 @@ namespace Selmerix.DiveAssistant
 
 		private void buttonDiveSites_Click(object sender, EventArgs e)
 		{
+			FormDiveSites form = new FormDiveSites(formMain.locations.getNameLocation(comboBoxLocation.Text));
+			form.MdiParent = this.MdiParent;
+			form.Show();
 		}
 
 		private void buttonLocations_Click(object sender, EventArgs e)
 		{
+			formLocations form = new formLocations();
+			form.MdiParent = this.MdiParent;
+			form.Show();
 		}
 
 		private void comboBoxLocation_Leave(object sender, EventArgs e)

@@ -210,6 +210,28 @@ namespace DiveAssistant.Tests
 		}
 
 		[Fact]
+		public void ADiveWithAutoCalculationTakesItsPressureGroupFromTheImportedTable()
+		{
+			TestData.NewDataFolder();
+			TestData.Log("UPDATE Divers_tab SET DefaultTable='Navy', Unit='metric', AutoCalc=1");
+			Ui.Run(main =>
+			{
+				Import(Open(main), TabFile("Navy", "metric"));
+				Ui.Menu(main, "&Dive Log");
+				Ui.Click(Ui.Child<formDiveLogs>(main), "buttonNew");
+				frmDiveLogEntry entry = Ui.Child<frmDiveLogEntry>(main);
+				Ui.Find<TextBox>(entry, "textDepth").Text = "15";
+				TextBox minutes = Ui.Find<TextBox>(entry, "textBottomMinutes");
+				minutes.Text = "22";
+				typeof(Control).GetMethod("OnLeave", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(minutes, new object[] { EventArgs.Empty });
+
+				Assert.Equal("B", Ui.Find<ComboBox>(entry, "comboEndPG").Text);
+				Ui.Answer("No");
+				entry.Close();
+			});
+		}
+
+		[Fact]
 		public void ATableAlreadyListedIsNotImportedAgain()
 		{
 			TestData.NewDataFolder();

@@ -8,12 +8,35 @@ namespace DiveAssistant.Tests
 {
 	public class LocationTests
 	{
+		/// <summary>
+		/// Opens the entry form for a new dive from the dive log window.
+		/// </summary>
+		private static frmDiveLogEntry NewDive(formMain main)
+		{
+			Ui.Menu(main, "&Dive Log");
+			Ui.Click(Ui.Child<formDiveLogs>(main), "buttonNew");
+			return Ui.Child<frmDiveLogEntry>(main);
+		}
+
+		private static void Close(frmDiveLogEntry entry)
+		{
+			Ui.Answer("No");
+			entry.Close();
+		}
+
+		private static void TwoLocations()
+		{
+			TestData.Log("INSERT INTO Locations_tab (Id, DiverId, Location) VALUES (1, 1, 'Malta'), (2, 1, 'Red Sea');" +
+				"INSERT INTO DiveSites_tab (Id, LocationId, Name) VALUES (1, 1, 'Blue Hole'), (2, 2, 'Ras Mohammed');");
+		}
+
 		[Fact]
 		public void NewLocationShowsAtOnceInEveryOpenList()
 		{
 			TestData.NewDataFolder();
 			Ui.Run(main =>
 			{
+				frmDiveLogEntry entry = NewDive(main);
 				Ui.Menu(main, "L&ocations");
 				Ui.Menu(main, "Dive &Sites");
 				formLocations list = Ui.Child<formLocations>(main);
@@ -25,7 +48,9 @@ namespace DiveAssistant.Tests
 
 				Assert.Equal("Red Sea", Ui.Find<ListView>(list, "listLocations").Items[0].Text);
 				Assert.Equal("Red Sea", Ui.Find<ComboBox>(Ui.Child<FormDiveSites>(main), "comboBoxLocation").Text);
+				Assert.Equal(new[] { "Red Sea" }, Ui.Find<ComboBox>(entry, "comboBoxLocation").Items.Cast<object>());
 				Assert.Equal("1|Red Sea|Egypt", TestData.Scalar("SELECT DiverId || '|' || Location || '|' || Country FROM Locations_tab"));
+				Close(entry);
 			});
 		}
 
@@ -33,8 +58,7 @@ namespace DiveAssistant.Tests
 		public void DiveSitesOfTheChosenLocationAreListedAndAdded()
 		{
 			TestData.NewDataFolder();
-			TestData.Log("INSERT INTO Locations_tab (Id, DiverId, Location) VALUES (1, 1, 'Malta'), (2, 1, 'Red Sea');" +
-				"INSERT INTO DiveSites_tab (Id, LocationId, Name) VALUES (1, 1, 'Blue Hole'), (2, 2, 'Ras Mohammed');");
+			TwoLocations();
 			Ui.Run(main =>
 			{
 				Ui.Menu(main, "Dive &Sites");
@@ -51,6 +75,33 @@ namespace DiveAssistant.Tests
 
 				Assert.Equal(new[] { "Ras Mohammed", "Thistlegorm" }, list.Items.Cast<DiveSite>().Select(s => s.Name));
 				Assert.Equal(2L, TestData.Scalar("SELECT LocationId FROM DiveSites_tab WHERE Name='Thistlegorm'"));
+			});
+		}
+
+		[Fact]
+		public void EntryFormButtonsOpenTheWindowsAndItsSiteComboFollows()
+		{
+			TestData.NewDataFolder();
+			TwoLocations();
+			Ui.Run(main =>
+			{
+				frmDiveLogEntry entry = NewDive(main);
+				Ui.Find<ComboBox>(entry, "comboBoxLocation").SelectedIndex = 1;
+				ComboBox entrySites = Ui.Find<ComboBox>(entry, "comboBoxDiveSites");
+				Assert.Equal(new[] { "Ras Mohammed" }, entrySites.Items.Cast<object>());
+
+				Ui.Click(entry, "buttonDiveSites");
+				FormDiveSites sites = Ui.Child<FormDiveSites>(main);
+				Assert.Equal("Red Sea", Ui.Find<ComboBox>(sites, "comboBoxLocation").Text);
+				Ui.Click(sites, "buttonNew");
+				FormDiveSite site = Ui.Child<FormDiveSite>(main);
+				Ui.Find<TextBox>(site, "textName").Text = "Abu Nuhas";
+				Ui.Click(site, "buttonOK");
+				Assert.Equal(new[] { "Abu Nuhas", "Ras Mohammed" }, entrySites.Items.Cast<object>());
+
+				Ui.Click(entry, "buttonLocations");
+				Assert.Equal(2, Ui.Find<ListView>(Ui.Child<formLocations>(main), "listLocations").Items.Count);
+				Close(entry);
 			});
 		}
 
