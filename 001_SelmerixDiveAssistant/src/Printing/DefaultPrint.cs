@@ -52,7 +52,7 @@ namespace Selmerix.DiveAssistant.Printing
             // size as points unconverted, so text lands 100/72 times too far and too large. With
             // the page unit in points and 1/100 inch scaled in the transform, both agree. A preview
             // page is a bitmap, where text already lands right.
-            if (!printDocument.PrintController.IsPreview)
+            if (!printDocument.PrintController.IsPreview && Type.GetType("Mono.Runtime") != null)
             {
                 graphic.PageUnit = GraphicsUnit.Point;
                 graphic.ScaleTransform(0.72f, 0.72f);
