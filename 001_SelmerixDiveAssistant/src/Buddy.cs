@@ -14,7 +14,7 @@ namespace Selmerix.DiveAssistant
 		private int m_DiverId;
 		private string m_FirstName = "";
 		private string m_LastName = "";
-		private string m_Type = "";
+		private string m_Type;
 		private string m_Organisation = "";
 		private string m_Qualification = "";
 		private string m_MembershipNumber = "";
