@@ -46,11 +46,12 @@ namespace Selmerix.DiveAssistant
 		}
 
 		/// <summary>
-		/// Removes the point from the list and the table.
+		/// Removes the point from the list and the table; a point paired with the handheld is
+		/// queued for deletion there as "GPS", the type SyncGPS reads.
 		/// </summary>
 		public void DeleteCoordinate(GPSCoordinate coordinate)
 		{
-			DeleteObject(coordinate, null, null);
+			DeleteObject(coordinate, "SynchronizeGPS_tab", "GPS");
 		}
 	}
 }

@@ -122,8 +122,6 @@ namespace Selmerix.DiveAssistant
 				OleDbCommand cmd = new OleDbCommand("DELETE FROM " + TableName + " WHERE " + IdColumnName + "=?", conn);
 				cmd.Parameters.AddWithValue("@id", anObject.ID);
 				cmd.ExecuteNonQuery();
-				if (syncTable == null)
-					return;
 				cmd = new OleDbCommand("SELECT PocketPC FROM " + syncTable + " WHERE Desktop=?", conn);
 				cmd.Parameters.AddWithValue("@id", anObject.ID);
 				OleDbDataReader reader = cmd.ExecuteReader();

@@ -290,11 +290,16 @@ namespace Selmerix.DiveAssistant
 		}
 
 		/// <summary>
-		/// Sorts the profile list and draws its points, depth against time.
+		/// Sorts the profile list with lvwColumnSorter and draws its points, depth against time.
 		/// </summary>
 		private void ReloadProfileChart()
 		{
-			listViewProfile.Sort();
+			// Sorted here, as ListView.Sort does nothing before the list's window exists.
+			ListViewItem[] items = new ListViewItem[listViewProfile.Items.Count];
+			listViewProfile.Items.CopyTo(items, 0);
+			Array.Sort(items, lvwColumnSorter);
+			listViewProfile.Items.Clear();
+			listViewProfile.Items.AddRange(items);
 			int[] times = new int[listViewProfile.Items.Count];
 			float[] depths = new float[listViewProfile.Items.Count];
 			for (int x = 0; x < listViewProfile.Items.Count; x++)
