@@ -480,6 +480,9 @@ namespace Selmerix.DiveAssistant
 							// the per-table maximums are reloaded before any new record is
 							// created.
 							ReloadMaxIds();
+							// The divers, dives and locations held in memory are read again, so
+							// the windows refreshed on Close show what came from the Pocket PC.
+							formMain.LoadData();
 							rkDA.SetValue("Desktop Status","0");
 							rkDDA = rkD.OpenSubKey("SOFTWARE\\Selmerix\\Dive Assistant", true);
 							rkDDA.SetValue("LastSynchronized", Connection.DateString( DateTime.Now ) );
