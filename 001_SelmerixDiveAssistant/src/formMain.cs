@@ -15,6 +15,8 @@ namespace Selmerix.DiveAssistant
 		public static Divers DiverList;
 		public static Dives dives;
 		public static Registration registration;
+		public static Locations locations;
+		public static DiveTables Tables;
 
 		public formStatistics fStatistics;
 
@@ -48,6 +50,8 @@ namespace Selmerix.DiveAssistant
 			this.menuItemWindow = new MenuItem("&Window");
 			this.menuItemWindow.MdiList = true;
 			this.menuItemFile.MenuItems.Add(this.menuItemExit);
+			this.menuItemLog.MenuItems.Add(new MenuItem("&Dive Log", new EventHandler(this.menuItemDiveLog_Click)));
+			this.menuItemLog.MenuItems.Add(new MenuItem("Dive &Tables", new EventHandler(this.menuItemDiveTables_Click)));
 			this.mainMenu.MenuItems.AddRange(new MenuItem[] { this.menuItemFile, this.menuItemLog, this.menuItemWindow });
 
 			this.ClientSize = new Size(800, 560);
@@ -68,9 +72,24 @@ namespace Selmerix.DiveAssistant
 			Dives.LoadMaxId();
 			DecoStops.LoadMaxId();
 
+			// buddies, operators and weightings the dive log entry adds to
+			Buddies.LoadMaxId();
+			Operators.LoadMaxId();
+			Weightings.LoadMaxId();
+
+			// the dive's tanks, photos and GPS points
+			Tanks.LoadMaxId();
+			Photos.LoadMaxId();
+			GPS.LoadMaxId();
+
 			// dive tables
+			Tables = new DiveTables();
+			DiveTables.LoadMaxId();
 
 			// locations
+			locations = new Locations(DiverList.getCurrentDiver());
+			Locations.LoadMaxId();
+			DiveSites.LoadMaxId();
 		}
 
 		private void formMain_Load(object sender, EventArgs e)
@@ -87,10 +106,28 @@ namespace Selmerix.DiveAssistant
 		}
 
 		// Dive log window
+		private void menuItemDiveLog_Click(object sender, EventArgs e)
+		{
+			if (formDiveLogs.formUse())
+			{
+				formDiveLogs form = new formDiveLogs(this);
+				form.MdiParent = this;
+				form.Show();
+			}
+		}
 
 		// Locations and dive sites windows
 
 		// Dive tables window
+		private void menuItemDiveTables_Click(object sender, EventArgs e)
+		{
+			if (formDiveTables.formUse())
+			{
+				formDiveTables form = new formDiveTables();
+				form.MdiParent = this;
+				form.Show();
+			}
+		}
 
 		// Handheld exchange
 
