@@ -51,6 +51,8 @@ namespace Selmerix.DiveAssistant
 			this.menuItemWindow.MdiList = true;
 			this.menuItemFile.MenuItems.Add(this.menuItemExit);
 			this.menuItemLog.MenuItems.Add(new MenuItem("&Dive Log", new EventHandler(this.menuItemDiveLog_Click)));
+			this.menuItemLog.MenuItems.Add(new MenuItem("L&ocations", new EventHandler(this.menuItemLocations_Click)));
+			this.menuItemLog.MenuItems.Add(new MenuItem("Dive &Sites", new EventHandler(this.menuItemDiveSites_Click)));
 			this.menuItemLog.MenuItems.Add(new MenuItem("Dive &Tables", new EventHandler(this.menuItemDiveTables_Click)));
 			this.mainMenu.MenuItems.AddRange(new MenuItem[] { this.menuItemFile, this.menuItemLog, this.menuItemWindow });
 
@@ -117,6 +119,19 @@ namespace Selmerix.DiveAssistant
 		}
 
 		// Locations and dive sites windows
+		private void menuItemLocations_Click(object sender, EventArgs e)
+		{
+			formLocations form = new formLocations();
+			form.MdiParent = this;
+			form.Show();
+		}
+
+		private void menuItemDiveSites_Click(object sender, EventArgs e)
+		{
+			FormDiveSites form = new FormDiveSites(null);
+			form.MdiParent = this;
+			form.Show();
+		}
 
 		// Dive tables window
 		private void menuItemDiveTables_Click(object sender, EventArgs e)
