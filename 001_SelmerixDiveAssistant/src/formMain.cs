@@ -54,6 +54,7 @@ namespace Selmerix.DiveAssistant
 			this.menuItemLog.MenuItems.Add(new MenuItem("L&ocations", new EventHandler(this.menuItemLocations_Click)));
 			this.menuItemLog.MenuItems.Add(new MenuItem("Dive &Sites", new EventHandler(this.menuItemDiveSites_Click)));
 			this.menuItemLog.MenuItems.Add(new MenuItem("Dive &Tables", new EventHandler(this.menuItemDiveTables_Click)));
+			this.menuItemFile.MenuItems.Add(0, new MenuItem("&Synchronize Pocket PC...", new EventHandler(this.menuItemSync_Click)));
 			this.mainMenu.MenuItems.AddRange(new MenuItem[] { this.menuItemFile, this.menuItemLog, this.menuItemWindow });
 
 			this.ClientSize = new Size(800, 560);
@@ -83,6 +84,11 @@ namespace Selmerix.DiveAssistant
 			Tanks.LoadMaxId();
 			Photos.LoadMaxId();
 			GPS.LoadMaxId();
+
+			// buddies, operators and weightings
+			Buddies.LoadMaxId();
+			Operators.LoadMaxId();
+			Weightings.LoadMaxId();
 
 			// dive tables
 			Tables = new DiveTables();
@@ -145,6 +151,14 @@ namespace Selmerix.DiveAssistant
 		}
 
 		// Handheld exchange
+		private OpenNETCF.Desktop.Communication.RAPI rapi = new OpenNETCF.Desktop.Communication.RAPI();
+
+		private void menuItemSync_Click(object sender, EventArgs e)
+		{
+			formSync fSync = new formSync(rapi, this);
+			fSync.MdiParent = this;
+			fSync.Show();
+		}
 
 		private void menuItemExit_Click(object sender, EventArgs e)
 		{

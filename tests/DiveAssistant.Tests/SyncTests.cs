@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Windows.Forms;
 using System.Xml;
 using Microsoft.Win32;
 using Selmerix.DiveAssistant;
@@ -80,6 +83,111 @@ namespace DiveAssistant.Tests
 			for (int i = 0; i < column.Length; i++)
 				name += (i > 0 && char.IsUpper(column[i]) && char.IsLower(column[i - 1]) ? "_" : "") + char.ToLower(column[i]);
 			return name;
+		}
+
+		/// <summary>
+		/// A handheld folder with the given status and export, named by the stand-in's variable.
+		/// </summary>
+		private static string Handheld(string status, string records)
+		{
+			string dir = Path.Combine(formMain.DataDirectory, "handheld");
+			Directory.CreateDirectory(Path.Combine(dir, "sync"));
+			File.WriteAllText(Path.Combine(dir, "sync", "pocketpc.xml"), PocketPCXml(records));
+			File.WriteAllText(Path.Combine(dir, "registry.txt"), "[SOFTWARE\\Selmerix\\Dive Assistant]\nApp Path=\\\nPocketPC Status=" + status + "\n");
+			Environment.SetEnvironmentVariable("DIVEASSISTANT_HANDHELD", dir);
+			return dir;
+		}
+
+		private static void SetStatus(string dir, string status)
+		{
+			string file = Path.Combine(dir, "registry.txt");
+			File.WriteAllText(file, Regex.Replace(File.ReadAllText(file), "PocketPC Status=.*", "PocketPC Status=" + status));
+		}
+
+		private static string DeviceRegistry(string dir)
+		{
+			return File.ReadAllText(Path.Combine(dir, "registry.txt"));
+		}
+
+		/// <summary>
+		/// Lets the dialog's timer tick for a little over two seconds.
+		/// </summary>
+		private static void Wait()
+		{
+			for (int i = 0; i < 25; i++)
+			{
+				Application.DoEvents();
+				Thread.Sleep(100);
+			}
+		}
+
+		private static Control Find(Form form, string name)
+		{
+			return form.Controls.Find(name, true)[0];
+		}
+
+		[Fact]
+		public void TheDialogExchangesWithTheHandheldAndShowsTheSummary()
+		{
+			NewData();
+			TestData.Log("INSERT INTO Dives_tab (Id, DiverId, DiveNo, LastUpdated) VALUES (1, 1, 5, '2010-06-02 08:00:00');" +
+				"INSERT INTO Delete_tab VALUES ('DecoStop', 4);INSERT INTO SynchronizeDiver_tab VALUES (1, 1, '');");
+			string dir = Handheld("2", "<dives>" + Dive(3, 1, 6, "2010-06-03 10:00:00") + "</dives>");
+			formMain.LoadData();
+
+			using (formSync form = new formSync(new OpenNETCF.Desktop.Communication.RAPI(), null))
+			{
+				form.Show();
+				Assert.Contains("Desktop Status=4", DeviceRegistry(dir));
+				XmlDocument sent = new XmlDocument();
+				sent.Load(Path.Combine(dir, "sync", "desktop.xml"));
+				Assert.Equal("5", sent.SelectSingleNode("/divelog/dives/new/dive/dive_no").InnerText);
+				Assert.Equal("4", sent.SelectSingleNode("/divelog/deletes/delete/id").InnerText);
+				Assert.Equal("Blue Hole", TestData.Scalar("SELECT Location FROM Dives_tab WHERE Id=2"));
+
+				SetStatus(dir, "0");
+				Wait();
+				Assert.Equal("Synchronization complete", Find(form, "labelSyncDescription").Text);
+				Assert.Contains("Desktop Status=0", DeviceRegistry(dir));
+				Assert.Equal(0L, TestData.Scalar("SELECT COUNT(*) FROM Delete_tab"));
+				Assert.Equal(2, formMain.dives.Count);
+				((Button)Find(form, "buttonSummary")).PerformClick();
+				ListView summary = (ListView)Find(form, "listViewSummary");
+				Assert.Equal("Dive", summary.Items[1].Text);
+				Assert.Equal("1/1", summary.Items[1].SubItems[1].Text);
+				Assert.Equal(3, ((ListView)Find(form, "listViewDetails")).Items.Count);
+			}
+		}
+
+		[Fact]
+		public void TheDialogFollowsTheHandheldsStatus()
+		{
+			NewData();
+			string dir = Handheld("0", "");
+			using (formSync form = new formSync(new OpenNETCF.Desktop.Communication.RAPI(), null))
+			{
+				// Idle is not taken for done before the desktop has sent its file.
+				form.Show();
+				Wait();
+				Assert.False(Find(form, "buttonSummary").Visible);
+				SetStatus(dir, "1");
+				Wait();
+				Assert.Equal("Pocket PC is processing data", Find(form, "labelSyncDescription").Text);
+				Assert.False(File.Exists(Path.Combine(dir, "sync", "desktop.xml")));
+				SetStatus(dir, "-1");
+				Wait();
+				Assert.Equal("Synchronization failed on the Pocket PC", Find(form, "labelSyncDescription").Text);
+				Assert.Equal("Close", Find(form, "buttonSyncCancel").Text);
+				Assert.Contains("Desktop Status=0", DeviceRegistry(dir));
+			}
+
+			Directory.Delete(dir, true);
+			using (formSync form = new formSync(new OpenNETCF.Desktop.Communication.RAPI(), null))
+			{
+				form.Show();
+				Assert.Equal("Pocket PC not present. Click Close to exit.", Find(form, "labelSyncDescription").Text);
+				Assert.Equal("Close", Find(form, "buttonSyncCancel").Text);
+			}
 		}
 
 		[Fact]
