@@ -276,6 +276,9 @@ namespace Selmerix.DiveAssistant
 		/// </summary>
 		private void LoadProfileChart()
 		{
+			// Mono widens the anchored chart twice when it scales the form to its font, so it is
+			// fitted to the page again here, after that scaling.
+			plotSurface.Size = tabPageProfile.ClientSize - new Size(plotSurface.Left + 8, plotSurface.Top + 8);
 			plotSurface.Clear();
 			plotSurface.Add(lp);
 			plotSurface.XAxis1.Label = "Time (seconds)";
