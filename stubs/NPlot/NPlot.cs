@@ -38,7 +38,6 @@ namespace NPlot
 	{
 		private object ordinateData;
 		private object abscissaData;
-		private Color color = Color.Blue;
 
 		public object OrdinateData
 		{
@@ -50,12 +49,6 @@ namespace NPlot
 		{
 			get { return abscissaData; }
 			set { abscissaData = value; }
-		}
-
-		public Color Color
-		{
-			get { return color; }
-			set { color = value; }
 		}
 
 		internal int Count
@@ -248,8 +241,7 @@ namespace NPlot.Windows
 				PointF[] points = new PointF[plot.Count];
 				for (int i = 0; i < plot.Count; i++)
 					points[i] = new PointF(ToPixelX(plot.X(i)), ToPixelY(plot.Y(i)));
-				using (Pen pen = new Pen(plot.Color))
-					g.DrawLines(pen, points);
+				g.DrawLines(Pens.Blue, points);
 			}
 		}
 
