@@ -66,6 +66,8 @@ namespace Selmerix.DiveAssistant
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
 			base.OnMouseDown(e);
+			if (e.Button != MouseButtons.Left)
+				return;
 			stroke = new ArrayList();
 			stroke.Add(new Point(e.X, e.Y));
 			strokes.Add(stroke);
