@@ -51,7 +51,10 @@ namespace Selmerix.DiveAssistant
 			this.menuItemWindow.MdiList = true;
 			this.menuItemFile.MenuItems.Add(this.menuItemExit);
 			this.menuItemLog.MenuItems.Add(new MenuItem("&Dive Log", new EventHandler(this.menuItemDiveLog_Click)));
+			this.menuItemLog.MenuItems.Add(new MenuItem("L&ocations", new EventHandler(this.menuItemLocations_Click)));
+			this.menuItemLog.MenuItems.Add(new MenuItem("Dive &Sites", new EventHandler(this.menuItemDiveSites_Click)));
 			this.menuItemLog.MenuItems.Add(new MenuItem("Dive &Tables", new EventHandler(this.menuItemDiveTables_Click)));
+			this.menuItemFile.MenuItems.Add(0, new MenuItem("&Synchronize Pocket PC...", new EventHandler(this.menuItemSync_Click)));
 			this.mainMenu.MenuItems.AddRange(new MenuItem[] { this.menuItemFile, this.menuItemLog, this.menuItemWindow });
 
 			this.ClientSize = new Size(800, 560);
@@ -81,6 +84,11 @@ namespace Selmerix.DiveAssistant
 			Tanks.LoadMaxId();
 			Photos.LoadMaxId();
 			GPS.LoadMaxId();
+
+			// buddies, operators and weightings
+			Buddies.LoadMaxId();
+			Operators.LoadMaxId();
+			Weightings.LoadMaxId();
 
 			// dive tables
 			Tables = new DiveTables();
@@ -117,6 +125,19 @@ namespace Selmerix.DiveAssistant
 		}
 
 		// Locations and dive sites windows
+		private void menuItemLocations_Click(object sender, EventArgs e)
+		{
+			formLocations form = new formLocations();
+			form.MdiParent = this;
+			form.Show();
+		}
+
+		private void menuItemDiveSites_Click(object sender, EventArgs e)
+		{
+			FormDiveSites form = new FormDiveSites(null);
+			form.MdiParent = this;
+			form.Show();
+		}
 
 		// Dive tables window
 		private void menuItemDiveTables_Click(object sender, EventArgs e)
@@ -130,6 +151,14 @@ namespace Selmerix.DiveAssistant
 		}
 
 		// Handheld exchange
+		private OpenNETCF.Desktop.Communication.RAPI rapi = new OpenNETCF.Desktop.Communication.RAPI();
+
+		private void menuItemSync_Click(object sender, EventArgs e)
+		{
+			formSync fSync = new formSync(rapi, this);
+			fSync.MdiParent = this;
+			fSync.Show();
+		}
 
 		private void menuItemExit_Click(object sender, EventArgs e)
 		{
