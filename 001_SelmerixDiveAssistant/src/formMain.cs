@@ -75,11 +75,6 @@ namespace Selmerix.DiveAssistant
 			Dives.LoadMaxId();
 			DecoStops.LoadMaxId();
 
-			// buddies, operators and weightings the dive log entry adds to
-			Buddies.LoadMaxId();
-			Operators.LoadMaxId();
-			Weightings.LoadMaxId();
-
 			// the dive's tanks, photos and GPS points
 			Tanks.LoadMaxId();
 			Photos.LoadMaxId();
