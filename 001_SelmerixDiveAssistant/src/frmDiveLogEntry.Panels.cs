@@ -276,6 +276,9 @@ namespace Selmerix.DiveAssistant
 		/// </summary>
 		private void LoadProfileChart()
 		{
+			// Mono widens the anchored chart twice when it scales the form to its font, so it is
+			// fitted to the page again here, after that scaling.
+			plotSurface.Size = tabPageProfile.ClientSize - new Size(plotSurface.Left + 8, plotSurface.Top + 8);
 			plotSurface.Clear();
 			plotSurface.Add(lp);
 			plotSurface.XAxis1.Label = "Time (seconds)";
@@ -290,11 +293,16 @@ namespace Selmerix.DiveAssistant
 		}
 
 		/// <summary>
-		/// Sorts the profile list and draws its points, depth against time.
+		/// Sorts the profile list with lvwColumnSorter and draws its points, depth against time.
 		/// </summary>
 		private void ReloadProfileChart()
 		{
-			listViewProfile.Sort();
+			// Sorted here, as ListView.Sort does nothing before the list's window exists.
+			ListViewItem[] items = new ListViewItem[listViewProfile.Items.Count];
+			listViewProfile.Items.CopyTo(items, 0);
+			Array.Sort(items, lvwColumnSorter);
+			listViewProfile.Items.Clear();
+			listViewProfile.Items.AddRange(items);
 			int[] times = new int[listViewProfile.Items.Count];
 			float[] depths = new float[listViewProfile.Items.Count];
 			for (int x = 0; x < listViewProfile.Items.Count; x++)
