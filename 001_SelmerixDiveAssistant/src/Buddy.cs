@@ -116,7 +116,7 @@ namespace Selmerix.DiveAssistant
 
 		public static void LoadMaxId()
 		{
-			maxId = SyncTable.MaxId("BuddyList_tab");
+			LoadableObjectList.ReadMaxId(Connection.logConnection, "BuddyList_tab", "Id", ref maxId);
 		}
 
 		protected override LoadableObject CreateNewObject(int anId)

@@ -19,7 +19,7 @@ namespace Selmerix.DiveAssistant
 
 		public static void LoadMaxId()
 		{
-			ReadMaxId("DiveKit_tab", "Id", ref maxId);
+			ReadMaxId(Connection.logConnection, "DiveKit_tab", "Id", ref maxId);
 		}
 
 		protected override LoadableObject CreateNewObject(int anId)

@@ -69,24 +69,7 @@ namespace Selmerix.DiveAssistant
 
 		public static void LoadMaxId()
 		{
-			OleDbConnection conn = new OleDbConnection(Connection.logConnection);
-			try
-			{
-				conn.Open();
-				OleDbCommand cmd = new OleDbCommand("SELECT Max(Id) FROM DiveSites_tab", conn);
-				OleDbDataReader reader = cmd.ExecuteReader();
-				reader.Read();
-				maxId = Connection.getInt(reader, 0);
-				reader.Close();
-			}
-			catch (Exception e)
-			{
-				Log.LogEntry(e.Message, "DiveSites", "LoadMaxId");
-			}
-			finally
-			{
-				conn.Close();
-			}
+			ReadMaxId(Connection.logConnection, "DiveSites_tab", "Id", ref maxId);
 		}
 
 		protected override LoadableObject CreateNewObject(int anId)

@@ -104,24 +104,7 @@ namespace Selmerix.DiveAssistant
 
 		public static void LoadMaxId()
 		{
-			OleDbConnection conn = new OleDbConnection(Connection.tableConnection);
-			try
-			{
-				conn.Open();
-				OleDbCommand cmd = new OleDbCommand("SELECT Max(tableId) FROM DiveTables_tab", conn);
-				OleDbDataReader reader = cmd.ExecuteReader();
-				reader.Read();
-				maxId = Connection.getInt(reader, 0);
-				reader.Close();
-			}
-			catch (Exception e)
-			{
-				Log.LogEntry(e.Message, "DiveTables", "LoadMaxId");
-			}
-			finally
-			{
-				conn.Close();
-			}
+			ReadMaxId(Connection.tableConnection, "DiveTables_tab", "tableId", ref maxId);
 		}
 
 		protected override LoadableObject CreateNewObject(int anId)

@@ -34,24 +34,7 @@ namespace Selmerix.DiveAssistant
 
 		public static void LoadMaxId()
 		{
-			OleDbConnection conn = new OleDbConnection(Connection.logConnection);
-			try
-			{
-				conn.Open();
-				OleDbCommand cmd = new OleDbCommand("SELECT Max(Id) FROM Dives_tab", conn);
-				OleDbDataReader reader = cmd.ExecuteReader();
-				reader.Read();
-				maxId = Connection.getInt(reader, 0);
-				reader.Close();
-			}
-			catch (Exception e)
-			{
-				Log.LogEntry(e.Message, "Dives", "LoadMaxId");
-			}
-			finally
-			{
-				conn.Close();
-			}
+			ReadMaxId(Connection.logConnection, "Dives_tab", "Id", ref maxId);
 		}
 
 		protected override LoadableObject CreateNewObject(int anId)

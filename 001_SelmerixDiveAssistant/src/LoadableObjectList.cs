@@ -149,12 +149,12 @@ namespace Selmerix.DiveAssistant
 		}
 
 		/// <summary>
-		/// Sets maxId to the largest id of table, or 0 when the table is empty; on error maxId is
-		/// left unchanged.
+		/// Sets maxId to the largest id of table in the connection's database, or 0 when the table
+		/// is empty; on error maxId is left unchanged. The LoadMaxId of the collections.
 		/// </summary>
-		protected static void ReadMaxId(string table, string idColumn, ref int maxId)
+		internal static void ReadMaxId(string connection, string table, string idColumn, ref int maxId)
 		{
-			OleDbConnection conn = new OleDbConnection(Connection.logConnection);
+			OleDbConnection conn = new OleDbConnection(connection);
 			try
 			{
 				conn.Open();

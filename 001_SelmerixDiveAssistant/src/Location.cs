@@ -78,24 +78,7 @@ namespace Selmerix.DiveAssistant
 
 		public static void LoadMaxId()
 		{
-			OleDbConnection conn = new OleDbConnection(Connection.logConnection);
-			try
-			{
-				conn.Open();
-				OleDbCommand cmd = new OleDbCommand("SELECT Max(Id) FROM Locations_tab", conn);
-				OleDbDataReader reader = cmd.ExecuteReader();
-				reader.Read();
-				maxId = Connection.getInt(reader, 0);
-				reader.Close();
-			}
-			catch (Exception e)
-			{
-				Log.LogEntry(e.Message, "Locations", "LoadMaxId");
-			}
-			finally
-			{
-				conn.Close();
-			}
+			ReadMaxId(Connection.logConnection, "Locations_tab", "Id", ref maxId);
 		}
 
 		protected override LoadableObject CreateNewObject(int anId)

@@ -65,7 +65,7 @@ namespace Selmerix.DiveAssistant
 
 		public static void LoadMaxId()
 		{
-			maxId = SyncTable.MaxId("Operators_tab");
+			LoadableObjectList.ReadMaxId(Connection.logConnection, "Operators_tab", "Id", ref maxId);
 		}
 
 		protected override LoadableObject CreateNewObject(int anId)

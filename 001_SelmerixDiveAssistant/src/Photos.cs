@@ -28,7 +28,7 @@ namespace Selmerix.DiveAssistant
 
 		public static void LoadMaxId()
 		{
-			ReadMaxId("Photos_tab", "Id", ref maxId);
+			ReadMaxId(Connection.logConnection, "Photos_tab", "Id", ref maxId);
 		}
 
 		protected override LoadableObject CreateNewObject(int anId)

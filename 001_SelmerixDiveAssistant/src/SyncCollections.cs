@@ -10,7 +10,7 @@ namespace Selmerix.DiveAssistant
 
 		public static void LoadMaxId()
 		{
-			maxId = SyncTable.MaxId("DiverQualifications_tab");
+			LoadableObjectList.ReadMaxId(Connection.logConnection, "DiverQualifications_tab", "Id", ref maxId);
 		}
 	}
 
@@ -24,7 +24,7 @@ namespace Selmerix.DiveAssistant
 
 		public static void LoadMaxId()
 		{
-			maxId = SyncTable.MaxId("KitServiceHistory_tab");
+			LoadableObjectList.ReadMaxId(Connection.logConnection, "KitServiceHistory_tab", "Id", ref maxId);
 		}
 	}
 }

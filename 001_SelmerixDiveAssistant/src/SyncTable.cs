@@ -398,33 +398,5 @@ namespace Selmerix.DiveAssistant
 			}
 			return Run(sql, all);
 		}
-
-		/// <summary>
-		/// The highest Id of a table of the log database, 0 when it is empty: the LoadMaxId of the
-		/// collections.
-		/// </summary>
-		public static int MaxId(string table)
-		{
-			int max = 0;
-			OleDbConnection conn = new OleDbConnection(Connection.logConnection);
-			try
-			{
-				conn.Open();
-				OleDbCommand cmd = new OleDbCommand("SELECT Max(Id) FROM " + table, conn);
-				OleDbDataReader reader = cmd.ExecuteReader();
-				reader.Read();
-				max = Connection.getInt(reader, 0);
-				reader.Close();
-			}
-			catch (Exception e)
-			{
-				Log.LogEntry(e.Message, table, "LoadMaxId");
-			}
-			finally
-			{
-				conn.Close();
-			}
-			return max;
-		}
 	}
 }

@@ -29,7 +29,7 @@ namespace Selmerix.DiveAssistant
 
 		public static void LoadMaxId()
 		{
-			ReadMaxId("GasMixes_tab", "Cylinder", ref maxId);
+			ReadMaxId(Connection.logConnection, "GasMixes_tab", "Cylinder", ref maxId);
 		}
 
 		protected override LoadableObject CreateNewObject(int anId)

@@ -67,7 +67,7 @@ namespace Selmerix.DiveAssistant
 
 		public static void LoadMaxId()
 		{
-			maxId = SyncTable.MaxId("Weightings_tab");
+			LoadableObjectList.ReadMaxId(Connection.logConnection, "Weightings_tab", "Id", ref maxId);
 		}
 
 		protected override LoadableObject CreateNewObject(int anId)
