@@ -15,6 +15,8 @@ namespace Selmerix.DiveAssistant
 		public static Divers DiverList;
 		public static Dives dives;
 		public static Registration registration;
+		public static Locations locations;
+		public static DiveTables Tables;
 
 		public formStatistics fStatistics;
 
@@ -48,6 +50,11 @@ namespace Selmerix.DiveAssistant
 			this.menuItemWindow = new MenuItem("&Window");
 			this.menuItemWindow.MdiList = true;
 			this.menuItemFile.MenuItems.Add(this.menuItemExit);
+			this.menuItemLog.MenuItems.Add(new MenuItem("&Dive Log", new EventHandler(this.menuItemDiveLog_Click)));
+			this.menuItemLog.MenuItems.Add(new MenuItem("L&ocations", new EventHandler(this.menuItemLocations_Click)));
+			this.menuItemLog.MenuItems.Add(new MenuItem("Dive &Sites", new EventHandler(this.menuItemDiveSites_Click)));
+			this.menuItemLog.MenuItems.Add(new MenuItem("Dive &Tables", new EventHandler(this.menuItemDiveTables_Click)));
+			this.menuItemFile.MenuItems.Add(0, new MenuItem("&Synchronize Pocket PC...", new EventHandler(this.menuItemSync_Click)));
 			this.mainMenu.MenuItems.AddRange(new MenuItem[] { this.menuItemFile, this.menuItemLog, this.menuItemWindow });
 
 			this.ClientSize = new Size(800, 560);
@@ -68,9 +75,24 @@ namespace Selmerix.DiveAssistant
 			Dives.LoadMaxId();
 			DecoStops.LoadMaxId();
 
+			// the dive's tanks, photos and GPS points
+			Tanks.LoadMaxId();
+			Photos.LoadMaxId();
+			GPS.LoadMaxId();
+
+			// buddies, operators and weightings
+			Buddies.LoadMaxId();
+			Operators.LoadMaxId();
+			Weightings.LoadMaxId();
+
 			// dive tables
+			Tables = new DiveTables();
+			DiveTables.LoadMaxId();
 
 			// locations
+			locations = new Locations(DiverList.getCurrentDiver());
+			Locations.LoadMaxId();
+			DiveSites.LoadMaxId();
 		}
 
 		private void formMain_Load(object sender, EventArgs e)
@@ -87,12 +109,51 @@ namespace Selmerix.DiveAssistant
 		}
 
 		// Dive log window
+		private void menuItemDiveLog_Click(object sender, EventArgs e)
+		{
+			if (formDiveLogs.formUse())
+			{
+				formDiveLogs form = new formDiveLogs(this);
+				form.MdiParent = this;
+				form.Show();
+			}
+		}
 
 		// Locations and dive sites windows
+		private void menuItemLocations_Click(object sender, EventArgs e)
+		{
+			formLocations form = new formLocations();
+			form.MdiParent = this;
+			form.Show();
+		}
+
+		private void menuItemDiveSites_Click(object sender, EventArgs e)
+		{
+			FormDiveSites form = new FormDiveSites(null);
+			form.MdiParent = this;
+			form.Show();
+		}
 
 		// Dive tables window
+		private void menuItemDiveTables_Click(object sender, EventArgs e)
+		{
+			if (formDiveTables.formUse())
+			{
+				formDiveTables form = new formDiveTables();
+				form.MdiParent = this;
+				form.Show();
+			}
+		}
 
 		// Handheld exchange
+		private OpenNETCF.Desktop.Communication.RAPI rapi = new OpenNETCF.Desktop.Communication.RAPI();
+
+		private void menuItemSync_Click(object sender, EventArgs e)
+		{
+			formSync fSync = new formSync(rapi, this);
+			fSync.MdiParent = this;
+			fSync.Show();
+		}
 
 		private void menuItemExit_Click(object sender, EventArgs e)
 		{

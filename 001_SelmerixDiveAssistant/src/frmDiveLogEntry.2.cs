@@ -5,9 +5,6 @@ using System.Windows.Forms;
 
 using System.Drawing.Printing;
 using System.Text;
-using TSWizards;
-using ICSharpCode.SharpZipLib.Zip;
-using GeoFramework.Gps;
 using System.Data.OleDb;
 
 
@@ -135,7 +132,10 @@ namespace Selmerix.DiveAssistant
 			}
 
 			if (fLogs != null)
+			{
 				fLogs.LoadDives();
+				fLogs.LoadStatistics();
+			}
 			((formMain)MdiParent).loadStatistics();
 		}
 
