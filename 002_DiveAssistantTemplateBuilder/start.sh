@@ -7,4 +7,4 @@ HERE="$(cd "$(dirname "$0")" && pwd)"
 mkdir -p "/usr/share/Selmerix/Dive Assistant/templates/images"
 "$HERE/../printer.sh" || true
 dotnet build "$HERE/DiveAssistantTemplateBuilder.csproj" -v q -nologo >/dev/null
-MONO_IOMAP=all exec mono "$HERE/bin/Debug/net48/DiveAssistantTemplateBuilder.exe" "$@"
+MONO_MWF_SCALING=disable MONO_IOMAP=all exec mono "$HERE/bin/Debug/net48/DiveAssistantTemplateBuilder.exe" "$@"
