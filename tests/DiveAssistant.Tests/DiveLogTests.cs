@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -48,7 +49,6 @@ namespace DiveAssistant.Tests
 			}
 			finally
 			{
-				answering.Stop();
 				main.Close();
 				main.Dispose();
 			}
@@ -93,35 +93,6 @@ namespace DiveAssistant.Tests
 			Control control = Find<Control>(form, box);
 			control.Text = text;
 			Raise(control, "OnLeave", EventArgs.Empty);
-		}
-
-		static Timer answering = new Timer();
-
-		/// <summary>
-		/// Answers the next modal dialog (a message box or one of the log's dialogs) with answer;
-		/// the returned array gets the dialog once it was seen.
-		/// </summary>
-		static Form[] Answer(Action<Form> answer)
-		{
-			Form[] seen = new Form[1];
-			Timer timer = answering = new Timer();
-			timer.Interval = 100;
-			timer.Tick += delegate
-			{
-				Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
-				if (dialog == null)
-					return;
-				timer.Stop();
-				seen[0] = dialog;
-				answer(dialog);
-			};
-			timer.Start();
-			return seen;
-		}
-
-		static Action<Form> Press(string text)
-		{
-			return dialog => dialog.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == text).PerformClick();
 		}
 
 		static object Scalar(string sql)
@@ -214,9 +185,8 @@ namespace DiveAssistant.Tests
 				Click(logs, "buttonUpdate");
 				entry = main.MdiChildren.OfType<frmDiveLogEntry>().Single();
 				Find<TextBox>(entry, "textNotes").Text = "Murky";
-				Form[] asked = Answer(Press("Yes"));
-				entry.Close();
-				Assert.NotNull(asked[0]);
+				List<Form> asked = Dialogs.Answer(entry.Close, "Yes");
+				Assert.NotEmpty(asked);
 				Assert.Equal("Gozo", Scalar("SELECT Location FROM Dives_tab WHERE Id=2"));
 				Assert.Equal("Murky", Scalar("SELECT Comment FROM Dives_tab WHERE Id=3"));
 			});
@@ -230,8 +200,7 @@ namespace DiveAssistant.Tests
 			{
 				formDiveLogs logs = OpenDiveLog(main);
 				Select(logs, "10");
-				Answer(Press("Yes"));
-				Click(logs, "buttonDelete");
+				Dialogs.Answer(() => Click(logs, "buttonDelete"), "Yes");
 
 				Assert.Equal(new[] { "1", "2" }, Numbers(logs));
 				Assert.Equal(0L, Scalar("SELECT COUNT(*) FROM Dives_tab WHERE Id=3") );
@@ -249,14 +218,12 @@ namespace DiveAssistant.Tests
 			{
 				formDiveLogs logs = OpenDiveLog(main);
 				Select(logs, "10");
-				Answer(dialog => { Find<TextBox>(dialog, "textDiveNo").Text = "12"; Click(dialog, "buttonOK"); });
-				Click(logs, "buttonDuplicate");
+				Dialogs.Answer(() => Click(logs, "buttonDuplicate"), dialog => () => { Find<TextBox>(dialog, "textDiveNo").Text = "12"; Click(dialog, "buttonOK"); });
 				Assert.Equal(new[] { "1", "2", "10", "12" }, Numbers(logs));
 				Assert.Equal("Zeeland|5.0", Scalar("SELECT d.Location || '|' || s.Depth FROM Dives_tab d, DecoStops_tab s WHERE d.DiveNo=12 AND s.DiveId=d.Id"));
 
 				Select(logs, "1");
-				Answer(dialog => { Find<ComboBox>(dialog, "comboDivers").SelectedIndex = 1; Click(dialog, "buttonOK"); });
-				Find<ListView>(logs, "listDiveLog").ContextMenu.MenuItems[6].PerformClick();
+				Dialogs.Answer(Find<ListView>(logs, "listDiveLog").ContextMenu.MenuItems[6].PerformClick, dialog => () => { Find<ComboBox>(dialog, "comboDivers").SelectedIndex = 1; Click(dialog, "buttonOK"); });
 				Assert.Equal("2|13|Red Sea", Scalar("SELECT DiverId || '|' || DiveNo || '|' || Location FROM Dives_tab WHERE Id=5"));
 			});
 		}
@@ -271,12 +238,14 @@ namespace DiveAssistant.Tests
 			{
 				formDiveLogs logs = OpenDiveLog(main);
 				Select(logs, "10");
-				Form[] error = Answer(Press("OK"));
-				Click(logs, "buttonPrint");
-				for (int i = 0; i < 100 && (!Directory.Exists(folder) || Directory.GetFiles(folder).Length == before); i++)
-					System.Threading.Thread.Sleep(200);
-				Application.DoEvents();
-				Assert.Null(error[0]);
+				List<Form> error = Dialogs.Answer(() =>
+				{
+					Click(logs, "buttonPrint");
+					for (int i = 0; i < 100 && (!Directory.Exists(folder) || Directory.GetFiles(folder).Length == before); i++)
+						System.Threading.Thread.Sleep(200);
+					Application.DoEvents();
+				}, "OK");
+				Assert.Empty(error);
 				Assert.True(Directory.GetFiles(folder).Length > before);
 			});
 		}
@@ -312,17 +281,17 @@ namespace DiveAssistant.Tests
 				Click(main.MdiChildren.OfType<frmDiveLogEntry>().Single(), "buttonOK");
 				Assert.Equal(11L, Scalar("SELECT COUNT(*) FROM Dives_tab"));
 
-				Form[] popup = Answer(Press("OK"));
-				Click(logs, "buttonNew");
+				List<Form> popup = Dialogs.Answer(() => Click(logs, "buttonNew"), "OK");
 				Assert.IsType<formUnregisteredPopup>(popup[0]);
 				Select(logs, "3");
-				popup = Answer(Press("OK"));
-				Click(logs, "buttonDuplicate");
+				popup = Dialogs.Answer(() => Click(logs, "buttonDuplicate"), "OK");
 				Assert.IsType<formUnregisteredPopup>(popup[0]);
-				popup = Answer(Press("OK"));
-				Find<ListView>(logs, "listDiveLog").ContextMenu.MenuItems[6].PerformClick();
-				Application.DoEvents();
-				Assert.Null(popup[0]);
+				popup = Dialogs.Answer(() =>
+				{
+					Find<ListView>(logs, "listDiveLog").ContextMenu.MenuItems[6].PerformClick();
+					Application.DoEvents();
+				}, "OK");
+				Assert.Empty(popup);
 				Assert.Equal(11L, Scalar("SELECT COUNT(*) FROM Dives_tab"));
 				Assert.Empty(main.MdiChildren.OfType<frmDiveLogEntry>());
 			});

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -55,27 +56,20 @@ namespace DiveAssistant.Tests
 		}
 
 		/// <summary>
-		/// Once the next modal dialog is open, types fileName into its focused box (if given) and
-		/// presses its button captioned button. Returns a function giving the dialog's title.
+		/// Runs step, answering the file dialog it opens by typing fileName into the dialog's
+		/// focused box and pressing its button captioned button.
 		/// </summary>
-		public static Func<string> Answer(string button, string fileName = null)
+		public static void AnswerWithFile(Action step, string button, string fileName)
 		{
-			string seen = null;
-			Timer timer = new Timer();
-			timer.Interval = 200;
-			timer.Tick += delegate
+			Func<Form, Action> press = Dialogs.Press(button);
+			Dialogs.Answer(step, dialog =>
 			{
-				Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
-				if (dialog == null)
-					return;
-				timer.Stop();
-				seen = dialog.Text;
-				if (fileName != null)
-					dialog.Controls.OfType<ComboBox>().Single(c => c.Focused).Text = fileName;
-				dialog.Controls.OfType<Button>().Single(b => b.Text == button).PerformClick();
-			};
-			timer.Start();
-			return () => seen;
+				ComboBox box = dialog.Controls.OfType<ComboBox>().SingleOrDefault(c => c.Focused);
+				Action click = press(dialog);
+				if (box == null || click == null)
+					return null;
+				return () => { box.Text = fileName; click(); };
+			});
 		}
 	}
 
@@ -108,8 +102,7 @@ namespace DiveAssistant.Tests
 
 		private static void Import(formDiveTables form, string file)
 		{
-			Ui.Answer("Open", file);
-			Ui.Click(form, "buttonImport");
+			Ui.AnswerWithFile(() => Ui.Click(form, "buttonImport"), "Open", file);
 		}
 
 		private static string[] Rows(ListView list)
@@ -169,13 +162,11 @@ namespace DiveAssistant.Tests
 				list.Items.Cast<ListViewItem>().Single(i => i.Text == "Navy").Selected = true;
 				MenuItem delete = list.ContextMenu.MenuItems.Cast<MenuItem>().Single(m => m.Text == "Delete");
 
-				Func<string> asked = Ui.Answer("No");
-				delete.PerformClick();
-				Assert.Equal("Confirm Delete", asked());
+				List<Form> asked = Dialogs.Answer(delete.PerformClick, "No");
+				Assert.Equal("Confirm Delete", asked[0].Text);
 				Assert.Equal(2, list.Items.Count);
 
-				Ui.Answer("Yes");
-				delete.PerformClick();
+				Dialogs.Answer(delete.PerformClick, "Yes");
 				Assert.Equal(new[] { "Buehlmann|metric|Repetitive|1.2" }, Rows(list));
 				Assert.Equal(1, formMain.Tables.Count);
 				Assert.Equal("1,1,2,2,4", TablesScalar("SELECT (SELECT COUNT(*) FROM t.DiveTables_tab) || ',' || (SELECT COUNT(DISTINCT tableId) FROM t.RD_tab) || ',' || " +
@@ -226,8 +217,7 @@ namespace DiveAssistant.Tests
 				typeof(Control).GetMethod("OnLeave", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(minutes, new object[] { EventArgs.Empty });
 
 				Assert.Equal("B", Ui.Find<ComboBox>(entry, "comboEndPG").Text);
-				Ui.Answer("No");
-				entry.Close();
+				Dialogs.Answer(entry.Close, "No");
 			});
 		}
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Selmerix.DiveAssistant;
@@ -20,8 +21,7 @@ namespace DiveAssistant.Tests
 
 		private static void Close(frmDiveLogEntry entry)
 		{
-			Ui.Answer("No");
-			entry.Close();
+			Dialogs.Answer(entry.Close, "No");
 		}
 
 		private static void TwoLocations()
@@ -140,9 +140,8 @@ namespace DiveAssistant.Tests
 					Ui.Click(Ui.Child<formLocations>(main), "buttonNew");
 					formLocation edit = Ui.Child<formLocation>(main);
 					Ui.Find<TextBox>(edit, "textLocation").Text = answer;
-					Func<string> asked = Ui.Answer(answer);
-					edit.Close();
-					Assert.Equal("Save Location", asked());
+					List<Form> asked = Dialogs.Answer(edit.Close, answer);
+					Assert.Equal("Save Location", asked[0].Text);
 				}
 				Assert.Equal("Yes", TestData.Scalar("SELECT group_concat(Location) FROM Locations_tab"));
 				Assert.Equal(1, formMain.locations.Count);

@@ -1,8 +1,10 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using DiveAssistant.TemplateBuilder;
@@ -19,8 +21,28 @@ namespace DiveAssistant.Tests
 		/// <summary>The builder shown, as at start; its images folder made if missing.</summary>
 		static FormTemplateBuilder Builder()
 		{
+			bool splash;
+			return Builder(out splash);
+		}
+
+		/// <summary>
+		/// The builder, shown once the splash screen it starts has come and gone (splash tells
+		/// whether it came): the splash screen runs a message loop on a thread of its own, and
+		/// Mono's X11 driver hangs or crashes when two threads work its windows at once.
+		/// </summary>
+		static FormTemplateBuilder Builder(out bool splash)
+		{
 			Directory.CreateDirectory(Images);
 			FormTemplateBuilder form = new FormTemplateBuilder();
+			splash = false;
+			for (int i = 0; i < 500; i++)
+			{
+				bool open = new ArrayList(Application.OpenForms).OfType<Splashscreen>().Any();
+				if (splash && !open)
+					break;
+				splash |= open;
+				System.Threading.Thread.Sleep(20);
+			}
 			form.Show();
 			return form;
 		}
@@ -59,48 +81,13 @@ namespace DiveAssistant.Tests
 		}
 
 		/// <summary>
-		/// Presses the button with the given text in the next modal window that has one, once
-		/// the window is shown. Returns a list that then holds the window's type.
+		/// Runs a File menu command whose file dialog is answered with the given file; buttons
+		/// answer the dialog and any question before it.
 		/// </summary>
-		static ArrayList Answer(string button)
-		{
-			ArrayList seen = new ArrayList();
-			Timer timer = new Timer();
-			timer.Interval = 200;
-			timer.Tick += delegate
-			{
-				foreach (Form f in new ArrayList(Application.OpenForms))
-				{
-					Button b = FindButton(f, button);
-					if (!f.Modal || !f.Visible || b == null)
-						continue;
-					timer.Stop();
-					seen.Add(f.GetType());
-					b.PerformClick();
-					return;
-				}
-			};
-			timer.Start();
-			return seen;
-		}
-
-		/// <summary>Runs a File menu command whose file dialog is answered with the given file.</summary>
-		static void WithFile(Form form, string command, string dialog, string button, string file)
+		static void WithFile(Form form, string command, string dialog, string file, params string[] buttons)
 		{
 			((FileDialog)Field(form, dialog)).FileName = file;
-			Answer(button);
-			Call(form, command);
-		}
-
-		static Button FindButton(Control parent, string text)
-		{
-			foreach (Control c in parent.Controls)
-			{
-				Button b = c is Button && c.Text.Replace("&", "") == text ? (Button)c : FindButton(c, text);
-				if (b != null)
-					return b;
-			}
-			return null;
+			Dialogs.Answer(() => Call(form, command), buttons);
 		}
 
 		/// <summary>The page as the preview draws it.</summary>
@@ -118,8 +105,7 @@ namespace DiveAssistant.Tests
 			Call(form, "buttonLineCancel_Click");
 			Type(form, "textBoxLineFromX", x1.ToString(), "textBoxLineFromY", y1.ToString(), "textBoxLineToX", x2.ToString(), "textBoxLineToY", y2.ToString());
 			((ColorDialog)Field(form, "colorDialog1")).Color = colour;
-			Answer("OK");
-			Call(form, "panel1_MouseClick");
+			Dialogs.Answer(() => Call(form, "panel1_MouseClick"), "OK");
 			((ComboBox)C(form, "comboBoxLineWidth")).SelectedIndex = 4;
 			Call(form, "buttonLineAdd_Click");
 		}
@@ -293,19 +279,18 @@ namespace DiveAssistant.Tests
 					AddOneOfEach(form, image);
 					((RadioButton)C(form, "radioButtonOrientationLandscape")).PerformClick();
 					string list = List(form);
-					WithFile(form, "saveToolStripMenuItem_Click", "saveFileDialog1", "Save", file);
+					WithFile(form, "saveToolStripMenuItem_Click", "saveFileDialog1", file, "Save");
 
-					ArrayList asked = Answer("No");
-					Call(form, "newToolStripMenuItem_Click");
-					Assert.Equal(typeof(MessageBox), ((System.Type)asked[0]).DeclaringType);
+					List<Form> asked = Dialogs.Answer(() => Call(form, "newToolStripMenuItem_Click"), "No");
+					Assert.Equal(typeof(MessageBox), asked[0].GetType().DeclaringType);
 					Assert.Equal(0, Rows(form).Count);
 					((RadioButton)C(form, "radioButtonOrientationPortrait")).PerformClick();
 
-					WithFile(form, "openToolStripMenuItem_Click", "openFileDialog1", "Open", file);
+					WithFile(form, "openToolStripMenuItem_Click", "openFileDialog1", file, "Open");
 					// Rows read from a file are typed "logitem", new ones "log item".
 					Assert.Equal(list.Replace("log item|", "logitem|"), List(form));
 					Assert.True(((RadioButton)C(form, "radioButtonOrientationLandscape")).Checked);
-					WithFile(form, "saveToolStripMenuItem_Click", "saveFileDialog1", "Save", again);
+					WithFile(form, "saveToolStripMenuItem_Click", "saveFileDialog1", again, "Save");
 					Assert.Equal(File.ReadAllText(file), File.ReadAllText(again));
 				}
 			}
@@ -325,8 +310,7 @@ namespace DiveAssistant.Tests
 				using (FormTemplateBuilder form = Builder())
 				{
 					AddLine(form, 0, 10, 100, 10, Color.Green);
-					Answer("Yes");
-					WithFile(form, "newToolStripMenuItem_Click", "saveFileDialog1", "Save", file);
+					WithFile(form, "newToolStripMenuItem_Click", "saveFileDialog1", file, "Yes", "Save");
 					Assert.Equal(0, Rows(form).Count);
 					Assert.Contains("<startx>0</startx>", File.ReadAllText(file));
 
@@ -343,21 +327,13 @@ namespace DiveAssistant.Tests
 		[Fact]
 		public void TheSplashScreenShowsAtStartAndHelpAboutShowsTheAboutBox()
 		{
-			using (FormTemplateBuilder form = Builder())
+			bool splash;
+			using (FormTemplateBuilder form = Builder(out splash))
 			{
-				bool splash = false;
-				for (int i = 0; i < 50 && !splash; i++)
-				{
-					Application.DoEvents();
-					System.Threading.Thread.Sleep(20);
-					foreach (Form f in new ArrayList(Application.OpenForms))
-						splash |= f is Splashscreen;
-				}
 				Assert.True(splash);
 
-				ArrayList shown = Answer("OK");
-				Call(form, "aboutToolStripMenuItem_Click");
-				Assert.Equal(typeof(FormAboutBox), shown[0]);
+				List<Form> shown = Dialogs.Answer(() => Call(form, "aboutToolStripMenuItem_Click"), "OK");
+				Assert.Equal(typeof(FormAboutBox), shown[0].GetType());
 			}
 		}
 
@@ -381,7 +357,7 @@ namespace DiveAssistant.Tests
 				using (FormTemplateBuilder form = Builder())
 				{
 					AddOneOfEach(form, image);
-					WithFile(form, "saveToolStripMenuItem_Click", "saveFileDialog1", "Save", file);
+					WithFile(form, "saveToolStripMenuItem_Click", "saveFileDialog1", file, "Save");
 				}
 				Assert.Contains(name, TemplatePrint.LoadTemplates());
 				Diver diver = new Diver(1);
@@ -429,12 +405,10 @@ namespace DiveAssistant.Tests
 				Type(form, "textBoxLogItemLocationX", "5", "textBoxLogItemLocationY", "6");
 				((CG.FontCombo.CGFontCombo)Field(form, "m_fontComboLog")).SelectedFontFamily = FontFamily.GenericSerif;
 				((ComboBox)C(form, "comboBoxLogItemFontSize")).Text = "12";
-				Answer("Yes");
-				tabs.SelectedTab = (TabPage)C(form, "tabPageLine");
+				Dialogs.Answer(() => tabs.SelectedTab = (TabPage)C(form, "tabPageLine"), "Yes");
 
 				Type(form, "textBoxLineFromX", "1", "textBoxLineFromY", "2", "textBoxLineToX", "3", "textBoxLineToY", "4");
-				Answer("Yes");
-				tabs.SelectedTab = (TabPage)C(form, "tabPageLabel");
+				Dialogs.Answer(() => tabs.SelectedTab = (TabPage)C(form, "tabPageLabel"), "Yes");
 
 				Assert.Equal("log item|Buddy|5|6\nline|(1, 2) to (3, 4)|1|2\n", List(form));
 			}
@@ -450,7 +424,7 @@ namespace DiveAssistant.Tests
 			{
 				using (FormTemplateBuilder form = Builder())
 				{
-					WithFile(form, "openToolStripMenuItem_Click", "openFileDialog1", "Open", file);
+					WithFile(form, "openToolStripMenuItem_Click", "openFileDialog1", file, "Open");
 					PrintLabel label = (PrintLabel)Rows(form)[0].Tag;
 					Assert.Equal(new object[] { FontFamily.GenericSerif.Name, true }, new object[] { label.Font.Name, label.Italic });
 					Assert.True(((RadioButton)C(form, "radioButtonOrientationLandscape")).Checked);
