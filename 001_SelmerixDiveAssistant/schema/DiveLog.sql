@@ -260,4 +260,4 @@ CREATE TABLE SynchronizeDiveSites_tab (
 
 
 -- Initial data: one diver, so that a fresh install has a current diver.
-INSERT INTO Divers_tab (Id, FirstName, LastName, Selected, LastUpdated) VALUES (1, 'New', 'Diver', 1, '2000-01-01 00:00:00');
+INSERT INTO Divers_tab (Id, FirstName, LastName, Selected, LastUpdated) VALUES (1, 'New', 'Diver', 1, datetime('now', 'localtime'));

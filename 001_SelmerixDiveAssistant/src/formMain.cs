@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Threading;
 using System.Windows.Forms;
 
 namespace Selmerix.DiveAssistant
@@ -31,7 +32,14 @@ namespace Selmerix.DiveAssistant
 		{
 			if (DataDirectory == null)
 				DataDirectory = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Selmerix\\Dive Assistant");
+			Application.ThreadException += new ThreadExceptionEventHandler(Application_ThreadException);
 			Application.Run(new formMain());
+		}
+
+		private static void Application_ThreadException(object sender, ThreadExceptionEventArgs e)
+		{
+			if (new ThreadExceptionDialog(e.Exception).ShowDialog() == DialogResult.Abort)
+				Application.Exit();
 		}
 
 		public formMain()

@@ -379,7 +379,14 @@ namespace DiveAssistant.TemplateBuilder
         [STAThread]
         private static void Main()
         {
+            Application.ThreadException += new ThreadExceptionEventHandler(Application_ThreadException);
             Application.Run(new FormTemplateBuilder());
+        }
+
+        private static void Application_ThreadException(object sender, ThreadExceptionEventArgs e)
+        {
+            if (new ThreadExceptionDialog(e.Exception).ShowDialog() == DialogResult.Abort)
+                Application.Exit();
         }
 
         /// <summary>

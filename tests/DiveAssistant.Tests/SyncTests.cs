@@ -153,9 +153,12 @@ namespace DiveAssistant.Tests
 				Assert.Equal(2, formMain.dives.Count);
 				((Button)Find(form, "buttonSummary")).PerformClick();
 				ListView summary = (ListView)Find(form, "listViewSummary");
-				Assert.Equal("Dive", summary.Items[1].Text);
-				Assert.Equal("1/1", summary.Items[1].SubItems[1].Text);
-				Assert.Equal(3, ((ListView)Find(form, "listViewDetails")).Items.Count);
+				// The install's diver, made after the last exchange, goes up with the dive.
+				Assert.Equal("Diver", summary.Items[1].Text);
+				Assert.Equal("1/0", summary.Items[1].SubItems[1].Text);
+				Assert.Equal("Dive", summary.Items[2].Text);
+				Assert.Equal("1/1", summary.Items[2].SubItems[1].Text);
+				Assert.Equal(4, ((ListView)Find(form, "listViewDetails")).Items.Count);
 			}
 		}
 
@@ -193,9 +196,10 @@ namespace DiveAssistant.Tests
 		[Fact]
 		public void NewRecordsTakeTheParentIdsOfTheOtherSide()
 		{
+			// A first exchange: never synchronised, the desktop's own diver not yet on the handheld.
 			NewData();
-			TestData.Log("INSERT INTO SynchronizeDiver_tab VALUES (1, 3, '');" +
-				"INSERT INTO Dives_tab (Id, DiverId, DiveNo, LastUpdated) VALUES (4, 1, 12, '2010-06-02 08:00:00');");
+			Registry.LocalMachine.CreateSubKey("SOFTWARE\\Selmerix\\Dive Assistant").DeleteValue("LastSynchronized", false);
+			TestData.Log("INSERT INTO Dives_tab (Id, DiverId, DiveNo, LastUpdated) VALUES (4, 1, 12, '2010-06-02 08:00:00');");
 
 			XmlDocument desktop = Exchange(
 				"<divers><diver><id>7</id><first_name>Ann</first_name><last_name>Lee</last_name><unit>metric</unit><default_table></default_table>" +
@@ -207,10 +211,11 @@ namespace DiveAssistant.Tests
 			Assert.Equal("Ann", TestData.Scalar("SELECT FirstName FROM Divers_tab WHERE Id=2"));
 			Assert.Equal(2L, TestData.Scalar("SELECT DiverId FROM Dives_tab WHERE Location='Blue Hole'"));
 			Assert.Equal(5L, TestData.Scalar("SELECT DiveId FROM DecoStops_tab WHERE Time=3"));
-			// The desktop's new dive goes out under the next handheld id, with its diver's handheld id.
+			// The desktop's diver and dive go out under the next handheld ids, the dive with its diver's.
+			Assert.Equal("New", desktop.SelectSingleNode("/divelog/divers/new/diver[id=21]/first_name").InnerText);
 			XmlNode sent = desktop.SelectSingleNode("/divelog/dives/new/dive");
 			Assert.Equal("21", sent["id"].InnerText);
-			Assert.Equal("3", sent["diver_id"].InnerText);
+			Assert.Equal("21", sent["diver_id"].InnerText);
 			Assert.Equal("12", sent["dive_no"].InnerText);
 			Assert.Equal(1, desktop.SelectNodes("/divelog/dives/new/dive").Count);
 		}
