@@ -47,16 +47,7 @@ namespace Selmerix.DiveAssistant.Printing
         private void printDocument_PrintPage(object sender, PrintPageEventArgs e)
         {
             Graphics graphic = e.Graphics;
-            // Mono's libgdiplus draws a printed page in points (1/72 inch) and converts the page
-            // unit (1/100 inch) for lines, boxes and images, but DrawString takes its point and font
-            // size as points unconverted, so text lands 100/72 times too far and too large. With
-            // the page unit in points and 1/100 inch scaled in the transform, both agree. A preview
-            // page is a bitmap, where text already lands right.
-            if (!printDocument.PrintController.IsPreview && Type.GetType("Mono.Runtime") != null)
-            {
-                graphic.PageUnit = GraphicsUnit.Point;
-                graphic.ScaleTransform(0.72f, 0.72f);
-            }
+            TemplatePrint.SetPageUnit(printDocument, graphic);
             Bitmap watermark = Properties.Resources.diver_watermark_2006___smaller;
             graphic.DrawImage(watermark, e.MarginBounds.Left + (e.MarginBounds.Width - watermark.Width) / 2, e.MarginBounds.Top + (e.MarginBounds.Height - watermark.Height) / 2, watermark.Width, watermark.Height);
 

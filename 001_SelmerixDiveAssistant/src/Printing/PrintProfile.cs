@@ -245,7 +245,9 @@ namespace Selmerix.DiveAssistant.Printing
         private void LoadProfilePoints()
         {
             // The list and maxima are reset, so a second Print plots only this dive's points.
-            profilePoints.Clear(); maxTime = 0; maxDepth = 0.0f;
+            profilePoints.Clear();
+            maxTime = 0;
+            maxDepth = 0.0f;
             // The profile is "time,depth" pairs separated by '|', such as "0,0|60,5.5|120,12"; an
             // entry without a comma or with non-numeric text throws.
             if (dive.DiveProfile != "")
