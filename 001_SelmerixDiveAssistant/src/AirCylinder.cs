@@ -24,7 +24,7 @@ namespace Selmerix.DiveAssistant
 		/// </summary>
 		public bool SaveToDatabase(bool isNew)
 		{
-			return SyncTable.SaveRow("GasMixes_tab", "Cylinder", Cylinder, isNew,
+			return Connection.SaveRecord(Connection.logConnection, "GasMixes_tab", "Cylinder", Cylinder, isNew,
 				new string[] { "DiveId", "TankSize", "PressureStart", "PressureEnd", "O2", "N2", "He", "LastUpdated" },
 				new object[] { DiveId, TankSize, PressureStart, PressureEnd, O2, N2, He, Connection.DateString(LastUpdated) });
 		}

@@ -10,6 +10,7 @@ namespace Selmerix.DiveAssistant
 	public class Buddy : LoadableObject
 	{
 		private static readonly string[] columns = { "DiverId", "FirstName", "LastName", "Type", "Organisation", "Qualification", "MembershipNumber", "LastUpdated" };
+		private static readonly string[] handheldColumns = { "DiverId", "FirstName", "LastName", "Organisation", "Qualification", "MembershipNumber", "LastUpdated" };
 
 		private int m_DiverId;
 		private string m_FirstName = "";
@@ -57,12 +58,7 @@ namespace Selmerix.DiveAssistant
 		/// </summary>
 		public bool SaveToDatabase(bool isNew)
 		{
-			if (m_Type == null && !isNew)
-				return SyncTable.SaveRow("BuddyList_tab", "Id", ID, false,
-					new string[] { "DiverId", "FirstName", "LastName", "Organisation", "Qualification", "MembershipNumber", "LastUpdated" },
-					new object[] { m_DiverId, m_FirstName, m_LastName, m_Organisation, m_Qualification, m_MembershipNumber, Connection.DateString(m_LastUpdated) });
-			return SyncTable.SaveRow("BuddyList_tab", "Id", ID, isNew, columns,
-				new object[] { m_DiverId, m_FirstName, m_LastName, m_Type == null ? "" : m_Type, m_Organisation, m_Qualification, m_MembershipNumber, Connection.DateString(m_LastUpdated) });
+			return Connection.SaveRecord(this, Connection.logConnection, "BuddyList_tab", "Id", ID, isNew, m_Type == null && !isNew ? handheldColumns : columns);
 		}
 
 		/// <summary>

@@ -52,25 +52,12 @@ namespace Selmerix.DiveAssistant
 		}
 
 		/// <summary>
-		/// Runs one statement on its own connection to the log database; errors are logged.
+		/// Runs one statement on its own connection to the log database, the values bound to its
+		/// ? parameters in order; false (and logged) on error.
 		/// </summary>
-		public static void RunStatement(string statement)
+		public static bool RunStatement(string statement, params object[] values)
 		{
-			OleDbConnection conn = new OleDbConnection(logConnection);
-			try
-			{
-				conn.Open();
-				OleDbCommand cmd = new OleDbCommand(statement, conn);
-				cmd.ExecuteNonQuery();
-			}
-			catch (Exception e)
-			{
-				Log.LogEntry(e.Message + " (" + statement + ")", "Connection", "RunStatement");
-			}
-			finally
-			{
-				conn.Close();
-			}
+			return Execute(logConnection, statement, values);
 		}
 
 		/// <summary>
@@ -117,17 +104,33 @@ namespace Selmerix.DiveAssistant
 		}
 
 		/// <summary>
-		/// INSERTs the record's m_&lt;column&gt; fields as a new row when isNew, else UPDATEs its row.
+		/// INSERTs the record's m_&lt;column&gt; fields as a new row when isNew, else UPDATEs its row;
+		/// false (and logged) on error.
 		/// </summary>
-		public static void SaveRecord(object record, string connection, string table, string idColumn, int id, bool isNew, string[] columns)
+		public static bool SaveRecord(object record, string connection, string table, string idColumn, int id, bool isNew, string[] columns)
+		{
+			object[] values = new object[columns.Length];
+			for (int i = 0; i < columns.Length; i++)
+				values[i] = Field(record, columns[i]).GetValue(record) ?? "";
+			return SaveRecord(connection, table, idColumn, id, isNew, columns, values);
+		}
+
+		/// <summary>
+		/// INSERTs a row with this id, each column taking its value, when isNew, else UPDATEs the
+		/// row; false (and logged) on error.
+		/// </summary>
+		public static bool SaveRecord(string connection, string table, string idColumn, int id, bool isNew, string[] columns, object[] values)
 		{
 			StringBuilder sql = new StringBuilder();
+			object[] all = new object[values.Length + 1];
 			if (isNew)
 			{
 				sql.Append("INSERT INTO " + table + " (" + idColumn + ", " + string.Join(", ", columns) + ") VALUES (?");
 				for (int i = 0; i < columns.Length; i++)
 					sql.Append(", ?");
 				sql.Append(")");
+				all[0] = id;
+				values.CopyTo(all, 1);
 			}
 			else
 			{
@@ -135,24 +138,28 @@ namespace Selmerix.DiveAssistant
 				for (int i = 0; i < columns.Length; i++)
 					sql.Append((i > 0 ? ", " : "") + columns[i] + "=?");
 				sql.Append(" WHERE " + idColumn + "=?");
+				values.CopyTo(all, 0);
+				all[values.Length] = id;
 			}
+			return Execute(connection, sql.ToString(), all);
+		}
 
+		private static bool Execute(string connection, string statement, object[] values)
+		{
 			OleDbConnection conn = new OleDbConnection(connection);
 			try
 			{
 				conn.Open();
-				OleDbCommand cmd = new OleDbCommand(sql.ToString(), conn);
-				if (isNew)
-					cmd.Parameters.AddWithValue("@id", id);
-				foreach (string column in columns)
-					cmd.Parameters.AddWithValue("@" + column, Field(record, column).GetValue(record) ?? "");
-				if (!isNew)
-					cmd.Parameters.AddWithValue("@id", id);
+				OleDbCommand cmd = new OleDbCommand(statement, conn);
+				foreach (object value in values)
+					cmd.Parameters.AddWithValue("@p", value);
 				cmd.ExecuteNonQuery();
+				return true;
 			}
 			catch (Exception e)
 			{
-				Log.LogEntry(e.Message, record.GetType().Name, "doSave");
+				Log.LogEntry(e.Message + " (" + statement + ")", "Connection", "RunStatement");
+				return false;
 			}
 			finally
 			{

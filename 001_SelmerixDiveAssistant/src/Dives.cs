@@ -1,5 +1,4 @@
 using System;
-using System.Data.OleDb;
 
 namespace Selmerix.DiveAssistant
 {
@@ -143,23 +142,7 @@ namespace Selmerix.DiveAssistant
 					dive.gps.DeleteCoordinate(dive.gps.getCoordinate(0));
 				dive.Kit.DeleteDiveKits(id);
 
-				OleDbConnection conn = new OleDbConnection(Connection.logConnection);
-				try
-				{
-					conn.Open();
-					OleDbCommand cmd = new OleDbCommand("DELETE FROM Photos_tab WHERE DiveId=?", conn);
-					cmd.Parameters.AddWithValue("@diveId", id);
-					cmd.ExecuteNonQuery();
-				}
-				catch (Exception e)
-				{
-					Log.LogEntry(e.Message, "Dives", "DeleteDive");
-				}
-				finally
-				{
-					conn.Close();
-				}
-
+				Connection.RunStatement("DELETE FROM Photos_tab WHERE DiveId=?", id);
 				DeleteObject(dive, "SynchronizeDives_tab", "Dive");
 				return;
 			}

@@ -1,6 +1,3 @@
-using System;
-using System.Data.OleDb;
-
 namespace Selmerix.DiveAssistant
 {
 	/// <summary>
@@ -49,22 +46,7 @@ namespace Selmerix.DiveAssistant
 		public void DeleteDiveKits(int diveId)
 		{
 			EnsureLoaded();
-			OleDbConnection conn = new OleDbConnection(Connection.logConnection);
-			try
-			{
-				conn.Open();
-				OleDbCommand cmd = new OleDbCommand("DELETE FROM KitDive_tab WHERE DiveId=?", conn);
-				cmd.Parameters.AddWithValue("@diveId", diveId);
-				cmd.ExecuteNonQuery();
-			}
-			catch (Exception e)
-			{
-				Log.LogEntry(e.Message, "KitsDive", "DeleteDiveKits");
-			}
-			finally
-			{
-				conn.Close();
-			}
+			Connection.RunStatement("DELETE FROM KitDive_tab WHERE DiveId=?", diveId);
 			foreach (KitDive kitDive in ListContents)
 				kitDive.ProvideID(kitDive.ID, true);
 		}

@@ -71,7 +71,7 @@ namespace Selmerix.DiveAssistant
 
 			string statement = "SELECT " + IdColumnName + " FROM " + TableName;
 			if (restricted)
-				statement += " WHERE " + RestrictionColumnName + "=" + RestrictionValue;
+				statement += " WHERE " + RestrictionColumnName + "=?";
 			statement += " ORDER BY " + (OrderByColumnName ?? IdColumnName);
 
 			OleDbConnection conn = new OleDbConnection(ConnectionString ?? Connection.logConnection);
@@ -79,6 +79,8 @@ namespace Selmerix.DiveAssistant
 			{
 				conn.Open();
 				OleDbCommand cmd = new OleDbCommand(statement, conn);
+				if (restricted)
+					cmd.Parameters.AddWithValue("@restriction", RestrictionValue);
 				OleDbDataReader reader = cmd.ExecuteReader();
 				ArrayList ids = new ArrayList();
 				while (reader.Read())

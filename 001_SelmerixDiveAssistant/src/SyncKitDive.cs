@@ -34,9 +34,9 @@ namespace Selmerix.DiveAssistant
 				if (!ppcDives.Contains(link[0]))
 				{
 					ppcDives.Add(link[0]);
-					SyncTable.Run("DELETE FROM KitDive_tab WHERE DiveId=?", desktopDive);
+					Connection.RunStatement("DELETE FROM KitDive_tab WHERE DiveId=?", desktopDive);
 				}
-				bool ok = SyncTable.Run("INSERT INTO KitDive_tab (DiveId, KitId) VALUES (?, ?)", desktopDive, kitSync.GetDesktopId(link[1]));
+				bool ok = Connection.RunStatement("INSERT INTO KitDive_tab (DiveId, KitId) VALUES (?, ?)", desktopDive, kitSync.GetDesktopId(link[1]));
 				results.AddResult(ok, link[0], "PPCDiveID:" + link[0] + " PPCKitID:" + link[1], "KitDive", "Insert", "Download");
 			}
 

@@ -107,9 +107,9 @@ namespace Selmerix.DiveAssistant
 				int desktopId = GetDesktopId(ppcId);
 				if (desktopId == -1)
 					continue;
-				bool ok = Run("DELETE FROM " + tableName + " WHERE Id=?", desktopId);
+				bool ok = Connection.RunStatement("DELETE FROM " + tableName + " WHERE Id=?", desktopId);
 				results.AddResult(ok, ppcId, type + "ID:" + ppcId + " DesktopID:" + desktopId, type, "Delete", "Upload");
-				Run("DELETE FROM " + mapTable + " WHERE Desktop=?", desktopId);
+				Connection.RunStatement("DELETE FROM " + mapTable + " WHERE Desktop=?", desktopId);
 			}
 		}
 
@@ -266,7 +266,7 @@ namespace Selmerix.DiveAssistant
 			}
 			names.Add("LastUpdated");
 			values.Add(Connection.DateString(record.LastUpdated));
-			return SaveRow(tableName, "Id", record.Id, isNew, (string[])names.ToArray(typeof(string)), values.ToArray());
+			return Connection.SaveRecord(Connection.logConnection, tableName, "Id", record.Id, isNew, (string[])names.ToArray(typeof(string)), values.ToArray());
 		}
 
 		private bool SaveToXML(SyncRecord record, int ppcId, XmlDocument doc, XmlNode parentNode)
@@ -295,7 +295,7 @@ namespace Selmerix.DiveAssistant
 		private void AddSyncEntry(int ppcId, int desktopId)
 		{
 			syncList.Add(new SynchronizeMap(ppcId, desktopId));
-			Run("INSERT INTO " + mapTable + " VALUES(?, ?, ?)", desktopId, ppcId, Connection.DateString(DateTime.Now));
+			Connection.RunStatement("INSERT INTO " + mapTable + " VALUES(?, ?, ?)", desktopId, ppcId, Connection.DateString(DateTime.Now));
 		}
 
 		/// <summary>
@@ -349,54 +349,6 @@ namespace Selmerix.DiveAssistant
 				node.InnerText = text;
 			parent.AppendChild(node);
 			return node;
-		}
-
-		/// <summary>
-		/// Runs one statement with ? parameters on the log database; false (and logged) on error.
-		/// </summary>
-		public static bool Run(string statement, params object[] values)
-		{
-			OleDbConnection conn = new OleDbConnection(Connection.logConnection);
-			try
-			{
-				conn.Open();
-				OleDbCommand cmd = new OleDbCommand(statement, conn);
-				foreach (object value in values)
-					cmd.Parameters.AddWithValue("@p", value);
-				cmd.ExecuteNonQuery();
-				return true;
-			}
-			catch (Exception e)
-			{
-				Log.LogEntry("Exception:" + e.Message + " (" + statement + ")", "SyncTable", "Run");
-				return false;
-			}
-			finally
-			{
-				conn.Close();
-			}
-		}
-
-		/// <summary>
-		/// Inserts the row with this id (isNew) or updates it; false (and logged) on error.
-		/// </summary>
-		public static bool SaveRow(string table, string idColumn, int id, bool isNew, string[] names, object[] values)
-		{
-			object[] all = new object[values.Length + 1];
-			string sql;
-			if (isNew)
-			{
-				all[0] = id;
-				values.CopyTo(all, 1);
-				sql = "INSERT INTO " + table + " (" + idColumn + ", " + string.Join(", ", names) + ") VALUES (?" + new StringBuilder().Insert(0, ", ?", names.Length) + ")";
-			}
-			else
-			{
-				values.CopyTo(all, 0);
-				all[values.Length] = id;
-				sql = "UPDATE " + table + " SET " + string.Join("=?, ", names) + "=? WHERE " + idColumn + "=?";
-			}
-			return Run(sql, all);
 		}
 	}
 }

@@ -20,15 +20,8 @@ namespace Selmerix.DiveAssistant
 			m_DiverId = diverId;
 		}
 
-		public int DiverId { get { EnsureLoaded(); return m_DiverId; } set { EnsureLoaded(); m_DiverId = value; isDirty = true; } }
 		public string Name { get { EnsureLoaded(); return m_Name; } set { EnsureLoaded(); m_Name = value; isDirty = true; } }
 		public string Weight { get { EnsureLoaded(); return m_Weight; } set { EnsureLoaded(); m_Weight = value; isDirty = true; } }
-		public DateTime LastUpdated { get { EnsureLoaded(); return m_LastUpdated; } set { EnsureLoaded(); m_LastUpdated = value; isDirty = true; } }
-
-		public override string ToString()
-		{
-			return Name;
-		}
 
 		protected override void doLoad()
 		{

@@ -11,7 +11,7 @@ using Mono.Data.Sqlite;
 
 namespace System.Data.OleDb
 {
-	public class OleDbConnection : IDisposable
+	public class OleDbConnection
 	{
 		internal SqliteConnection inner;
 
@@ -23,7 +23,6 @@ namespace System.Data.OleDb
 
 		public void Open() { inner.Open(); }
 		public void Close() { inner.Close(); }
-		public void Dispose() { inner.Dispose(); }
 	}
 
 	public class OleDbParameterCollection
@@ -32,17 +31,15 @@ namespace System.Data.OleDb
 
 		public void AddWithValue(string name, object value) { values.Add(value); }
 		public void Clear() { values.Clear(); }
-		public int Count { get { return values.Count; } }
 	}
 
-	public class OleDbCommand : IDisposable
+	public class OleDbCommand
 	{
 		public string CommandText;
 		public OleDbConnection Connection;
 		public OleDbParameterCollection Parameters = new OleDbParameterCollection();
 
 		public OleDbCommand() { }
-		public OleDbCommand(string commandText) { CommandText = commandText; }
 		public OleDbCommand(string commandText, OleDbConnection connection)
 		{
 			CommandText = commandText;
@@ -100,21 +97,13 @@ namespace System.Data.OleDb
 				return cmd.ExecuteNonQuery();
 		}
 
-		public object ExecuteScalar()
-		{
-			using (SqliteCommand cmd = Build())
-				return cmd.ExecuteScalar();
-		}
-
 		public OleDbDataReader ExecuteReader()
 		{
 			return new OleDbDataReader(Build().ExecuteReader());
 		}
-
-		public void Dispose() { }
 	}
 
-	public class OleDbDataReader : IDisposable
+	public class OleDbDataReader
 	{
 		private SqliteDataReader inner;
 
@@ -122,18 +111,9 @@ namespace System.Data.OleDb
 
 		public bool Read() { return inner.Read(); }
 		public void Close() { inner.Close(); }
-		public void Dispose() { inner.Dispose(); }
-		public int FieldCount { get { return inner.FieldCount; } }
-		public bool HasRows { get { return inner.HasRows; } }
-		public string GetName(int i) { return inner.GetName(i); }
-		public int GetOrdinal(string name) { return inner.GetOrdinal(name); }
 		public bool IsDBNull(int i) { return inner.IsDBNull(i); }
-		public object GetValue(int i) { return inner.GetValue(i); }
-		public object this[int i] { get { return inner.GetValue(i); } }
-		public object this[string name] { get { return inner.GetValue(inner.GetOrdinal(name)); } }
 
 		public int GetInt32(int i) { return Convert.ToInt32(inner.GetValue(i), CultureInfo.InvariantCulture); }
-		public double GetDouble(int i) { return Convert.ToDouble(inner.GetValue(i), CultureInfo.InvariantCulture); }
 		public float GetFloat(int i) { return Convert.ToSingle(inner.GetValue(i), CultureInfo.InvariantCulture); }
 		public bool GetBoolean(int i) { return Convert.ToInt64(inner.GetValue(i), CultureInfo.InvariantCulture) != 0; }
 
@@ -141,7 +121,7 @@ namespace System.Data.OleDb
 		{
 			object value = inner.GetValue(i);
 			if (value is DBNull)
-				throw new InvalidCastException("Column " + GetName(i) + " is NULL");
+				throw new InvalidCastException("Column " + inner.GetName(i) + " is NULL");
 			return Convert.ToString(value, CultureInfo.InvariantCulture);
 		}
 
