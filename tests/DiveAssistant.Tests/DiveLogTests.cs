@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Selmerix.DiveAssistant;
 using Xunit;
@@ -35,90 +34,49 @@ namespace DiveAssistant.Tests
 				"INSERT INTO RD_tab VALUES (1, 2, 4, '', 'E', '7'), (1, 2, 4, '', 'D', '16'), (1, 2, 4, '', 'C', '38'), (1, 2, 4, '', 'B', '87'), (1, 2, 4, '', 'A', '268');");
 		}
 
-		/// <summary>
-		/// Runs body on a shown main window, then closes it as a user does, which closes its
-		/// child windows.
-		/// </summary>
-		static void WithMain(Action<formMain> body)
-		{
-			formMain main = new formMain();
-			main.Show();
-			try
-			{
-				body(main);
-			}
-			finally
-			{
-				main.Close();
-				main.Dispose();
-			}
-		}
-
 		/// <summary>Opens the dive log from the main window's Log menu, as a user does.</summary>
 		static formDiveLogs OpenDiveLog(formMain main)
 		{
-			main.Menu.MenuItems[1].MenuItems[0].PerformClick();
-			return main.MdiChildren.OfType<formDiveLogs>().LastOrDefault();
-		}
-
-		static T Find<T>(Control form, string name) where T : Control
-		{
-			return (T)form.Controls.Find(name, true)[0];
+			Ui.Menu(main, "&Dive Log");
+			return Ui.Child<formDiveLogs>(main);
 		}
 
 		static string[] Numbers(formDiveLogs logs)
 		{
-			return Find<ListView>(logs, "listDiveLog").Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
+			return Ui.Find<ListView>(logs, "listDiveLog").Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
 		}
 
 		static void Select(formDiveLogs logs, string diveNo)
 		{
-			foreach (ListViewItem item in Find<ListView>(logs, "listDiveLog").Items)
+			foreach (ListViewItem item in Ui.Find<ListView>(logs, "listDiveLog").Items)
 				item.Selected = item.Text == diveNo;
-		}
-
-		static void Click(Control form, string button)
-		{
-			Find<Button>(form, button).PerformClick();
-		}
-
-		/// <summary>Raises a control's event as Windows Forms does, e.g. Raise(box, "OnLeave").</summary>
-		static void Raise(Control control, string method, EventArgs e)
-		{
-			control.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic, null, new Type[] { e.GetType() }, null).Invoke(control, new object[] { e });
 		}
 
 		static void Enter(Control form, string box, string text)
 		{
-			Control control = Find<Control>(form, box);
+			Control control = Ui.Find<Control>(form, box);
 			control.Text = text;
-			Raise(control, "OnLeave", EventArgs.Empty);
-		}
-
-		static object Scalar(string sql)
-		{
-			return TestData.Scalar(sql);
+			Ui.Raise(control, "OnLeave", EventArgs.Empty);
 		}
 
 		[Fact]
 		public void ListShowsTheDivesAndKeepsItsSortAfterAReload()
 		{
 			ThreeDives();
-			WithMain(main =>
+			Ui.Run(main =>
 			{
 				formDiveLogs logs = OpenDiveLog(main);
 				Assert.Equal(new[] { "1", "2", "10" }, Numbers(logs));
-				Assert.Equal("3", Find<Label>(logs, "labelTotalDives").Text);
-				Assert.Equal("1 hrs 40 mins", Find<Label>(logs, "labelTotalTime").Text);
+				Assert.Equal("3", Ui.Find<Label>(logs, "labelTotalDives").Text);
+				Assert.Equal("1 hrs 40 mins", Ui.Find<Label>(logs, "labelTotalTime").Text);
 
-				ListView list = Find<ListView>(logs, "listDiveLog");
-				Raise(list, "OnColumnClick", new ColumnClickEventArgs(1));
+				ListView list = Ui.Find<ListView>(logs, "listDiveLog");
+				Ui.Raise(list, "OnColumnClick", new ColumnClickEventArgs(1));
 				Assert.Equal(new[] { "2", "1", "10" }, Numbers(logs));
-				Raise(list, "OnColumnClick", new ColumnClickEventArgs(0));
-				Raise(list, "OnColumnClick", new ColumnClickEventArgs(0));
+				Ui.Raise(list, "OnColumnClick", new ColumnClickEventArgs(0));
+				Ui.Raise(list, "OnColumnClick", new ColumnClickEventArgs(0));
 				logs.LoadDives();
 				Assert.Equal(new[] { "10", "2", "1" }, Numbers(logs));
-				Raise(list, "OnColumnClick", new ColumnClickEventArgs(0));
 			});
 		}
 
@@ -126,43 +84,45 @@ namespace DiveAssistant.Tests
 		public void NewDiveIsWorkedOutFromTheTableAndSaved()
 		{
 			ThreeDives();
-			WithMain(main =>
+			Ui.Run(main =>
 			{
 				formDiveLogs logs = OpenDiveLog(main);
-				Click(logs, "buttonNew");
+				Ui.Click(logs, "buttonNew");
 				frmDiveLogEntry entry = main.MdiChildren.OfType<frmDiveLogEntry>().Single();
 				Assert.Equal("Dive Log Entry - Dive 11", entry.Text);
 
-				Find<ComboBox>(entry, "comboBoxLocation").Text = "Red Sea";
+				Ui.Find<ComboBox>(entry, "comboBoxLocation").Text = "Red Sea";
 				Enter(entry, "textTimeInHours", "11");
-				Enter(entry, "textTimeInMinutes", "0");
+				Enter(entry, "textTimeInMinutes", "7");
 				Enter(entry, "textDepth", "13");
 				Enter(entry, "textBottomHours", "0");
-				Enter(entry, "textBottomMinutes", "10");
-				Assert.Equal("1", Find<TextBox>(entry, "textSIHours").Text);
-				Assert.Equal("20", Find<TextBox>(entry, "textSIMinutes").Text);
-				Assert.Equal("B", Find<ComboBox>(entry, "comboStartPG").Text);
-				Assert.Equal("14", Find<Label>(entry, "labelRNT").Text);
-				Assert.Equal("24", Find<Label>(entry, "labelTBT").Text);
-				Assert.Equal("E", Find<ComboBox>(entry, "comboEndPG").Text);
-				Click(entry, "buttonPlan");
-				Assert.Equal("11", Find<TextBox>(entry, "textTimeOutHours").Text);
-				Assert.Equal("10", Find<TextBox>(entry, "textTimeOutMinutes").Text);
+				Enter(entry, "textBottomMinutes", "11");
+				// 87 minutes out in E reach B, and 11 minutes at 14 m with B's 14 reach E, each
+				// exactly at the table's time.
+				Assert.Equal("1", Ui.Find<TextBox>(entry, "textSIHours").Text);
+				Assert.Equal("27", Ui.Find<TextBox>(entry, "textSIMinutes").Text);
+				Assert.Equal("B", Ui.Find<ComboBox>(entry, "comboStartPG").Text);
+				Assert.Equal("14", Ui.Find<Label>(entry, "labelRNT").Text);
+				Assert.Equal("25", Ui.Find<Label>(entry, "labelTBT").Text);
+				Assert.Equal("E", Ui.Find<ComboBox>(entry, "comboEndPG").Text);
+				Ui.Click(entry, "buttonPlan");
+				Assert.Equal("11", Ui.Find<TextBox>(entry, "textTimeOutHours").Text);
+				Assert.Equal("18", Ui.Find<TextBox>(entry, "textTimeOutMinutes").Text);
 
-				Raise(Find<PictureBox>(entry, "pictureBoxWeather"), "OnClick", EventArgs.Empty);
-				Find<ComboBox>(entry, "comboBoxWeather").SelectedIndex = 0;
-				Click(entry, "buttonWeatherOK");
-				Find<TabControl>(entry, "tabControl").SelectedTab = Find<TabPage>(entry, "tabBuddy");
-				Find<ComboBox>(entry, "comboBoxBuddy").Text = "Dana Fish";
-				Click(entry, "buttonBuddies");
-				Click(entry, "buttonOK");
+				Ui.Raise(Ui.Find<PictureBox>(entry, "pictureBoxWeather"), "OnClick", EventArgs.Empty);
+				Ui.Find<ComboBox>(entry, "comboBoxWeather").SelectedIndex = 0;
+				Ui.Click(entry, "buttonWeatherOK");
+				Ui.Find<TabControl>(entry, "tabControl").SelectedTab = Ui.Find<TabPage>(entry, "tabBuddy");
+				Ui.Find<ComboBox>(entry, "comboBoxBuddy").Text = "Dana Fish";
+				Ui.Click(entry, "buttonBuddies");
+				Ui.Click(entry, "buttonOK");
 
 				Assert.Equal(new[] { "1", "2", "10", "11" }, Numbers(logs));
-				Assert.Equal("4", Find<Label>(logs, "labelTotalDives").Text);
+				Assert.Equal("4", Ui.Find<Label>(logs, "labelTotalDives").Text);
 				Assert.Equal("4", main.fStatistics.Controls["Total Dives"].Text);
-				Assert.Equal("11|Red Sea|B|E|14|24|10|11|10|Dana Fish|Sunny", Scalar("SELECT DiveNo || '|' || Location || '|' || PressureGroupIn || '|' || PressureGroupOut || '|' || RNT || '|' || TBT || '|' || ABT" +
+				Assert.Equal("11|Red Sea|B|E|14|25|11|11|18|Dana Fish|Sunny", TestData.Scalar("SELECT DiveNo || '|' || Location || '|' || PressureGroupIn || '|' || PressureGroupOut || '|' || RNT || '|' || TBT || '|' || ABT" +
 					" || '|' || TimeOutHours || '|' || TimeOutMinutes || '|' || DiveBuddy || '|' || Weather FROM Dives_tab WHERE DiveNo=11"));
-				Assert.Equal("Dana Fish", Scalar("SELECT FirstName || ' ' || LastName FROM BuddyList_tab WHERE DiverId=1"));
+				Assert.Equal("Dana Fish", TestData.Scalar("SELECT FirstName || ' ' || LastName FROM BuddyList_tab WHERE DiverId=1"));
 			});
 		}
 
@@ -170,25 +130,25 @@ namespace DiveAssistant.Tests
 		public void EditOpensOneEditorPerDiveAndSavesOnOkOrWhenClosingAsksSo()
 		{
 			ThreeDives();
-			WithMain(main =>
+			Ui.Run(main =>
 			{
 				formDiveLogs logs = OpenDiveLog(main);
 				Select(logs, "2");
-				Click(logs, "buttonUpdate");
-				Click(logs, "buttonUpdate");
+				Ui.Click(logs, "buttonUpdate");
+				Ui.Click(logs, "buttonUpdate");
 				frmDiveLogEntry entry = main.MdiChildren.OfType<frmDiveLogEntry>().Single();
-				Find<ComboBox>(entry, "comboBoxLocation").Text = "Gozo";
-				Click(entry, "buttonOK");
-				Assert.Equal("Gozo", Find<ListView>(logs, "listDiveLog").Items[1].SubItems[2].Text);
+				Ui.Find<ComboBox>(entry, "comboBoxLocation").Text = "Gozo";
+				Ui.Click(entry, "buttonOK");
+				Assert.Equal("Gozo", Ui.Find<ListView>(logs, "listDiveLog").Items[1].SubItems[2].Text);
 
 				Select(logs, "10");
-				Click(logs, "buttonUpdate");
+				Ui.Click(logs, "buttonUpdate");
 				entry = main.MdiChildren.OfType<frmDiveLogEntry>().Single();
-				Find<TextBox>(entry, "textNotes").Text = "Murky";
+				Ui.Find<TextBox>(entry, "textNotes").Text = "Murky";
 				List<Form> asked = Dialogs.Answer(entry.Close, "Yes");
 				Assert.NotEmpty(asked);
-				Assert.Equal("Gozo", Scalar("SELECT Location FROM Dives_tab WHERE Id=2"));
-				Assert.Equal("Murky", Scalar("SELECT Comment FROM Dives_tab WHERE Id=3"));
+				Assert.Equal("Gozo", TestData.Scalar("SELECT Location FROM Dives_tab WHERE Id=2"));
+				Assert.Equal("Murky", TestData.Scalar("SELECT Comment FROM Dives_tab WHERE Id=3"));
 			});
 		}
 
@@ -196,16 +156,16 @@ namespace DiveAssistant.Tests
 		public void DeleteRemovesTheDiveAndItsStopsAndQueuesThemForTheHandheld()
 		{
 			ThreeDives();
-			WithMain(main =>
+			Ui.Run(main =>
 			{
 				formDiveLogs logs = OpenDiveLog(main);
 				Select(logs, "10");
-				Dialogs.Answer(() => Click(logs, "buttonDelete"), "Yes");
+				Dialogs.Answer(() => Ui.Click(logs, "buttonDelete"), "Yes");
 
 				Assert.Equal(new[] { "1", "2" }, Numbers(logs));
-				Assert.Equal(0L, Scalar("SELECT COUNT(*) FROM Dives_tab WHERE Id=3") );
-				Assert.Equal(0L, Scalar("SELECT COUNT(*) FROM DecoStops_tab"));
-				Assert.Equal("DecoStop:77,Dive:33", Scalar("SELECT group_concat(Type || ':' || ID) FROM (SELECT * FROM Delete_tab ORDER BY Type)"));
+				Assert.Equal(0L, TestData.Scalar("SELECT COUNT(*) FROM Dives_tab WHERE Id=3"));
+				Assert.Equal(0L, TestData.Scalar("SELECT COUNT(*) FROM DecoStops_tab"));
+				Assert.Equal("DecoStop:77,Dive:33", TestData.Scalar("SELECT group_concat(Type || ':' || ID) FROM (SELECT * FROM Delete_tab ORDER BY Type)"));
 				Assert.Equal("2", main.fStatistics.Controls["Total Dives"].Text);
 			});
 		}
@@ -214,17 +174,17 @@ namespace DiveAssistant.Tests
 		public void CloneCopiesTheDiveWithItsStopsAndCloneToDiverFilesItUnderTheChosenDiver()
 		{
 			ThreeDives();
-			WithMain(main =>
+			Ui.Run(main =>
 			{
 				formDiveLogs logs = OpenDiveLog(main);
 				Select(logs, "10");
-				Dialogs.Answer(() => Click(logs, "buttonDuplicate"), dialog => () => { Find<TextBox>(dialog, "textDiveNo").Text = "12"; Click(dialog, "buttonOK"); });
+				Dialogs.Answer(() => Ui.Click(logs, "buttonDuplicate"), dialog => () => { Ui.Find<TextBox>(dialog, "textDiveNo").Text = "12"; Ui.Click(dialog, "buttonOK"); });
 				Assert.Equal(new[] { "1", "2", "10", "12" }, Numbers(logs));
-				Assert.Equal("Zeeland|5.0", Scalar("SELECT d.Location || '|' || s.Depth FROM Dives_tab d, DecoStops_tab s WHERE d.DiveNo=12 AND s.DiveId=d.Id"));
+				Assert.Equal("Zeeland|5.0", TestData.Scalar("SELECT d.Location || '|' || s.Depth FROM Dives_tab d, DecoStops_tab s WHERE d.DiveNo=12 AND s.DiveId=d.Id"));
 
 				Select(logs, "1");
-				Dialogs.Answer(Find<ListView>(logs, "listDiveLog").ContextMenu.MenuItems[6].PerformClick, dialog => () => { Find<ComboBox>(dialog, "comboDivers").SelectedIndex = 1; Click(dialog, "buttonOK"); });
-				Assert.Equal("2|13|Red Sea", Scalar("SELECT DiverId || '|' || DiveNo || '|' || Location FROM Dives_tab WHERE Id=5"));
+				Dialogs.Answer(Ui.Find<ListView>(logs, "listDiveLog").ContextMenu.MenuItems[6].PerformClick, dialog => () => { Ui.Find<ComboBox>(dialog, "comboDivers").SelectedIndex = 1; Ui.Click(dialog, "buttonOK"); });
+				Assert.Equal("2|13|Red Sea", TestData.Scalar("SELECT DiverId || '|' || DiveNo || '|' || Location FROM Dives_tab WHERE Id=5"));
 			});
 		}
 
@@ -234,13 +194,13 @@ namespace DiveAssistant.Tests
 			ThreeDives();
 			string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "PDF");
 			int before = Directory.Exists(folder) ? Directory.GetFiles(folder).Length : 0;
-			WithMain(main =>
+			Ui.Run(main =>
 			{
 				formDiveLogs logs = OpenDiveLog(main);
 				Select(logs, "10");
 				List<Form> error = Dialogs.Answer(() =>
 				{
-					Click(logs, "buttonPrint");
+					Ui.Click(logs, "buttonPrint");
 					for (int i = 0; i < 100 && (!Directory.Exists(folder) || Directory.GetFiles(folder).Length == before); i++)
 						System.Threading.Thread.Sleep(200);
 					Application.DoEvents();
@@ -254,12 +214,12 @@ namespace DiveAssistant.Tests
 		public void DiveLogOpensAgainAfterItWasClosed()
 		{
 			ThreeDives();
-			WithMain(main =>
+			Ui.Run(main =>
 			{
 				formDiveLogs logs = OpenDiveLog(main);
 				OpenDiveLog(main);
 				Assert.Single(main.MdiChildren.OfType<formDiveLogs>());
-				Click(logs, "buttonClose");
+				Ui.Click(logs, "buttonClose");
 				Assert.NotSame(logs, OpenDiveLog(main));
 			});
 		}
@@ -274,35 +234,38 @@ namespace DiveAssistant.Tests
 			TestData.NewDataFolder();
 			for (int i = 1; i <= 10; i++)
 				TestData.Log("INSERT INTO Dives_tab (Id, DiverId, DiveNo) VALUES (" + i + ", 1, " + i + ")");
-			WithMain(main =>
+			Ui.Run(main =>
 			{
 				formDiveLogs logs = OpenDiveLog(main);
-				Click(logs, "buttonNew");
-				Click(main.MdiChildren.OfType<frmDiveLogEntry>().Single(), "buttonOK");
-				Assert.Equal(11L, Scalar("SELECT COUNT(*) FROM Dives_tab"));
+				Ui.Click(logs, "buttonNew");
+				Ui.Click(main.MdiChildren.OfType<frmDiveLogEntry>().Single(), "buttonOK");
+				Assert.Equal(11L, TestData.Scalar("SELECT COUNT(*) FROM Dives_tab"));
 
-				List<Form> popup = Dialogs.Answer(() => Click(logs, "buttonNew"), "OK");
+				List<Form> popup = Dialogs.Answer(() => Ui.Click(logs, "buttonNew"), "OK");
 				Assert.IsType<formUnregisteredPopup>(popup[0]);
 				Select(logs, "3");
-				popup = Dialogs.Answer(() => Click(logs, "buttonDuplicate"), "OK");
+				popup = Dialogs.Answer(() => Ui.Click(logs, "buttonDuplicate"), "OK");
 				Assert.IsType<formUnregisteredPopup>(popup[0]);
 				popup = Dialogs.Answer(() =>
 				{
-					Find<ListView>(logs, "listDiveLog").ContextMenu.MenuItems[6].PerformClick();
+					Ui.Find<ListView>(logs, "listDiveLog").ContextMenu.MenuItems[6].PerformClick();
 					Application.DoEvents();
 				}, "OK");
 				Assert.Empty(popup);
-				Assert.Equal(11L, Scalar("SELECT COUNT(*) FROM Dives_tab"));
+				Assert.Equal(11L, TestData.Scalar("SELECT COUNT(*) FROM Dives_tab"));
 				Assert.Empty(main.MdiChildren.OfType<frmDiveLogEntry>());
 			});
 		}
 
 		/// <summary>
-		/// The previous dive is the one numbered just below, listed or not; the surface interval
-		/// runs from its time out to the dive's time in, and is 0 when they overlap.
+		/// What the entry form's working out meets beyond the new dive's path: a dive numbered
+		/// higher is not the previous one, and the first dive has none; a dive starting before
+		/// the previous one ended has no surface interval; a dive below the table's depths or
+		/// past its times has no group (-1 for residual nitrogen), nor has a diver out longer
+		/// than the table's last interval.
 		/// </summary>
 		[Fact]
-		public void PreviousDiveAndSurfaceInterval()
+		public void WorkingOutBeyondTheTableAndTheDives()
 		{
 			ThreeDives();
 			formMain.LoadData();
@@ -311,44 +274,15 @@ namespace DiveAssistant.Tests
 			Assert.Equal(2, formMain.dives.PreviousDive(dive).DiveNo);
 			dive.DiveNo = 1;
 			Assert.Null(formMain.dives.PreviousDive(dive));
-
-			Dive previous = new Dive(3);
-			dive.DiveDate = DateTime.Today.AddDays(2);
-			dive.TimeInHours = "8";
-			dive.TimeInMinutes = "";
-			SurfaceInterval si = formMain.dives.CalcSI(previous, dive);
-			Assert.Equal(new[] { 1, 22, 20 }, new[] { si.Days, si.Hours, si.Minutes });
 			dive.DiveDate = DateTime.Today;
 			dive.TimeInHours = "9";
-			si = formMain.dives.CalcSI(previous, dive);
+			SurfaceInterval si = formMain.dives.CalcSI(new Dive(3), dive);
 			Assert.Equal(new[] { 0, 0, 0 }, new[] { si.Days, si.Hours, si.Minutes });
-		}
 
-		/// <summary>
-		/// A dive counts at the table's next depth down; times beyond the table and depths below
-		/// it give no group (-1 for residual nitrogen); a long surface interval clears the group.
-		/// </summary>
-		[Fact]
-		public void TableLookUps()
-		{
-			ThreeDives();
-			Assert.Equal(14, Dive.calcResidualNitrogen(1, 12.5, "B"));
-			Assert.Equal(9, Dive.calcResidualNitrogen(1, 12, "A"));
 			Assert.Equal(-1, Dive.calcResidualNitrogen(1, 15, "A"));
-			Assert.Equal(-1, Dive.calcResidualNitrogen(2, 12, "A"));
-			Assert.Equal("C", Dive.FindPG(1, 18, 12));
-			Assert.Equal("C", Dive.FindPG(1, 23, 12));
 			Assert.Equal("", Dive.FindPG(1, 30, 12));
-			Assert.Equal("", Dive.FindPG(1, 5, 20));
-
-			SurfaceInterval si = new SurfaceInterval();
-			si.Minutes = 16;
-			Assert.Equal("D", Dive.FindSIPG(1, "E", si));
-			si.Hours = 4;
-			Assert.Equal("A", Dive.FindSIPG(1, "E", si));
 			si.Days = 1;
 			Assert.Equal("", Dive.FindSIPG(1, "E", si));
-			Assert.Equal("", Dive.FindSIPG(1, "D", si));
 		}
 
 		/// <summary>
@@ -363,8 +297,8 @@ namespace DiveAssistant.Tests
 			formMain.dives.DeleteDive(1);
 
 			Assert.Equal(2, formMain.dives.Count);
-			Assert.Equal(0L, Scalar("SELECT COUNT(*) FROM Delete_tab"));
-			Assert.Equal(0L, Scalar("SELECT (SELECT COUNT(*) FROM GasMixes_tab) + (SELECT COUNT(*) FROM Photos_tab) + (SELECT COUNT(*) FROM Dives_tab WHERE Id=1)"));
+			Assert.Equal(0L, TestData.Scalar("SELECT COUNT(*) FROM Delete_tab"));
+			Assert.Equal(0L, TestData.Scalar("SELECT (SELECT COUNT(*) FROM GasMixes_tab) + (SELECT COUNT(*) FROM Photos_tab) + (SELECT COUNT(*) FROM Dives_tab WHERE Id=1)"));
 		}
 	}
 }

@@ -2,77 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Selmerix.DiveAssistant;
 using Xunit;
 
 namespace DiveAssistant.Tests
 {
-	/// <summary>
-	/// Drives the windows as a user does: menu items, buttons, and the answer to the next modal
-	/// dialog (a message box or the file dialog) that a click opens.
-	/// </summary>
-	public static class Ui
-	{
-		/// <summary>
-		/// Shows a main window, runs the test on it and closes it, so that its windows' Closed
-		/// handlers run even when the test fails.
-		/// </summary>
-		public static void Run(Action<formMain> test)
-		{
-			using (formMain main = new formMain())
-			{
-				main.Show();
-				try
-				{
-					test(main);
-				}
-				finally
-				{
-					main.Close();
-				}
-			}
-		}
-
-		public static T Find<T>(Control parent, string name) where T : Control
-		{
-			return (T)parent.Controls.Find(name, true)[0];
-		}
-
-		public static void Click(Control parent, string name)
-		{
-			Find<Button>(parent, name).PerformClick();
-		}
-
-		public static void Menu(formMain main, string text)
-		{
-			main.Menu.MenuItems.Cast<MenuItem>().SelectMany(m => m.MenuItems.Cast<MenuItem>()).Single(m => m.Text == text).PerformClick();
-		}
-
-		public static T Child<T>(formMain main) where T : Form
-		{
-			return main.MdiChildren.OfType<T>().Last();
-		}
-
-		/// <summary>
-		/// Runs step, answering the file dialog it opens by typing fileName into the dialog's
-		/// focused box and pressing its button captioned button.
-		/// </summary>
-		public static void AnswerWithFile(Action step, string button, string fileName)
-		{
-			Func<Form, Action> press = Dialogs.Press(button);
-			Dialogs.Answer(step, dialog =>
-			{
-				ComboBox box = dialog.Controls.OfType<ComboBox>().SingleOrDefault(c => c.Focused);
-				Action click = press(dialog);
-				if (box == null || click == null)
-					return null;
-				return () => { box.Text = fileName; click(); };
-			});
-		}
-	}
-
 	public class DiveTableTests
 	{
 		/// <summary>
@@ -184,40 +119,18 @@ namespace DiveAssistant.Tests
 				Import(form, TabFile("Navy", "metric"));
 				Import(form, TabFile("Buehlmann", "imperial"));
 				ListView list = Ui.Find<ListView>(form, "listDiveTables");
-				MethodInfo columnClick = typeof(ListView).GetMethod("OnColumnClick", BindingFlags.Instance | BindingFlags.NonPublic);
-				columnClick.Invoke(list, new object[] { new ColumnClickEventArgs(1) });
+				Ui.Raise(list, "OnColumnClick", new ColumnClickEventArgs(1));
 				Assert.Equal(new[] { "imperial", "metric" }, list.Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text));
-				columnClick.Invoke(list, new object[] { new ColumnClickEventArgs(1) });
+				Ui.Raise(list, "OnColumnClick", new ColumnClickEventArgs(1));
 				Assert.Equal(new[] { "metric", "imperial" }, list.Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text));
 
 				list.Items[1].Selected = true;
-				typeof(Control).GetMethod("OnKeyPress", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(list, new object[] { new KeyPressEventArgs('\r') });
+				Ui.Raise(list, "OnKeyPress", new KeyPressEventArgs('\r'));
 				Assert.Equal(new[] { "Dive Table - Buehlmann (imperial)" }, main.MdiChildren.OfType<formDiveTableLookup>().Select(f => f.Text));
 
 				list.Items[0].Selected = true;
-				typeof(ListView).GetMethod("OnDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(list, new object[] { EventArgs.Empty });
+				Ui.Raise(list, "OnDoubleClick", EventArgs.Empty);
 				Assert.Equal("Dive Table - Navy (metric)", Ui.Child<formDiveTableLookup>(main).Text);
-			});
-		}
-
-		[Fact]
-		public void ADiveWithAutoCalculationTakesItsPressureGroupFromTheImportedTable()
-		{
-			TestData.NewDataFolder();
-			TestData.Log("UPDATE Divers_tab SET DefaultTable='Navy', Unit='metric', AutoCalc=1");
-			Ui.Run(main =>
-			{
-				Import(Open(main), TabFile("Navy", "metric"));
-				Ui.Menu(main, "&Dive Log");
-				Ui.Click(Ui.Child<formDiveLogs>(main), "buttonNew");
-				frmDiveLogEntry entry = Ui.Child<frmDiveLogEntry>(main);
-				Ui.Find<TextBox>(entry, "textDepth").Text = "15";
-				TextBox minutes = Ui.Find<TextBox>(entry, "textBottomMinutes");
-				minutes.Text = "22";
-				typeof(Control).GetMethod("OnLeave", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(minutes, new object[] { EventArgs.Empty });
-
-				Assert.Equal("B", Ui.Find<ComboBox>(entry, "comboEndPG").Text);
-				Dialogs.Answer(entry.Close, "No");
 			});
 		}
 

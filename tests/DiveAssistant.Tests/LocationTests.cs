@@ -9,16 +9,6 @@ namespace DiveAssistant.Tests
 {
 	public class LocationTests
 	{
-		/// <summary>
-		/// Opens the entry form for a new dive from the dive log window.
-		/// </summary>
-		private static frmDiveLogEntry NewDive(formMain main)
-		{
-			Ui.Menu(main, "&Dive Log");
-			Ui.Click(Ui.Child<formDiveLogs>(main), "buttonNew");
-			return Ui.Child<frmDiveLogEntry>(main);
-		}
-
 		private static void Close(frmDiveLogEntry entry)
 		{
 			Dialogs.Answer(entry.Close, "No");
@@ -36,7 +26,7 @@ namespace DiveAssistant.Tests
 			TestData.NewDataFolder();
 			Ui.Run(main =>
 			{
-				frmDiveLogEntry entry = NewDive(main);
+				frmDiveLogEntry entry = Ui.NewDive(main);
 				Ui.Menu(main, "L&ocations");
 				Ui.Menu(main, "Dive &Sites");
 				formLocations list = Ui.Child<formLocations>(main);
@@ -85,7 +75,7 @@ namespace DiveAssistant.Tests
 			TwoLocations();
 			Ui.Run(main =>
 			{
-				frmDiveLogEntry entry = NewDive(main);
+				frmDiveLogEntry entry = Ui.NewDive(main);
 				Ui.Find<ComboBox>(entry, "comboBoxLocation").SelectedIndex = 1;
 				ComboBox entrySites = Ui.Find<ComboBox>(entry, "comboBoxDiveSites");
 				Assert.Equal(new[] { "Ras Mohammed" }, entrySites.Items.Cast<object>());

@@ -16,30 +16,9 @@ namespace DiveAssistant.Tests
 	{
 		private const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
 
-		private static formMain NewMain()
-		{
-			formMain main = new formMain();
-			main.Show();
-			return main;
-		}
-
-		/// <summary>A new dive as the dive log's New makes it, in a new entry form.</summary>
-		private static frmDiveLogEntry NewDive(formMain main)
-		{
-			Dive dive = new Dive();
-			dive.ID = Dives.getNextId();
-			dive.DiverId = 1;
-			dive.DiveNo = 1;
-			return Show(main, new frmDiveLogEntry(null, false, dive));
-		}
-
 		private static frmDiveLogEntry Open(formMain main, int diveId)
 		{
-			return Show(main, new frmDiveLogEntry(null, true, new Dive(diveId)));
-		}
-
-		private static frmDiveLogEntry Show(formMain main, frmDiveLogEntry form)
-		{
+			frmDiveLogEntry form = new frmDiveLogEntry(null, true, new Dive(diveId));
 			form.MdiParent = main;
 			form.Show();
 			return form;
@@ -59,23 +38,29 @@ namespace DiveAssistant.Tests
 
 		private static void Type(frmDiveLogEntry form, string box, string text)
 		{
-			Field<TextBox>(form, box).Text = text;
+			Ui.Find<TextBox>(form, box).Text = text;
+		}
+
+		/// <summary>Brings up the tab page that holds the named control, as a click on its tab does.</summary>
+		private static void Tab(frmDiveLogEntry form, string name)
+		{
+			Control page = Ui.Find<Control>(form, name);
+			while (!(page is TabPage))
+				page = page.Parent;
+			((TabControl)page.Parent).SelectedTab = (TabPage)page;
 		}
 
 		private static void Select(frmDiveLogEntry form, string list, int row)
 		{
-			ListView listView = Field<ListView>(form, list);
-			Control page = listView;
-			while (!(page is TabPage))
-				page = page.Parent;
-			((TabControl)page.Parent).SelectedTab = (TabPage)page;
+			Tab(form, list);
+			ListView listView = Ui.Find<ListView>(form, list);
 			listView.SelectedItems.Clear();
 			listView.Items[row].Selected = true;
 		}
 
 		private static string[] Rows(frmDiveLogEntry form, string list)
 		{
-			ListView listView = Field<ListView>(form, list);
+			ListView listView = Ui.Find<ListView>(form, list);
 			string[] rows = new string[listView.Items.Count];
 			for (int i = 0; i < rows.Length; i++)
 			{
@@ -89,7 +74,7 @@ namespace DiveAssistant.Tests
 		private static int Save(frmDiveLogEntry form)
 		{
 			int id = Field<Dive>(form, "aDive").ID;
-			Call(form, "buttonOK_Click");
+			Ui.Click(form, "buttonOK");
 			return id;
 		}
 
@@ -97,35 +82,34 @@ namespace DiveAssistant.Tests
 		public void DecoStopsAreAddedChangedAndKept()
 		{
 			TestData.NewDataFolder();
-			TestData.Log("UPDATE Divers_tab SET Deco=1");
-			using (formMain main = NewMain())
+			// Another dive's stop 9: the form lists only the dive's stops, and new ones follow it.
+			TestData.Log("UPDATE Divers_tab SET Deco=1;INSERT INTO DecoStops_tab VALUES (9, 7, 4.5, 1, '')");
+			Ui.Run(main =>
 			{
-				frmDiveLogEntry form = NewDive(main);
+				frmDiveLogEntry form = Ui.NewDive(main);
 				Call(form, "menuItemDecoStopNew_Click");
 				Type(form, "textBoxDecoStopDepth", "deep");
 				Type(form, "textBoxDecoStopTime", "3");
-				Call(form, "buttonDecoStopsOK_Click");
-				Assert.True(Field<Panel>(form, "panelDecoStopEntry").Visible);
-				Assert.Equal("", Field<TextBox>(form, "textBoxDecoStopDepth").Text);
+				Ui.Click(form, "buttonDecoStopsOK");
+				Assert.True(Ui.Find<Panel>(form, "panelDecoStopEntry").Visible);
+				Assert.Equal("", Ui.Find<TextBox>(form, "textBoxDecoStopDepth").Text);
 				Type(form, "textBoxDecoStopDepth", "6");
-				Call(form, "buttonDecoStopsOK_Click");
+				Ui.Click(form, "buttonDecoStopsOK");
 				Call(form, "menuItemDecoStopNew_Click");
 				Type(form, "textBoxDecoStopDepth", "3");
 				Type(form, "textBoxDecoStopTime", "5");
-				Call(form, "buttonDecoStopsOK_Click");
+				Ui.Click(form, "buttonDecoStopsOK");
 				Call(form, "menuItemShowDeco_Click");
 				Select(form, "listViewDecoStop", 0);
 				Call(form, "listViewDecoStop_DoubleClick");
 				Type(form, "textBoxDecoStopTime", "4");
-				Call(form, "buttonDecoStopsOK_Click");
+				Ui.Click(form, "buttonDecoStopsOK");
 				int id = Save(form);
 
 				form = Open(main, id);
-				Assert.Equal(2, Rows(form, "listViewDecoStop").Length);
-				Assert.EndsWith(";6;4;", Rows(form, "listViewDecoStop")[0]);
-				Assert.EndsWith(";3;5;", Rows(form, "listViewDecoStop")[1]);
-				Assert.Equal("6", Field<Label>(form, "labelDecoDepth").Text);
-			}
+				Assert.Equal(new string[] { "10;6;4;", "11;3;5;" }, Rows(form, "listViewDecoStop"));
+				Assert.Equal("6", Ui.Find<Label>(form, "labelDecoDepth").Text);
+			});
 		}
 
 		[Fact]
@@ -133,9 +117,10 @@ namespace DiveAssistant.Tests
 		{
 			TestData.NewDataFolder();
 			TestData.Log("UPDATE Divers_tab SET Gas=1");
-			using (formMain main = NewMain())
+			Ui.Run(main =>
 			{
-				frmDiveLogEntry form = NewDive(main);
+				frmDiveLogEntry form = Ui.NewDive(main);
+				Tab(form, "panelCylinder");
 				string[][] tanks = { new string[] { "200", "50", "12", "21", "79", "0" }, new string[] { "180", "70", "7", "32", "68", "0" } };
 				foreach (string[] tank in tanks)
 				{
@@ -146,37 +131,38 @@ namespace DiveAssistant.Tests
 					Type(form, "textBoxTanksO2", tank[3]);
 					Type(form, "textBoxTanksN2", tank[4]);
 					Type(form, "textBoxTanksHe", tank[5]);
-					Call(form, "buttonCylinderOK_Click");
+					Ui.Click(form, "buttonCylinderOK");
 				}
 				int id = Save(form);
 
 				form = Open(main, id);
 				Assert.Equal(2, Rows(form, "listViewAir").Length);
 				Assert.EndsWith(";7;180;70;32;68;0;", Rows(form, "listViewAir")[1]);
-				Assert.Equal("200", Field<TextBox>(form, "textAirStart").Text);
-				Assert.Equal("12", Field<TextBox>(form, "textAirTankSize").Text);
-			}
+				Assert.Equal("200", Ui.Find<TextBox>(form, "textAirStart").Text);
+				Assert.Equal("12", Ui.Find<TextBox>(form, "textAirTankSize").Text);
+			});
 		}
 
 		[Fact]
 		public void ProfilePointsAreSortedByTimeStoredAndDrawn()
 		{
 			TestData.NewDataFolder();
-			using (formMain main = NewMain())
+			Ui.Run(main =>
 			{
-				frmDiveLogEntry form = NewDive(main);
+				frmDiveLogEntry form = Ui.NewDive(main);
+				Tab(form, "panelProfile");
 				Call(form, "plotSurface_DoubleClick");
 				foreach (string[] point in new string[][] { new string[] { "300", "18" }, new string[] { "0", "0" }, new string[] { "60", "9" } })
 				{
 					Call(form, "menuItem3_Click");
 					Type(form, "textBoxProfileTime", point[0]);
 					Type(form, "textBoxProfileDepth", point[1]);
-					Call(form, "buttonProfileOK_Click");
+					Ui.Click(form, "buttonProfileOK");
 				}
 				Select(form, "listViewProfile", 1);
 				Call(form, "menuItemUpdate_Click");
 				Type(form, "textBoxProfileDepth", "10");
-				Call(form, "buttonProfileOK_Click");
+				Ui.Click(form, "buttonProfileOK");
 				Assert.Equal(new string[] { "0;0;", "60;10;", "300;18;" }, Rows(form, "listViewProfile"));
 				Assert.Equal(new int[] { 0, 60, 300 }, (int[])Field<NPlot.LinePlot>(form, "lp").AbscissaData);
 				int id = Save(form);
@@ -187,7 +173,7 @@ namespace DiveAssistant.Tests
 				Select(form, "listViewProfile", 0);
 				Call(form, "menuItemDelete_Click");
 				Assert.Equal(new float[] { 10, 18 }, (float[])Field<NPlot.LinePlot>(form, "lp").OrdinateData);
-			}
+			});
 		}
 
 		[Fact]
@@ -195,26 +181,26 @@ namespace DiveAssistant.Tests
 		{
 			TestData.NewDataFolder();
 			Environment.SetEnvironmentVariable("GPS_POSITION", "-33.5,151.25");
-			using (formMain main = NewMain())
+			Ui.Run(main =>
 			{
-				frmDiveLogEntry form = NewDive(main);
-				Field<TabControl>(form, "tabControl").SelectedTab = Field<TabPage>(form, "tabPageGPS");
+				frmDiveLogEntry form = Ui.NewDive(main);
+				Tab(form, "panelGPSPoint");
 				Call(form, "menuItemGPSNew_Click");
-				Call(form, "buttonGetCoordinate_Click");
+				Ui.Click(form, "buttonGetCoordinate");
 				Type(form, "textBoxComment", "entry");
-				Call(form, "buttonOrganisationOK_Click");
+				Ui.Click(form, "buttonOrganisationOK");
 				Call(form, "menuItemGPSNew_Click");
 				Type(form, "textBoxLatitude", "-33.6");
 				Type(form, "textBoxLongitude", "east");
-				Call(form, "buttonOrganisationOK_Click");
-				Assert.True(Field<Panel>(form, "panelGPSPoint").Visible);
+				Ui.Click(form, "buttonOrganisationOK");
+				Assert.True(Ui.Find<Panel>(form, "panelGPSPoint").Visible);
 				Type(form, "textBoxLongitude", "151.3");
-				Call(form, "buttonOrganisationOK_Click");
+				Ui.Click(form, "buttonOrganisationOK");
 				int id = Save(form);
 
 				form = Open(main, id);
 				Assert.Equal(new string[] { "-33.5;151.25;entry;", "-33.6;151.3;;" }, Rows(form, "listViewGPS"));
-			}
+			});
 			Environment.SetEnvironmentVariable("GPS_POSITION", null);
 		}
 
@@ -228,23 +214,24 @@ namespace DiveAssistant.Tests
 				image.Save(reef);
 				image.Save(wreck);
 			}
-			using (formMain main = NewMain())
+			Ui.Run(main =>
 			{
-				frmDiveLogEntry form = NewDive(main);
+				frmDiveLogEntry form = Ui.NewDive(main);
 				Call(form, "AddPhoto", reef);
 				Call(form, "AddPhoto", wreck);
 				int id = Save(form);
 
 				form = Open(main, id);
-				PictureBox picture = Field<PictureBox>(form, "pictureBoxPhoto");
-				Assert.Equal("reef", Field<TextBox>(form, "textPhotoDescription").Text);
+				Tab(form, "buttonNext");
+				PictureBox picture = Ui.Find<PictureBox>(form, "pictureBoxPhoto");
+				Assert.Equal("reef", Ui.Find<TextBox>(form, "textPhotoDescription").Text);
 				Assert.Equal(picture.Size, picture.Image.Size);
-				Call(form, "buttonNext_Click");
-				Assert.Equal("wreck", Field<TextBox>(form, "textPhotoDescription").Text);
-				Assert.False(Field<Button>(form, "buttonNext").Enabled);
-				Call(form, "buttonLast_Click");
-				Assert.Equal("reef", Field<TextBox>(form, "textPhotoDescription").Text);
-			}
+				Ui.Click(form, "buttonNext");
+				Assert.Equal("wreck", Ui.Find<TextBox>(form, "textPhotoDescription").Text);
+				Assert.False(Ui.Find<Button>(form, "buttonNext").Enabled);
+				Ui.Click(form, "buttonLast");
+				Assert.Equal("reef", Ui.Find<TextBox>(form, "textPhotoDescription").Text);
+			});
 		}
 
 		[Fact]
@@ -254,21 +241,29 @@ namespace DiveAssistant.Tests
 			TestData.Log("INSERT INTO DiveKit_tab (Id, DiverId, Type, Model, Brand) VALUES (1, 1, 'Regulator', 'MK25', 'Acme');" +
 				"INSERT INTO DiveKit_tab (Id, DiverId, Type, Model, Brand) VALUES (2, 1, 'BCD', 'Hydros', 'Acme');" +
 				"INSERT INTO DiveKit_tab (Id, DiverId, Type, Model, Brand) VALUES (3, 1, 'Computer', 'D5', 'Acme');" +
-				"INSERT INTO DiveKit_tab (Id, DiverId, Type, Model, Brand) VALUES (4, 2, 'Fins', 'Jet', 'Acme');");
-			using (formMain main = NewMain())
+				"INSERT INTO DiveKit_tab (Id, DiverId, Type, Model, Brand) VALUES (4, 2, 'Fins', 'Jet', 'Acme');" +
+				"INSERT INTO KitDive_tab (DiveId, KitId) VALUES (9, 1);");
+			Ui.Run(main =>
 			{
-				frmDiveLogEntry form = NewDive(main);
+				frmDiveLogEntry form = Ui.NewDive(main);
 				Assert.Empty(Rows(form, "listViewKit"));
-				Field<CheckBox>(form, "checkBoxKitShow").Checked = false;
+				Ui.Find<CheckBox>(form, "checkBoxKitShow").Checked = false;
 				Assert.Equal(3, Rows(form, "listViewKit").Length);
-				Field<ListView>(form, "listViewKit").Items[0].Checked = true;
-				Field<ListView>(form, "listViewKit").Items[2].Checked = true;
+				Ui.Find<ListView>(form, "listViewKit").Items[0].Checked = true;
+				Ui.Find<ListView>(form, "listViewKit").Items[2].Checked = true;
 				int id = Save(form);
 
 				form = Open(main, id);
 				Assert.Equal(new string[] { ";Regulator;MK25;Acme;", ";Computer;D5;Acme;" }, Rows(form, "listViewKit"));
-				Assert.True(Field<ListView>(form, "listViewKit").Items[1].Checked);
-			}
+				Assert.True(Ui.Find<ListView>(form, "listViewKit").Items[1].Checked);
+
+				// Saving again stores the links anew: the kept one once, the unticked one not,
+				// another dive's untouched.
+				Ui.Find<ListView>(form, "listViewKit").Items[0].Checked = false;
+				Save(form);
+				Assert.Equal("3", TestData.Scalar("SELECT group_concat(KitId) FROM KitDive_tab WHERE DiveId=" + id));
+				Assert.Equal(1L, TestData.Scalar("SELECT COUNT(*) FROM KitDive_tab WHERE DiveId=9"));
+			});
 		}
 
 		[Fact]
@@ -276,13 +271,13 @@ namespace DiveAssistant.Tests
 		{
 			TestData.NewDataFolder();
 			TestData.Log("INSERT INTO Dives_tab (Id, DiverId, DiveNo, DiveProfile) VALUES (1, 1, 1, '600,3|30,12.5|120,30|0,0')");
-			using (formMain main = NewMain())
+			Ui.Run(main =>
 			{
 				frmDiveLogEntry form = Open(main, 1);
 				Assert.Equal(new string[] { "0;0;", "30;12.5;", "120;30;", "600;3;" }, Rows(form, "listViewProfile"));
 				Save(form);
 				Assert.Equal("0,0|30,12.5|120,30|600,3", new Dive(1).DiveProfile);
-			}
+			});
 		}
 
 		[Fact]
@@ -294,7 +289,7 @@ namespace DiveAssistant.Tests
 				"INSERT INTO DecoStops_tab VALUES (5, 1, 6, 3, '');INSERT INTO DecoStops_tab VALUES (6, 1, 3, 5, '');" +
 				"INSERT INTO SynchronizeDecoStops_tab VALUES (5, 42, '');" +
 				"INSERT INTO GasMixes_tab (Cylinder, DiveId, TankSize) VALUES (8, 1, '12');INSERT INTO SynchronizeGasMixes_tab VALUES (8, 17, '');");
-			using (formMain main = NewMain())
+			Ui.Run(main =>
 			{
 				frmDiveLogEntry form = Open(main, 1);
 				Call(form, "menuItemShowDeco_Click");
@@ -307,32 +302,11 @@ namespace DiveAssistant.Tests
 				Call(form, "menuItemTanksDelete_Click");
 				Assert.Empty(Rows(form, "listViewDecoStop"));
 				Assert.Empty(Rows(form, "listViewAir"));
-			}
+			});
 			Assert.Equal(0L, TestData.Scalar("SELECT COUNT(*) FROM DecoStops_tab"));
 			Assert.Equal(0L, TestData.Scalar("SELECT COUNT(*) FROM GasMixes_tab"));
 			Assert.Equal(0L, TestData.Scalar("SELECT COUNT(*) FROM SynchronizeDecoStops_tab"));
 			Assert.Equal("DecoStop 42,Air 17", TestData.Scalar("SELECT group_concat(Type || ' ' || ID) FROM Delete_tab"));
-		}
-
-		[Fact]
-		public void KitLinksAreReplacedOnEachSave()
-		{
-			TestData.NewDataFolder();
-			TestData.Log("INSERT INTO Dives_tab (Id, DiverId, DiveNo) VALUES (1, 1, 1);" +
-				"INSERT INTO DiveKit_tab (Id, DiverId, Type) VALUES (1, 1, 'Regulator');INSERT INTO DiveKit_tab (Id, DiverId, Type) VALUES (2, 1, 'BCD');" +
-				"INSERT INTO KitDive_tab (DiveId, KitId) VALUES (1, 1);INSERT INTO KitDive_tab (DiveId, KitId) VALUES (1, 2);" +
-				"INSERT INTO KitDive_tab (DiveId, KitId) VALUES (2, 1)");
-			using (formMain main = NewMain())
-			{
-				Save(Open(main, 1));
-				Assert.Equal("1,2", TestData.Scalar("SELECT group_concat(KitId) FROM KitDive_tab WHERE DiveId=1"));
-
-				frmDiveLogEntry form = Open(main, 1);
-				Field<ListView>(form, "listViewKit").Items[0].Checked = false;
-				Save(form);
-			}
-			Assert.Equal("2", TestData.Scalar("SELECT group_concat(KitId) FROM KitDive_tab WHERE DiveId=1"));
-			Assert.Equal(1L, TestData.Scalar("SELECT COUNT(*) FROM KitDive_tab WHERE DiveId=2"));
 		}
 	}
 }

@@ -64,25 +64,20 @@ namespace DiveAssistant.Tests
 			return doc;
 		}
 
+		/// <summary>
+		/// A handheld dive, in Blue Hole, with every element the desktop reads; the rest are 0.
+		/// </summary>
 		private static string Dive(int id, int diverId, int diveNo, string updated)
 		{
-			string xml = "<dive><id>" + id + "</id><diver_id>" + diverId + "</diver_id>";
-			foreach (string column in Selmerix.DiveAssistant.Dive.Columns)
-			{
-				if (column == "DiverId" || column == "LastUpdated")
-					continue;
-				string value = column == "DiveNo" ? diveNo.ToString() : column == "Location" ? "Blue Hole" : "0";
-				xml += "<" + XmlName(column) + ">" + value + "</" + XmlName(column) + ">";
-			}
+			string xml = "<dive><id>" + id + "</id><diver_id>" + diverId + "</diver_id><dive_no>" + diveNo + "</dive_no><location>Blue Hole</location>";
+			foreach (string name in ("dive_date site surface_interval_hours surface_interval_minutes pressure_group_in pressure_group_out depth safety_stop " +
+				"time_bottom_hours time_bottom_minutes time_in_hours time_in_minutes time_out_hours time_out_minutes exposure_swim_suit exposure_shorty " +
+				"exposure_wetsuit exposure_semi_drysuit exposure_drysuit exposure_gloves exposure_boots exposure_hood conditions_fresh conditions_salt " +
+				"conditions_shore conditions_boat conditions_waves conditions_current conditions_surf conditions_surge pressure_start pressure_end tank_size " +
+				"temperature_air temperature_surface temperature_bottom visibility weight operator operator_rating dive_buddy verifier_buddy " +
+				"verifier_dive_master verifier_instructor comment dive_rating rnt abt tbt dive_type unit dive_profile weather signature locked").Split(' '))
+				xml += "<" + name + ">0</" + name + ">";
 			return xml + "<lastupdated>" + updated + "</lastupdated></dive>";
-		}
-
-		private static string XmlName(string column)
-		{
-			string name = "";
-			for (int i = 0; i < column.Length; i++)
-				name += (i > 0 && char.IsUpper(column[i]) && char.IsLower(column[i - 1]) ? "_" : "") + char.ToLower(column[i]);
-			return name;
 		}
 
 		/// <summary>
