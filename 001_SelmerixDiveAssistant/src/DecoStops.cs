@@ -50,10 +50,10 @@ namespace Selmerix.DiveAssistant
 		{
 
 			string statement = "SELECT Max(id) FROM DecoStops_tab";
+			OleDbConnection conn = new OleDbConnection(Connection.logConnection);
 
 			try
 			{
-				OleDbConnection conn = new OleDbConnection(Connection.logConnection);
 				conn.Open();
 				OleDbCommand cmd = new OleDbCommand(statement, conn);
 				OleDbDataReader reader = cmd.ExecuteReader();
@@ -68,7 +68,6 @@ namespace Selmerix.DiveAssistant
 					maxId = reader.GetInt32(0);
 				}
 				reader.Close();
-				conn.Close();
 			}
 			catch (Exception e)
 			{
@@ -76,7 +75,7 @@ namespace Selmerix.DiveAssistant
 			}
 			finally
 			{
-
+				conn.Close();
 			}
 		}
 
@@ -165,14 +164,16 @@ namespace Selmerix.DiveAssistant
 
 				}
 
-				conn.Close();
-
 			}
 			catch (Exception e)
 			{
 				Log.LogEntry(e.Message, "DecoStops", "DeleteDecoStop");
 
 				Console.WriteLine("Error: {0}", e.ToString());
+			}
+			finally
+			{
+				conn.Close();
 			}
 
 		}

@@ -130,11 +130,12 @@ namespace Selmerix.DiveAssistant {
 			reader.Close();
 			reader = null;
 			cmd = null;
-			conn.Close();
 
 		} catch (Exception e) {
 			Log.LogEntry("Exception:"+ e.Message, "SyncBuddies", "LoadBUddiesMap");
 			Console.WriteLine("Error: {0}", e.ToString());
+		} finally {
+			conn.Close();
 		}
 	}
 
@@ -300,11 +301,11 @@ namespace Selmerix.DiveAssistant {
 
 			dread.Close();
 
-			conn.Close();
-
 		} catch (Exception e) {
 			Log.LogEntry("Exception:"+ e.Message, "SyncBuddies", "LoadDesktopBuddies");
 			Console.WriteLine("Error: {0}", e.ToString());
+		} finally {
+			conn.Close();
 		}
 
 	}
@@ -519,11 +520,12 @@ namespace Selmerix.DiveAssistant {
 			
 			OleDbCommand cmd = new OleDbCommand(xqstr, conn);
 			cmd.ExecuteNonQuery();
-			conn.Close();
 
 		} catch (Exception e) {
 			Log.LogEntry("Exception:"+ e.Message, "SyncBuddies", "AddSyncEntry");
 			Console.WriteLine("Error: {0}", e.ToString());
+		} finally {
+			conn.Close();
 		}
 	}
 
@@ -737,10 +739,11 @@ public class RepetitiveDiveTable {
 				cmd.ExecuteNonQuery();
 			}
 
-			conn.Close();
 		} catch (Exception e) {
 			Log.LogEntry("Exception:"+ e.Message, "RepetitiveDiveTable", "SaveCOlumns");
 			Console.WriteLine("Error: {0}", e.ToString());
+		} finally {
+			conn.Close();
 		}
 	}
 
@@ -768,10 +771,11 @@ public class RepetitiveDiveTable {
 				cmd.ExecuteNonQuery();
 			}
 
-			conn.Close();
 		} catch (Exception e) {
 			Log.LogEntry("Exception:"+ e.Message, "RepetitiveDiveTable", "SaveRows");
 			Console.WriteLine("Error: {0}", e.ToString());
+		} finally {
+			conn.Close();
 		}
 	}
 
@@ -803,10 +807,11 @@ public class RepetitiveDiveTable {
 				cmd.ExecuteNonQuery();
 			}
 
-			conn.Close();
 		} catch (Exception e) {
 			Log.LogEntry("Exception:"+ e.Message, "RepetitiveDiveTable", "SaveItems");
 			Console.WriteLine("Error: {0}", e.ToString());
+		} finally {
+			conn.Close();
 		}
 	}
 

@@ -201,7 +201,7 @@ namespace Selmerix.DiveAssistant
 				this.Text = "Location";
 			else
 				this.Text = "Location - " + location.location;
-			textLocation.Text = location.location.ToString();
+			textLocation.Text = location.location;
 			textBoxState.Text = location.State;
 			for (int i = 0; i < Countries.Count; i++)
 			{

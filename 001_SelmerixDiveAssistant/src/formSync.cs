@@ -302,9 +302,17 @@ namespace Selmerix.DiveAssistant
 				{
 					try
 					{
-						ConnectPPC(); 
-						timerSync.Enabled = true;
-						timerSync_Tick(sender,e);
+						if( ConnectPPC() == false )
+						{
+							buttonSyncCancel.Text = "Close";
+							progressBarSync.Value = 5;
+							labelSyncDescription.Text = "Could not connect to the Pocket PC. Click Close to exit.";
+						}
+						else
+						{
+							timerSync.Enabled = true;
+							timerSync_Tick(sender,e);
+						}
 					}
 					catch
 					{
@@ -486,6 +494,7 @@ namespace Selmerix.DiveAssistant
 							rkDA.SetValue("Desktop Status","0");
 							rkDDA = rkD.OpenSubKey("SOFTWARE\\Selmerix\\Dive Assistant", true);
 							rkDDA.SetValue("LastSynchronized", Connection.DateString( DateTime.Now ) );
+							rkDDA.Close();
 							this.completed = true;
 
 						}
@@ -496,8 +505,8 @@ namespace Selmerix.DiveAssistant
 			catch( Exception ex )
 			{
 				Log.LogEntry(ex.Message,"formSync", "timerSync_Tick");
-				rkDA.SetValue("Desktop Status","-1");
-				rkDA.SetValue("PocketPC Status","-1");
+				SetDeviceValue("Desktop Status","-1");
+				SetDeviceValue("PocketPC Status","-1");
 				buttonSyncCancel.Text = "Close";
 				failed  = true;
 				progressBarSync.Value = 5;
@@ -539,7 +548,7 @@ namespace Selmerix.DiveAssistant
 			{
 				DialogResult dr = MessageBox.Show("Do you want to cancel and exit?","Cancel Sync",MessageBoxButtons.YesNo,MessageBoxIcon.None,MessageBoxDefaultButton.Button1);
 				if( dr == DialogResult.Yes )
-					rkDA.SetValue("Desktop Status", "-1" ); 
+					SetDeviceValue("Desktop Status", "-1" ); 
 			}
 			else
 			{
@@ -613,8 +622,23 @@ namespace Selmerix.DiveAssistant
 		}
  
 		/// <summary>
-		/// Writes -2 to tell the device the desktop cancelled, but only when the connection had
-		/// dropped and reconnecting succeeded.
+		/// Writes a value to the device registry key; a device that can no longer be reached, or
+		/// whose key could not be opened, is left as it is.
+		/// </summary>
+		private void SetDeviceValue(string name, string value)
+		{
+			try
+			{
+				rkDA.SetValue(name, value);
+			}
+			catch
+			{
+			}
+		}
+
+		/// <summary>
+		/// Writes -2 to tell the device the desktop cancelled, reconnecting first when the
+		/// connection had dropped.
 		/// </summary>
 		private void CancelSync()
 		{
@@ -622,10 +646,9 @@ namespace Selmerix.DiveAssistant
 			{
 				try
 				{
-					if( m_rapi.Connected == false )
+					if( m_rapi.Connected == true || ConnectPPC() == true )
 					{
-						if( ConnectPPC() == true )
-							rkDA.SetValue("Desktop Status", "-2" );
+						rkDA.SetValue("Desktop Status", "-2" );
 					}
 				}
 				catch
@@ -646,7 +669,7 @@ namespace Selmerix.DiveAssistant
 			if( ( completed == false ) && ( failed == false ) )
 				CancelSync();
 			else
-				rkDA.SetValue("Desktop Status", "0" );
+				SetDeviceValue("Desktop Status", "0" );
 
 			timerSync.Enabled = false;			
 		}

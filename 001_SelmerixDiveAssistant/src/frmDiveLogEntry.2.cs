@@ -5,6 +5,7 @@ using System.Windows.Forms;
 
 using System.Drawing.Printing;
 using System.Text;
+using System.Globalization;
 using System.Data.OleDb;
 
 
@@ -109,10 +110,9 @@ namespace Selmerix.DiveAssistant
 				profilePoint = (ProfilePoint)listViewProfile.Items[x].Tag;
 				profileBuilder.Append(profilePoint.Time.ToString());
 				profileBuilder.Append(",");
-				// The numbers use the current culture's ToString. In a culture whose decimal
-				// separator is a comma, the depth text would contain the "," that ListProfile
-				// splits on.
-				profileBuilder.Append(profilePoint.Depth.ToString());
+				// The depth is written with a decimal point whatever the culture, as the "," splits
+				// the pair.
+				profileBuilder.Append(profilePoint.Depth.ToString(CultureInfo.InvariantCulture));
 			}
 			aDive.DiveProfile = profileBuilder.ToString();
 
@@ -144,8 +144,8 @@ namespace Selmerix.DiveAssistant
 			KitDive kitDive;
 			KitsDive kitsDive = (KitsDive)aDive.Kit;
 			// Every kit row for the dive is deleted first, then each kit in memory is saved again.
-			// This is simpler than updating rows one by one. If a save fails, the error is only
-			// logged, so the kits after it in the list are lost from the store.
+			// This is simpler than updating rows one by one. A save that fails logs its error and
+			// returns, and the kits after it are still saved.
 			kitsDive.DeleteDiveKits(aDive.ID);//get rid of all kits for dive first, as its
 												//easier than updating or figuring out which ones are/aren't		
 			try
@@ -278,8 +278,12 @@ namespace Selmerix.DiveAssistant
 					
 					// The image is stretched to the box size, and the aspect ratio is not kept.
 					Bitmap resizedphoto = new Bitmap(bitmapmain, new Size(resizedPictWidth, resizedPictHeight));
+					bitmapmain.Dispose();
 
+					Image shown = pictureBoxPhoto.Image;
 					pictureBoxPhoto.Image = resizedphoto;
+					if (shown != null)
+						shown.Dispose();
 				}
 			}
 			catch (Exception)
@@ -433,7 +437,7 @@ namespace Selmerix.DiveAssistant
 					String sProfilePoint = row;
 					String[] splitProfilePoint = sProfilePoint.Split(',');
 					time = Convert.ToInt32(splitProfilePoint[0]);
-					depth = Convert.ToSingle(splitProfilePoint[1]);
+					depth = Convert.ToSingle(splitProfilePoint[1], CultureInfo.InvariantCulture);
 					
 					profilePoint = new ProfilePoint();
 					profilePoint.Time = time;
@@ -701,7 +705,6 @@ namespace Selmerix.DiveAssistant
 	
 			int foundTableId;
 
-			// The connection is never closed in this method.
 			OleDbConnection tableConnection = new OleDbConnection(Connection.tableConnection);
 			
 			try
@@ -732,7 +735,11 @@ namespace Selmerix.DiveAssistant
 			{
 				String sErr = err.ToString();
 				foundTableId = -1;
-			}			
+			}
+			finally
+			{
+				tableConnection.Close();
+			}
 			return foundTableId;
 		}
 
@@ -889,9 +896,8 @@ namespace Selmerix.DiveAssistant
 					{
 						CalcPG();
 
-						// When auto-calc is on, the stored bottom minutes are cleared after CalcPG
-						// runs, so the dive keeps "" here until SaveDive copies the text box back.
-						aDive.TimeBottomMinutes = "";
+						// The dive keeps the minutes as the box now shows them.
+						aDive.TimeBottomMinutes = this.textBottomMinutes.Text;
 					}
 
 				}
@@ -924,12 +930,14 @@ namespace Selmerix.DiveAssistant
 					textTimeInHours.Text = "";
 				}
 			}
-			// These lines run for every value, including a blank or reset field, and CalcPG runs
-			// even when auto-calc is off.
+			// These lines run for every value, including a blank or reset field.
 			aDive.TimeInHours = this.textTimeInHours.Text;
 			SetSI();
 
-			CalcPG();
+			if (aDiver.AutoCalc == true)
+			{
+				CalcPG();
+			}
 		}
 
 		private void CalcTimeOut()

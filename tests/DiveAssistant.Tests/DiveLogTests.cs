@@ -167,6 +167,7 @@ namespace DiveAssistant.Tests
 				Assert.Equal(0L, TestData.Scalar("SELECT COUNT(*) FROM DecoStops_tab"));
 				Assert.Equal("DecoStop:77,Dive:33", TestData.Scalar("SELECT group_concat(Type || ':' || ID) FROM (SELECT * FROM Delete_tab ORDER BY Type)"));
 				Assert.Equal("2", main.fStatistics.Controls["Total Dives"].Text);
+				Assert.Equal("2", Ui.Find<Label>(logs, "labelLastDive").Text);
 			});
 		}
 
@@ -180,6 +181,7 @@ namespace DiveAssistant.Tests
 				Select(logs, "10");
 				Dialogs.Answer(() => Ui.Click(logs, "buttonDuplicate"), dialog => () => { Ui.Find<TextBox>(dialog, "textDiveNo").Text = "12"; Ui.Click(dialog, "buttonOK"); });
 				Assert.Equal(new[] { "1", "2", "10", "12" }, Numbers(logs));
+				Assert.Equal("12", Ui.Find<Label>(logs, "labelLastDive").Text);
 				Assert.Equal("Zeeland|5.0", TestData.Scalar("SELECT d.Location || '|' || s.Depth FROM Dives_tab d, DecoStops_tab s WHERE d.DiveNo=12 AND s.DiveId=d.Id"));
 
 				Select(logs, "1");

@@ -1,7 +1,9 @@
 using System;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Selmerix.DiveAssistant;
 using Xunit;
@@ -277,6 +279,21 @@ namespace DiveAssistant.Tests
 				Assert.Equal(new string[] { "0;0;", "30;12.5;", "120;30;", "600;3;" }, Rows(form, "listViewProfile"));
 				Save(form);
 				Assert.Equal("0,0|30,12.5|120,30|600,3", new Dive(1).DiveProfile);
+
+				// The stored depths keep a decimal point where the culture writes a comma.
+				CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+				Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+				try
+				{
+					form = Open(main, 1);
+					Assert.Equal("30;12,5;", Rows(form, "listViewProfile")[1]);
+					Save(form);
+					Assert.Equal("0,0|30,12.5|120,30|600,3", new Dive(1).DiveProfile);
+				}
+				finally
+				{
+					Thread.CurrentThread.CurrentCulture = culture;
+				}
 			});
 		}
 

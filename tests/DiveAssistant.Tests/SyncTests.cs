@@ -179,6 +179,36 @@ namespace DiveAssistant.Tests
 				Assert.Contains("Desktop Status=0", DeviceRegistry(dir));
 			}
 
+			// Closed mid-exchange, the dialog tells the handheld that the desktop cancelled.
+			SetStatus(dir, "1");
+			using (formSync form = new formSync(new OpenNETCF.Desktop.Communication.RAPI(), null))
+			{
+				form.Show();
+				form.Close();
+			}
+			Assert.Contains("Desktop Status=-2", DeviceRegistry(dir));
+
+			// The handheld gone mid-exchange ends it, and the dialog still closes.
+			using (formSync form = new formSync(new OpenNETCF.Desktop.Communication.RAPI(), null))
+			{
+				form.Show();
+				Directory.Delete(dir, true);
+				Dialogs.Answer(Wait);
+				Assert.Equal("Close", Find(form, "buttonSyncCancel").Text);
+				Dialogs.Answer(((Button)Find(form, "buttonSyncCancel")).PerformClick, "Yes");
+				Assert.True(form.IsDisposed);
+			}
+
+			// A handheld without the program's registry key can't be reached.
+			Directory.CreateDirectory(dir);
+			File.WriteAllText(Path.Combine(dir, "registry.txt"), "");
+			using (formSync form = new formSync(new OpenNETCF.Desktop.Communication.RAPI(), null))
+			{
+				form.Show();
+				Assert.Equal("Could not connect to the Pocket PC. Click Close to exit.", Find(form, "labelSyncDescription").Text);
+				Assert.Equal("Close", Find(form, "buttonSyncCancel").Text);
+			}
+
 			Directory.Delete(dir, true);
 			using (formSync form = new formSync(new OpenNETCF.Desktop.Communication.RAPI(), null))
 			{

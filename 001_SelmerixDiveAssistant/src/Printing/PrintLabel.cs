@@ -72,7 +72,10 @@ namespace Selmerix.DiveAssistant.Printing
                 // replaced by the serif fallback, but a size of 0 or less makes this throw and the
                 // label is skipped.
                 Font labelFont = new Font(mFont, mFontSize);
-                printGraphics.DrawString(mLabelText, labelFont, sb, mLocation.X, mLocation.Y, new StringFormat());
+                StringFormat format = new StringFormat();
+                printGraphics.DrawString(mLabelText, labelFont, sb, mLocation.X, mLocation.Y, format);
+                format.Dispose();
+                labelFont.Dispose();
                 sb.Dispose();
                 return true;
             }

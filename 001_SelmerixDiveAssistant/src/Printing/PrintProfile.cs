@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Printing;
+using System.Globalization;
 using System.Windows.Forms;
 
 namespace Selmerix.DiveAssistant.Printing
@@ -178,10 +179,11 @@ namespace Selmerix.DiveAssistant.Printing
                 }
 
 
-                // Only the black brush and the font are released here; the pens and the border
-                // brush are not disposed.
                 mBrush.Dispose();
                 mFont.Dispose();
+                mPen.Dispose();
+                borderPen.Dispose();
+                borderBrush.Dispose();
 
                 return true;
             }
@@ -248,8 +250,9 @@ namespace Selmerix.DiveAssistant.Printing
             profilePoints.Clear();
             maxTime = 0;
             maxDepth = 0.0f;
-            // The profile is "time,depth" pairs separated by '|', such as "0,0|60,5.5|120,12"; an
-            // entry without a comma or with non-numeric text throws.
+            // The profile is "time,depth" pairs separated by '|', such as "0,0|60,5.5|120,12", the
+            // depth with a decimal point whatever the culture; an entry without a comma or with
+            // non-numeric text throws.
             if (dive.DiveProfile != "")
             {
                 String line = dive.DiveProfile;
@@ -269,7 +272,7 @@ namespace Selmerix.DiveAssistant.Printing
                 {
                     items = s.Split(new Char[] { ',' });
                     time = Convert.ToInt32(items[0]);
-                    depth = Convert.ToSingle(items[1]);
+                    depth = Convert.ToSingle(items[1], CultureInfo.InvariantCulture);
 
                     pt = new ProfilePoint();
                     pt.Time = time;
@@ -342,6 +345,9 @@ namespace Selmerix.DiveAssistant.Printing
                 pt1.X = pt2.X;
                 pt1.Y = pt2.Y;
             }
+
+            profilePen.Dispose();
+            profileBrush.Dispose();
         }
 
         #endregion

@@ -102,10 +102,9 @@ namespace Selmerix.DiveAssistant.Printing
               // throws, which ends up as a false return.
               XmlNode root = xDoc["root"];
 
-              XmlNodeList xChildrenNodes = root.ChildNodes;
+              // Only the element children are read, so a comment between them is passed over.
+              XmlNodeList xChildrenNodes = root.SelectNodes("*");
 
-              // Every child must be an element; a comment or text node fails this cast and stops
-              // loading at that point.
               foreach (XmlElement element in xChildrenNodes)
               {
                 switch(element.Name)
@@ -141,16 +140,17 @@ namespace Selmerix.DiveAssistant.Printing
 
               return true;
             }
-            catch
+            catch (Exception ex)
             {
+                Log.LogEntry("Exception:" + ex.Message, "TemplatePrint", "LoadTemplate");
                 return false;
             }
         }
         #endregion
 
         /// <summary>
-        /// Always returns true; whether the template loaded is not checked. printItems is cleared
-        /// first, so one instance can print several dives in turn.
+        /// Returns false when the template did not load whole; what loaded is still printed.
+        /// printItems is cleared first, so one instance can print several dives in turn.
         /// </summary>
         public bool PrintDive(Dive dive, Diver diver)
         {
@@ -158,7 +158,7 @@ namespace Selmerix.DiveAssistant.Printing
             this.dive = dive;
             printItems.Clear();
 
-            LoadTemplate(diver.DiverSettings.SelectedPrintTemplate);
+            bool loaded = LoadTemplate(diver.DiverSettings.SelectedPrintTemplate);
 
             // Only the exact lowercase text "landscape" turns landscape on; any other value, or no
             // page element, prints portrait.
@@ -175,7 +175,7 @@ namespace Selmerix.DiveAssistant.Printing
             // single page.
             printDocument.Print();
 
-            return true;
+            return loaded;
         }
 
         #region Print Doc
