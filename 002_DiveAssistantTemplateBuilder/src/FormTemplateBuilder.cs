@@ -2718,6 +2718,10 @@ namespace DiveAssistant.TemplateBuilder
             printFontText.Location = new System.Drawing.Point(x, y);
             // The size list allows only whole numbers, and nothing is added if no size has been
             // chosen.
+            if (comboBoxLabelFontSize.Text == "") 
+            {
+                return;
+            }
             printFontText.FontSize = Convert.ToInt32(comboBoxLabelFontSize.Text);
             printFontText.Bold = checkBoxLabelBold.Checked;
             printFontText.Italic = checkBoxLabelItalic.Checked;
@@ -2798,6 +2802,11 @@ namespace DiveAssistant.TemplateBuilder
                 printFontText.LogItem = comboBoxLogItem.Text;
                 printFontText.FontColor = panel2.BackColor;
                 printFontText.Location = new System.Drawing.Point(x, y);
+                // As on the Label tab, nothing is added if no size has been chosen.
+                if (comboBoxLogItemFontSize.Text == "") 
+                {
+                    return;
+                }
                 printFontText.FontSize = Convert.ToInt32(comboBoxLogItemFontSize.Text);
                 printFontText.Bold = checkBoxLogItemFontBold.Checked;
                 printFontText.Italic = checkBoxLogItemFontItalic.Checked;
@@ -2938,15 +2947,16 @@ namespace DiveAssistant.TemplateBuilder
         }
 
         /// <summary>
-        /// Method to save the file
+        /// Method to save the file; returns false when the file dialog was cancelled
         /// </summary>
-        private void SaveFile()
+        private bool SaveFile()
         {
             // Templates are written as a root element holding one page element, followed by one
             // element per print item in list order.
             saveFileDialog1.Filter = "XML Document (*.xml)|*.xml";
             
-            if (saveFileDialog1.ShowDialog() == DialogResult.OK) 
+            bool saved = saveFileDialog1.ShowDialog() == DialogResult.OK;
+            if (saved) 
             {
                 string filename = saveFileDialog1.FileName;
 
@@ -3020,6 +3030,7 @@ namespace DiveAssistant.TemplateBuilder
             }
             // Reached whether or not the dialog was confirmed.
             isDirty = false;
+            return saved;
         }
 
         #region XML Save methods
@@ -3528,7 +3539,7 @@ namespace DiveAssistant.TemplateBuilder
 
         /// <summary>
         /// Asks to save only when items were added, edited or deleted since the last New or Open.
-        /// Cancel leaves everything as it is.
+        /// Cancel, or cancelling the save dialog after Yes, leaves everything as it is.
         /// </summary>
         private void openToolStripMenuItem_Click(object sender, System.EventArgs e)
         {
@@ -3536,9 +3547,8 @@ namespace DiveAssistant.TemplateBuilder
             if (documentChanged) 
             {
                 DialogResult result = MessageBox.Show("Save changes to document", "Save Changes", MessageBoxButtons.YesNoCancel);
-                if (result == DialogResult.Yes) 
+                if (result == DialogResult.Yes && SaveFile()) 
                 {
-                    SaveFile();
                     // The preview is redrawn after loading so the new items and orientation show
                     // straight away.
                     LoadDocument();
@@ -3569,13 +3579,12 @@ namespace DiveAssistant.TemplateBuilder
         /// </summary>
         private void LoadDocument()
         {
-            // The current items are removed before the file dialog opens.
-            listViewPrintItems.Items.Clear();
-
             openFileDialog1.Filter = "XML Document (*.xml)|*.xml";
 
             if (openFileDialog1.ShowDialog() == DialogResult.OK) 
             {
+                // The current items are removed only once a file has been chosen.
+                listViewPrintItems.Items.Clear();
                 try 
                 {
                     XmlDocument xmlDoc = new XmlDocument();
@@ -3653,12 +3662,13 @@ namespace DiveAssistant.TemplateBuilder
                                 break;
                         }
                     }
-                    // Any read or parse error stops loading silently. Items read before the error
-                    // stay in the list.
+                    // Any read or parse error stops loading with a message. Items read before the
+                    // error stay in the list.
                     isDirty = false;
                 }
-                catch 
+                catch (Exception ex) 
                 {
+                    MessageBox.Show("An error has occurred while loading the template: " + ex.Message, "Error loading template");
                 }
             }
         }
@@ -4007,8 +4017,12 @@ namespace DiveAssistant.TemplateBuilder
             profile.BorderColour = panelProfileBorderColour.BackColor;
             profile.ProfileLineColour = panelProfileLineColour.BackColor;
             profile.ShowBorder = checkBoxProfileBorder.Checked;
-            // Throws if no line width has been chosen, because the reset form leaves the width box
-            // empty.
+            // Nothing is added if no line width has been chosen, as the reset form leaves the width
+            // box empty.
+            if (comboBoxProfileLineWidth.Text == "") 
+            {
+                return;
+            }
             profile.ProfileLineWidth = Convert.ToInt32(comboBoxProfileLineWidth.Text);
 
             bool newLvi = false;
@@ -4272,7 +4286,12 @@ namespace DiveAssistant.TemplateBuilder
             }
 
             resized = new Bitmap(image, new Size(x,y));
+            image.Dispose();
 
+            if (pictureBoxImage.Image != null) 
+            {
+                pictureBoxImage.Image.Dispose();
+            }
             pictureBoxImage.Image = resized;
             pictureBoxImage.Show();
 
@@ -4896,12 +4915,13 @@ namespace DiveAssistant.TemplateBuilder
             SolidBrush blueBrush = new SolidBrush(label.FontColor);
 
             // Create font and brush.
-            Font drawFont = new Font(label.Font, label.FontSize);
+            Font drawFont = new Font(label.Font, label.FontSize, (label.Bold ? FontStyle.Bold : FontStyle.Regular) | (label.Italic ? FontStyle.Italic : FontStyle.Regular));
             
 
             // Draw string to screen.
             printGraphics.DrawString(label.LabelText, drawFont, blueBrush, label.Location.X, label.Location.Y, new StringFormat());
             blueBrush.Dispose();
+            drawFont.Dispose();
         }
 
         /// <summary>
@@ -4915,7 +4935,7 @@ namespace DiveAssistant.TemplateBuilder
             SolidBrush blueBrush = new SolidBrush(text.FontColor);
 
             // Create font and brush.
-            Font drawFont = new Font(text.Font, text.FontSize);
+            Font drawFont = new Font(text.Font, text.FontSize, (text.Bold ? FontStyle.Bold : FontStyle.Regular) | (text.Italic ? FontStyle.Italic : FontStyle.Regular));
             
             Pen pen = new Pen(blueBrush, 2);
 
@@ -4949,6 +4969,8 @@ namespace DiveAssistant.TemplateBuilder
             }
 
             blueBrush.Dispose();
+            drawFont.Dispose();
+            pen.Dispose();
         }
 
         /// <summary>
@@ -4977,6 +4999,7 @@ namespace DiveAssistant.TemplateBuilder
             printGraphics.DrawString("PROFILE", drawFont, blackBrush, x+2, y+2);
             blackBrush.Dispose();
             drawFont.Dispose();
+            pen.Dispose();
         }
 
         private void printPreviewControl2_Click(object sender, EventArgs e)
@@ -5001,7 +5024,8 @@ namespace DiveAssistant.TemplateBuilder
         }
 
         /// <summary>
-        /// Asks to save only when the document changed. Cancel leaves everything as it is.
+        /// Asks to save only when the document changed. Cancel, or cancelling the save dialog after
+        /// Yes, leaves everything as it is.
         /// </summary>
         private void newToolStripMenuItem_Click(object sender, System.EventArgs e)
         {
@@ -5010,9 +5034,8 @@ namespace DiveAssistant.TemplateBuilder
             {
                 DialogResult r = MessageBox.Show("Save changes to document", "Save Changes", MessageBoxButtons.YesNoCancel);
 
-                if (r == DialogResult.Yes) 
+                if (r == DialogResult.Yes && SaveFile()) 
                 {
-                    SaveFile();
                     listViewPrintItems.Items.Clear();
                     isDirty = false;
                     documentChanged = false;
@@ -5117,6 +5140,7 @@ namespace DiveAssistant.TemplateBuilder
             {
 
                 panelProfileLineColour.BackColor = colorDialog1.Color;
+                isDirty = true;
             }
         }
 

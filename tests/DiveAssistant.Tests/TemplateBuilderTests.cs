@@ -100,6 +100,16 @@ namespace DiveAssistant.Tests
 			return (Bitmap)preview.GetPreviewPageInfo()[0].Image;
 		}
 
+		/// <summary>The dark pixels of a page in the strip 250 x 35 page units from (0, y), as a label at y draws.</summary>
+		static int Ink(Bitmap page, int y)
+		{
+			int ink = 0;
+			for (int i = 0; i < 250 * page.Width / 827; i++)
+				for (int j = y * page.Width / 827; j < (y + 35) * page.Width / 827; j++)
+					ink += page.GetPixel(i, j).GetBrightness() < 0.5 ? 1 : 0;
+			return ink;
+		}
+
 		static void AddLine(Form form, int x1, int y1, int x2, int y2, Color colour)
 		{
 			Call(form, "buttonLineCancel_Click");
@@ -136,6 +146,7 @@ namespace DiveAssistant.Tests
 			Type(form, "textBoxLabelText", "My dives", "textBoxLabelLocationX", "10", "textBoxLabelLocationY", "20");
 			((CG.FontCombo.CGFontCombo)Field(form, "m_fontCombo")).SelectedFontFamily = FontFamily.GenericSansSerif;
 			((ComboBox)C(form, "comboBoxLabelFontSize")).Text = "14";
+			((CheckBox)C(form, "checkBoxLabelBold")).Checked = true;
 			Call(form, "buttonLabelAdd_Click");
 
 			((ComboBox)C(form, "comboBoxLogItem")).Text = "Dive Site";
@@ -197,11 +208,17 @@ namespace DiveAssistant.Tests
 					Assert.Equal(new object[] { new Size(200, 120), 2, true }, new object[] { profile.ImageSize, profile.ProfileLineWidth, profile.ShowBorder });
 
 					// The preview page is 100 pixels an inch, one pixel a page unit.
+					int[] bold;
 					using (Bitmap page = Page(form))
 					{
 						Assert.Equal(Color.Red.ToArgb(), page.GetPixel(200, 200).ToArgb());
 						Assert.Equal(Color.Blue.ToArgb(), page.GetPixel(340, 20).ToArgb());
+						bold = new int[] { Ink(page, 20), Ink(page, 60) };
 					}
+					// The bold label and log item take more ink than when drawn regular.
+					label.Bold = item.Bold = false;
+					using (Bitmap page = Page(form))
+						Assert.True(Ink(page, 20) < bold[0] && Ink(page, 60) < bold[1]);
 				}
 			}
 			finally
@@ -241,6 +258,17 @@ namespace DiveAssistant.Tests
 				Select(form, 1);
 				Call(form, "deleteToolStripMenuItem_Click");
 				Assert.Equal("1,50", Rows(form)[0].SubItems[2].Text + "," + Rows(form)[1].SubItems[2].Text);
+
+				// A profile edited in its line colour alone.
+				Type(form, "textBoxProfileLocationX", "0", "textBoxProfileLocationY", "300", "textBoxProfileSizeX", "200", "textBoxProfileSizeY", "100");
+				((ComboBox)C(form, "comboBoxProfileLineWidth")).Text = "2";
+				Call(form, "buttonProfileAdd_Click");
+				Select(form, 2);
+				Call(form, "editToolStripMenuItem_Click");
+				((ColorDialog)Field(form, "colorDialog1")).Color = Color.Red;
+				Dialogs.Answer(() => Call(form, "panelProfileLineColour_MouseClick"), "OK");
+				Call(form, "buttonProfileAdd_Click");
+				Assert.Equal(Color.Red.ToArgb(), ((PrintProfile)Rows(form)[2].Tag).ProfileLineColour.ToArgb());
 			}
 		}
 
@@ -280,6 +308,9 @@ namespace DiveAssistant.Tests
 					((RadioButton)C(form, "radioButtonOrientationLandscape")).PerformClick();
 					string list = List(form);
 					WithFile(form, "saveToolStripMenuItem_Click", "saveFileDialog1", file, "Save");
+					// Yes to saving, then a cancelled save dialog, cancels the open.
+					WithFile(form, "openToolStripMenuItem_Click", "openFileDialog1", file, "Yes", "Open", "Cancel");
+					Assert.Equal(list, List(form));
 
 					List<Form> asked = Dialogs.Answer(() => Call(form, "newToolStripMenuItem_Click"), "No");
 					Assert.Equal(typeof(MessageBox), asked[0].GetType().DeclaringType);
@@ -292,6 +323,8 @@ namespace DiveAssistant.Tests
 					Assert.True(((RadioButton)C(form, "radioButtonOrientationLandscape")).Checked);
 					WithFile(form, "saveToolStripMenuItem_Click", "saveFileDialog1", again, "Save");
 					Assert.Equal(File.ReadAllText(file), File.ReadAllText(again));
+					WithFile(form, "openToolStripMenuItem_Click", "openFileDialog1", file, "Cancel");
+					Assert.Equal(list.Replace("log item|", "logitem|"), List(form));
 				}
 			}
 			finally
@@ -310,6 +343,8 @@ namespace DiveAssistant.Tests
 				using (FormTemplateBuilder form = Builder())
 				{
 					AddLine(form, 0, 10, 100, 10, Color.Green);
+					WithFile(form, "newToolStripMenuItem_Click", "saveFileDialog1", file, "Yes", "Cancel");
+					Assert.Single(Rows(form));
 					WithFile(form, "newToolStripMenuItem_Click", "saveFileDialog1", file, "Yes", "Save");
 					Assert.Equal(0, Rows(form).Count);
 					Assert.Contains("<startx>0</startx>", File.ReadAllText(file));
@@ -364,11 +399,19 @@ namespace DiveAssistant.Tests
 				diver.DiverSettings.SelectedPrintTemplate = name;
 				PreviewTemplatePrint print = new PreviewTemplatePrint();
 				print.PrintDive(new Dive(1), diver);
+				int bold;
 				using (Bitmap page = new Bitmap(print.Page))
 				{
 					Assert.Equal(Color.Red.ToArgb(), page.GetPixel(200 * page.Width / 827, 200 * page.Height / 1169).ToArgb());
 					Assert.Equal(Color.Blue.ToArgb(), page.GetPixel(340 * page.Width / 827, 20 * page.Height / 1169).ToArgb());
+					bold = Ink(page, 20);
 				}
+				// The bold label takes more ink than when printed regular.
+				File.WriteAllText(file, File.ReadAllText(file).Replace("True</bold>", "False</bold>"));
+				print = new PreviewTemplatePrint();
+				print.PrintDive(new Dive(1), diver);
+				using (Bitmap page = new Bitmap(print.Page))
+					Assert.True(Ink(page, 20) < bold);
 			}
 			finally
 			{
@@ -378,7 +421,7 @@ namespace DiveAssistant.Tests
 		}
 
 		[Fact]
-		public void AddMakesNoItemUntilAFieldChangesNorWithAnUnreadableNumberOrNoFont()
+		public void AddMakesNoItemUntilAFieldChangesNorWithAnUnreadableNumberOrNoFontOrSize()
 		{
 			using (FormTemplateBuilder form = Builder())
 			{
@@ -390,6 +433,17 @@ namespace DiveAssistant.Tests
 				Type(form, "textBoxLabelText", "No font", "textBoxLabelLocationX", "1", "textBoxLabelLocationY", "1");
 				((ComboBox)C(form, "comboBoxLabelFontSize")).Text = "10";
 				Call(form, "buttonLabelAdd_Click");
+
+				// A font but no size (no line width for a profile).
+				Type(form, "textBoxLabelText", "No size", "textBoxLabelLocationX", "1", "textBoxLabelLocationY", "1");
+				((CG.FontCombo.CGFontCombo)Field(form, "m_fontCombo")).SelectedFontFamily = FontFamily.GenericSansSerif;
+				((ComboBox)C(form, "comboBoxLabelFontSize")).SelectedIndex = -1;
+				Call(form, "buttonLabelAdd_Click");
+				Type(form, "textBoxLogItemLocationX", "1", "textBoxLogItemLocationY", "1");
+				((CG.FontCombo.CGFontCombo)Field(form, "m_fontComboLog")).SelectedFontFamily = FontFamily.GenericSerif;
+				Call(form, "buttonLogItemAdd_Click");
+				Type(form, "textBoxProfileLocationX", "1", "textBoxProfileLocationY", "1", "textBoxProfileSizeX", "200", "textBoxProfileSizeY", "100");
+				Call(form, "buttonProfileAdd_Click");
 				Assert.Equal(0, Rows(form).Count);
 			}
 		}

@@ -71,7 +71,8 @@ namespace Selmerix.DiveAssistant.Printing
                 // The size is in points, Font's default unit; an empty font name was already
                 // replaced by the serif fallback, but a size of 0 or less makes this throw and the
                 // label is skipped.
-                Font labelFont = new Font(mFont, mFontSize);
+                FontStyle style = (mBold ? FontStyle.Bold : FontStyle.Regular) | (mItalic ? FontStyle.Italic : FontStyle.Regular);
+                Font labelFont = new Font(mFont, mFontSize, style);
                 printGraphics.DrawString(mLabelText, labelFont, sb, mLocation.X, mLocation.Y, new StringFormat());
                 sb.Dispose();
                 return true;
