@@ -3749,8 +3749,13 @@ namespace DiveAssistant.TemplateBuilder
                 // log item
                 PrintLogItem logItem = (PrintLogItem) printItem;
                 // Switching tabs raises the Selecting handler, which may reset forms and clear
-                // selectedLvi, so selectedLvi is set after the tab changes.
+                // selectedLvi, so selectedLvi is set after the tab changes. If Cancel there keeps
+                // the current tab and its edits, nothing is loaded.
                 tabControlProfile.SelectTab(tabPageLogItem);
+                if (tabControlProfile.SelectedTab != tabPageLogItem) 
+                {
+                    return;
+                }
                 PopulateLogItemTab(logItem);
             }
             else if (printItem is PrintProfile) 
@@ -3758,6 +3763,10 @@ namespace DiveAssistant.TemplateBuilder
                 // profile
                 PrintProfile profile = (PrintProfile) printItem;
                 tabControlProfile.SelectTab(tabPageProfile);
+                if (tabControlProfile.SelectedTab != tabPageProfile) 
+                {
+                    return;
+                }
                 PopulateProfileTab(profile);
             }
             else if (printItem is PrintImage) 
@@ -3766,6 +3775,10 @@ namespace DiveAssistant.TemplateBuilder
                 PrintImage image = (PrintImage) printItem;
                 
                 tabControlProfile.SelectTab(tabPageImage);
+                if (tabControlProfile.SelectedTab != tabPageImage) 
+                {
+                    return;
+                }
                 PopulateImageTab(image);
             }
             else if (printItem is PrintLine) 
@@ -3774,6 +3787,10 @@ namespace DiveAssistant.TemplateBuilder
                 PrintLine line = (PrintLine) printItem;
 
                 tabControlProfile.SelectTab(tabPageLine);
+                if (tabControlProfile.SelectedTab != tabPageLine) 
+                {
+                    return;
+                }
                 PopulateLineTab(line);
             }
             else if (printItem is PrintLabel) 
@@ -3781,6 +3798,10 @@ namespace DiveAssistant.TemplateBuilder
                 PrintLabel label = (PrintLabel) printItem;
 
                 tabControlProfile.SelectTab(tabPageLabel);
+                if (tabControlProfile.SelectedTab != tabPageLabel) 
+                {
+                    return;
+                }
                 PopulateLabelTab(label);
             }
 

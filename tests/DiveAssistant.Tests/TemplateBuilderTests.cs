@@ -465,6 +465,15 @@ namespace DiveAssistant.Tests
 				Dialogs.Answer(() => tabs.SelectedTab = (TabPage)C(form, "tabPageLabel"), "Yes");
 
 				Assert.Equal("log item|Buddy|5|6\nline|(1, 2) to (3, 4)|1|2\n", List(form));
+
+				// Cancel, when loading a listed item of another kind would leave the tab, keeps the tab and its edits.
+				Type(form, "textBoxLabelText", "Kept", "textBoxLabelLocationX", "7", "textBoxLabelLocationY", "8");
+				Select(form, 1);
+				Dialogs.Answer(() => Call(form, "editToolStripMenuItem_Click"), "Cancel");
+				((CG.FontCombo.CGFontCombo)Field(form, "m_fontCombo")).SelectedFontFamily = FontFamily.GenericSansSerif;
+				((ComboBox)C(form, "comboBoxLabelFontSize")).Text = "10";
+				Call(form, "buttonLabelAdd_Click");
+				Assert.Equal("log item|Buddy|5|6\nline|(1, 2) to (3, 4)|1|2\nlabel|Kept|7|8\n", List(form));
 			}
 		}
 
