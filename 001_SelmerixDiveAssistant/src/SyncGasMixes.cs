@@ -244,12 +244,15 @@ namespace Selmerix.DiveAssistant
 					aGasMix = null;
 				}
 				myReader.Close();
-				myConnection.Close();
 			}
 			catch (Exception exception)
 			{
 				Log.LogEntry("Exception:" + exception.Message, "SyncGasMixes", "LoadDesktopGasMixes");
 				Console.WriteLine("Error: {0}", exception.ToString());
+			}
+			finally
+			{
+				myConnection.Close();
 			}
 		}
 
