@@ -582,7 +582,7 @@ namespace Selmerix.DiveAssistant
 					dive = (Dive)listDiveLog.SelectedItems[0].Tag;
 					
 					// MdiParent must be set by whoever opens this window; if it is null this
-					// throws and the catch only logs it.
+					// throws, and the catch logs it and tells the user.
 					foreach(Form child in MdiParent.MdiChildren)
 					{
 						if(child is frmDiveLogEntry) 
@@ -615,6 +615,8 @@ namespace Selmerix.DiveAssistant
 			{
 				Log.LogEntry(ex.Message,"formDiveLogs","buttonUpdate_Click");
 				string errorMessage=ex.ToString();
+				Cursor.Current = Cursors.Default;
+				MessageBox.Show("The dive log entry could not be opened.", "Edit Error");
 			}
 		}
 
