@@ -242,7 +242,7 @@ namespace Selmerix.DiveAssistant
 			serviceHistorySync.ProcessDiveKitHistory(root, lastSynced, this.sync);
 			diveSync.ProcessDives(root, lastSynced, this.sync);
 			decostopSync.ProcessDecoStops(root, lastSynced, this.sync);
-			gasmixSync.ProcessGaxMixes(root, lastSynced, this.sync);
+			gasmixSync.ProcessGasMixes(root, lastSynced, this.sync);
 			weightSync.ProcessWeights(root, lastSynced, this.sync);
 			operatorSync.ProcessOperators(root, lastSynced, this.sync);
 			gpsSync.ProcessGPS(root, lastSynced, this.sync);

@@ -36,7 +36,7 @@ namespace Selmerix.DiveAssistant
 		/// the map is reloaded. The device mixes must be classified against the map as it stands
 		/// after the deletes, so deleted IDs are not treated as updates.
 		/// </summary>
-		public void ProcessGaxMixes(XmlNode xmlDiveLogNode, DateTime syncDate, SyncResults results)
+		public void ProcessGasMixes(XmlNode xmlDiveLogNode, DateTime syncDate, SyncResults results)
 		{
 			LoadGasMixesMap();
 			ProcessPPCDelete(xmlDiveLogNode, results);
@@ -49,7 +49,7 @@ namespace Selmerix.DiveAssistant
 		}
 
 		/// <summary>
-		/// The list is cleared first so that the second call in ProcessGaxMixes does not duplicate
+		/// The list is cleared first so that the second call in ProcessGasMixes does not duplicate
 		/// entries. If the query fails, the exception is logged and swallowed, and the list may be
 		/// empty or partial.
 		/// </summary>
@@ -257,7 +257,7 @@ namespace Selmerix.DiveAssistant
 		}
 
 		/// <summary>
-		/// ProcessData needs the lists filled by ProcessGaxMixes. The desktop lists were read
+		/// ProcessData needs the lists filled by ProcessGasMixes. The desktop lists were read
 		/// before the inserts below, so the device mixes inserted here are not sent back as
 		/// desktop-new.
 		/// </summary>
