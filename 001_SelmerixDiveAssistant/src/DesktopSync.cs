@@ -247,7 +247,7 @@ namespace Selmerix.DiveAssistant
 			operatorSync.ProcessOperators(root, lastSynced, this.sync);
 			gpsSync.ProcessGPS(root, lastSynced, this.sync);
 			// Kit links run last, after dives and kit have been read in.
-			kitDiveSync.ProcessDiveKit(diveSync, root, lastSynced, this.sync);
+			kitDiveSync.ProcessKitDives(diveSync, root, lastSynced, this.sync);
 
 		}
 

@@ -18,7 +18,7 @@ namespace Selmerix.DiveAssistant
 		private ArrayList ppcLinks = new ArrayList();
 		private DateTime lastSynced;
 
-		public void ProcessDiveKit(SyncDives diveSync, XmlNode divelog, DateTime lastSynced, SyncResults results)
+		public void ProcessKitDives(SyncDives diveSync, XmlNode divelog, DateTime lastSynced, SyncResults results)
 		{
 			this.lastSynced = lastSynced;
 			foreach (XmlNode node in divelog["kitdives"].ChildNodes)
