@@ -33,20 +33,20 @@ namespace Selmerix.DiveAssistant
 		private SyncGPS gpsSync;
 		private SyncKitDive kitDiveSync;
 
-		protected SyncResults sync;
+		protected SyncResults results;
 		public SyncResults Results
 		{
-			get {return sync;}
+			get {return results;}
 		}
 
 		public void ResetResults()
 		{
-			sync = new SyncResults();
+			results = new SyncResults();
 		}
 		
 		public DesktopSync()
 		{
-			this.sync = new SyncResults();
+			this.results = new SyncResults();
 
 			diverSync = new SyncDiver();
 			emergencySync = new SyncEmergency();
@@ -108,26 +108,26 @@ namespace Selmerix.DiveAssistant
 			doc.AppendChild(root);
 
 			// Deletes go first, so the "deletes" element is the first child of divelog.
-			loadDeleteXML(doc, root, this.sync);
+			loadDeleteXML(doc, root, this.results);
 
-			diverSync.ProcessData(doc, root, this.sync);
+			diverSync.ProcessData(doc, root, this.results);
 			// Order matters: each helper gets the helper for its parent records (diver, location,
 			// kit, dive), so a parent must be processed before anything that refers to it.
-			emergencySync.ProcessData(diverSync, doc, root, this.sync);
-			buddySync.ProcessData(diverSync, doc, root, this.sync);
-			locationsSync.ProcessData(diverSync, doc, root, this.sync);
-			divesitesSync.ProcessData(locationsSync, doc, root, this.sync);
-			diverQualificationsSync.ProcessData(diverSync, doc, root, this.sync);
-			divekitSync.ProcessData(diverSync, doc, root, this.sync);
-			serviceHistorySync.ProcessData(divekitSync, doc, root, this.sync);
-			diveSync.ProcessData(diverSync, doc, root, this.sync);
-			decostopSync.ProcessData(diveSync, doc, root,this.sync);
+			emergencySync.ProcessData(diverSync, doc, root, this.results);
+			buddySync.ProcessData(diverSync, doc, root, this.results);
+			locationsSync.ProcessData(diverSync, doc, root, this.results);
+			divesitesSync.ProcessData(locationsSync, doc, root, this.results);
+			diverQualificationsSync.ProcessData(diverSync, doc, root, this.results);
+			divekitSync.ProcessData(diverSync, doc, root, this.results);
+			serviceHistorySync.ProcessData(divekitSync, doc, root, this.results);
+			diveSync.ProcessData(diverSync, doc, root, this.results);
+			decostopSync.ProcessData(diveSync, doc, root,this.results);
 			// Needs both the dive and the dive kit helpers, so it runs after both.
-			kitDiveSync.ProcessData(diveSync, divekitSync, doc, root,this.sync);
-			gasmixSync.ProcessData(diveSync, doc, root,this.sync);
-			weightSync.ProcessData(diverSync, doc, root,this.sync);
-			operatorSync.ProcessData(diverSync, doc, root,this.sync);
-			gpsSync.ProcessData(diveSync, doc, root,this.sync);
+			kitDiveSync.ProcessData(diveSync, divekitSync, doc, root,this.results);
+			gasmixSync.ProcessData(diveSync, doc, root,this.results);
+			weightSync.ProcessData(diverSync, doc, root,this.results);
+			operatorSync.ProcessData(diverSync, doc, root,this.results);
+			gpsSync.ProcessData(diveSync, doc, root,this.results);
 			
 			// The writer is not closed if Save throws.
 			XmlTextWriter xWriter = new XmlTextWriter(file,Encoding.UTF8);
@@ -232,22 +232,22 @@ namespace Selmerix.DiveAssistant
 
 			root = doc["divelog"];
 
-			diverSync.ProcessDivers(root, lastSynced, this.sync);
-			emergencySync.ProcessEmergency(root, lastSynced, this.sync);
-			buddySync.ProcessBuddies(root, lastSynced, this.sync);
-			locationsSync.ProcessLocations(root, lastSynced, this.sync);
-			divesitesSync.ProcessDiveSites(root, lastSynced, this.sync);
-			diverQualificationsSync.ProcessQualifications(root, lastSynced, this.sync);
-			divekitSync.ProcessDiveKit(root, lastSynced, this.sync);
-			serviceHistorySync.ProcessDiveKitHistory(root, lastSynced, this.sync);
-			diveSync.ProcessDives(root, lastSynced, this.sync);
-			decostopSync.ProcessDecoStops(root, lastSynced, this.sync);
-			gasmixSync.ProcessGasMixes(root, lastSynced, this.sync);
-			weightSync.ProcessWeights(root, lastSynced, this.sync);
-			operatorSync.ProcessOperators(root, lastSynced, this.sync);
-			gpsSync.ProcessGPS(root, lastSynced, this.sync);
+			diverSync.ProcessDivers(root, lastSynced, this.results);
+			emergencySync.ProcessEmergency(root, lastSynced, this.results);
+			buddySync.ProcessBuddies(root, lastSynced, this.results);
+			locationsSync.ProcessLocations(root, lastSynced, this.results);
+			divesitesSync.ProcessDiveSites(root, lastSynced, this.results);
+			diverQualificationsSync.ProcessQualifications(root, lastSynced, this.results);
+			divekitSync.ProcessDiveKit(root, lastSynced, this.results);
+			serviceHistorySync.ProcessDiveKitHistory(root, lastSynced, this.results);
+			diveSync.ProcessDives(root, lastSynced, this.results);
+			decostopSync.ProcessDecoStops(root, lastSynced, this.results);
+			gasmixSync.ProcessGasMixes(root, lastSynced, this.results);
+			weightSync.ProcessWeights(root, lastSynced, this.results);
+			operatorSync.ProcessOperators(root, lastSynced, this.results);
+			gpsSync.ProcessGPS(root, lastSynced, this.results);
 			// Kit links run last, after dives and kit have been read in.
-			kitDiveSync.ProcessKitDives(diveSync, root, lastSynced, this.sync);
+			kitDiveSync.ProcessKitDives(diveSync, root, lastSynced, this.results);
 
 		}
 
