@@ -78,12 +78,9 @@ namespace Selmerix.DiveAssistant
 			DateTime lastSynced;
 			try
 			{
-				Object lastsynced;
-				RegistryKey regVersion = Registry.LocalMachine;
 				// Opened writable, though only GetValue is called here.
-				RegistryKey regSubKeyVersion = regVersion.OpenSubKey("SOFTWARE\\Selmerix\\Dive Assistant", true);
-				lastsynced = regSubKeyVersion.GetValue("LastSynchronized");
-				lastSynced = DateTime.Parse(lastsynced.ToString());
+				RegistryKey regSubKeyVersion = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Selmerix\\Dive Assistant", true);
+				lastSynced = DateTime.Parse(regSubKeyVersion.GetValue("LastSynchronized").ToString());
 			}
 			catch (Exception)
 			{
