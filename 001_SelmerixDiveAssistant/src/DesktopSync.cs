@@ -79,8 +79,8 @@ namespace Selmerix.DiveAssistant
 			try
 			{
 				// Opened writable, though only GetValue is called here.
-				RegistryKey regSubKeyVersion = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Selmerix\\Dive Assistant", true);
-				lastSynced = DateTime.Parse(regSubKeyVersion.GetValue("LastSynchronized").ToString());
+				RegistryKey regSubKey = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Selmerix\\Dive Assistant", true);
+				lastSynced = DateTime.Parse(regSubKey.GetValue("LastSynchronized").ToString());
 			}
 			catch (Exception)
 			{
