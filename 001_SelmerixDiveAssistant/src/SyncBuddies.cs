@@ -349,17 +349,17 @@ namespace Selmerix.DiveAssistant {
 		}
 
 		//process the records new from the deskto database
-		XmlNode xnSyncDiveLog;
+		XmlNode xnBuddies;
 
 		// Output layout is buddies/new and buddies/update under xRoot. Both elements are created
 		// even when their lists are empty.
-		xnSyncDiveLog = xDoc.CreateNode(XmlNodeType.Element, "buddies", null);
-		xRoot.AppendChild(xnSyncDiveLog);
+		xnBuddies = xDoc.CreateNode(XmlNodeType.Element, "buddies", null);
+		xRoot.AppendChild(xnBuddies);
 		XmlNode xnNew;
 		XmlNode xnUpdate;
 
 		xnNew = xDoc.CreateNode(XmlNodeType.Element, "new", null);
-		xnSyncDiveLog.AppendChild(xnNew);
+		xnBuddies.AppendChild(xnNew);
 
 		for (int i=0; i<desktopBuddiesNew.Count; i++) {
 			//get the next free id on the pocket pc
@@ -391,7 +391,7 @@ namespace Selmerix.DiveAssistant {
 		}
 
 		xnUpdate = xDoc.CreateNode(XmlNodeType.Element, "update", null);
-		xnSyncDiveLog.AppendChild(xnUpdate);
+		xnBuddies.AppendChild(xnUpdate);
 
 		for (int i=0; i<ppcBuddiesUpdated.Count ; i++) {
 			Buddy buddy = (Buddy)ppcBuddiesUpdated[i];
