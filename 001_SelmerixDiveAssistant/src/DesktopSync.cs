@@ -171,7 +171,7 @@ namespace Selmerix.DiveAssistant
 					recordType = Connection.getString(reader, 0);
 
 					XmlNode xTmp = xDoc.CreateNode(XmlNodeType.Element, "type", null);
-					xTmp.InnerText = recordType.ToString();
+					xTmp.InnerText = recordType;
 
 					xRecord.AppendChild(xTmp);
 

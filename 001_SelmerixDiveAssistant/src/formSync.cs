@@ -425,7 +425,7 @@ namespace Selmerix.DiveAssistant
 							// corrupt the path. The stored path is expected to end with a
 							// separator, because "sync\\" is appended directly.
 							string path = oPath.ToString().Replace("\0","");
-							remoteFile = path.ToString() + "sync\\pocketpc.xml";
+							remoteFile = path + "sync\\pocketpc.xml";
 							localFile = formMain.DataDirectory + "\\sync\\pocketpc.xml";
 						
 							m_rapi.CopyFileFromDevice( localFile, remoteFile, true);
@@ -461,7 +461,7 @@ namespace Selmerix.DiveAssistant
 							this.Refresh();
 						
 							localFile = formMain.DataDirectory + "\\sync\\desktop.xml";
-							remoteFile = path.ToString() + "sync\\desktop.xml";
+							remoteFile = path + "sync\\desktop.xml";
 							m_rapi.CopyFileToDevice(localFile,remoteFile,true );
 							progressBarSync.Value = 4;
 							rkDA.SetValue("Desktop Status","4");
