@@ -348,9 +348,8 @@ namespace Selmerix.DiveAssistant
 					{
 						pocketPCStatus = int.Parse(o.ToString() );
 					}
-					catch( Exception ex )
+					catch
 					{
-						string message = ex.ToString();
 						pocketPCStatus = -1;
 					}
 				}
@@ -364,9 +363,8 @@ namespace Selmerix.DiveAssistant
 					{
 						status = int.Parse( o.ToString() );
 					}
-					catch( Exception ex )
+					catch
 					{
-						string message = ex.ToString();
 						status = -1;
 					}
 				}
