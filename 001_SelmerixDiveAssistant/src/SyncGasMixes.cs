@@ -223,7 +223,6 @@ namespace Selmerix.DiveAssistant
 				while (myReader.Read())
 				{
 					aGasMix = new AirCylinder();
-					aGasMix = new AirCylinder();
 					aGasMix.Cylinder = myReader.GetInt32(0);
 					aGasMix.DiveId = myReader.GetInt32(1);
 					aGasMix.TankSize = myReader.GetString(2);
