@@ -392,8 +392,7 @@ namespace Selmerix.DiveAssistant
 				existingCylinder = (AirCylinder)desktopGasMixesUpdated[i];
 				ppcCylinder = GetPocketPCId(existingCylinder.Cylinder);
 				diveId = existingCylinder.DiveId;
-				desktopDiveId = divesSync.GetPocketPCId(diveId);
-				existingCylinder.DiveId = desktopDiveId;
+				existingCylinder.DiveId = divesSync.GetPocketPCId(diveId);
 				if (existingCylinder.SaveToXML(ppcCylinder, xDoc, updatedMixes))
 				{
 					results.AddResult(true, ppcCylinder, "PPCID:" + ppcCylinder + " DesktopID:" + existingCylinder.Cylinder, "GasMix", "Update", "Upload");				
