@@ -164,7 +164,7 @@ public class RepetitiveDiveTable {
 			}
 
 		} catch (Exception e) {
-			Log.LogEntry("Exception:"+ e.Message, "RepetitiveDiveTable", "SaveCOlumns");
+			Log.LogEntry("Exception:"+ e.Message, "RepetitiveDiveTable", "SaveColumns");
 			Console.WriteLine("Error: {0}", e.ToString());
 		} finally {
 			conn.Close();

@@ -132,7 +132,7 @@ namespace Selmerix.DiveAssistant {
 			cmd = null;
 
 		} catch (Exception e) {
-			Log.LogEntry("Exception:"+ e.Message, "SyncBuddies", "LoadBUddiesMap");
+			Log.LogEntry("Exception:"+ e.Message, "SyncBuddies", "LoadBuddiesMap");
 			Console.WriteLine("Error: {0}", e.ToString());
 		} finally {
 			conn.Close();
