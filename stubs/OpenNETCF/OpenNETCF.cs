@@ -105,13 +105,13 @@ namespace OpenNETCF.Desktop.Communication
 		/// <summary>
 		/// The index of the value's line in the key's section, -1 when it is missing.
 		/// </summary>
-		private static int FindValue(ArrayList lines, int section, string value)
+		private static int FindValue(ArrayList lines, int section, string valueName)
 		{
 			for (int i = section + 1; i < lines.Count && !((string)lines[i]).StartsWith("["); i++)
 			{
 				string line = (string)lines[i];
 				int equals = line.IndexOf('=');
-				if (equals > 0 && string.Compare(line.Substring(0, equals).Trim(), value, true) == 0)
+				if (equals > 0 && string.Compare(line.Substring(0, equals).Trim(), valueName, true) == 0)
 					return i;
 			}
 			return -1;
@@ -129,18 +129,18 @@ namespace OpenNETCF.Desktop.Communication
 		/// <summary>
 		/// The value's text, null when it is missing.
 		/// </summary>
-		public object GetValue(string value)
+		public object GetValue(string valueName)
 		{
 			ArrayList lines = ReadLines();
 			int section = FindKey(lines, name);
-			int line = section < 0 ? -1 : FindValue(lines, section, value);
+			int line = section < 0 ? -1 : FindValue(lines, section, valueName);
 			if (line < 0)
 				return null;
 			string text = (string)lines[line];
 			return text.Substring(text.IndexOf('=') + 1).Trim().TrimEnd('\0');
 		}
 
-		public void SetValue(string value, object data)
+		public void SetValue(string valueName, object data)
 		{
 			ArrayList lines = ReadLines();
 			int section = FindKey(lines, name);
@@ -149,11 +149,11 @@ namespace OpenNETCF.Desktop.Communication
 				lines.Add("[" + name + "]");
 				section = lines.Count - 1;
 			}
-			int line = FindValue(lines, section, value);
+			int line = FindValue(lines, section, valueName);
 			if (line < 0)
-				lines.Insert(section + 1, value + "=" + data);
+				lines.Insert(section + 1, valueName + "=" + data);
 			else
-				lines[line] = value + "=" + data;
+				lines[line] = valueName + "=" + data;
 			File.WriteAllLines(FileName, (string[])lines.ToArray(typeof(string)));
 		}
 	}
