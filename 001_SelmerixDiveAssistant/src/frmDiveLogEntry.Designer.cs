@@ -215,8 +215,8 @@ namespace Selmerix.DiveAssistant
 			this.buttonProfileClose = new System.Windows.Forms.Button();
 			this.tabPageGPS = new System.Windows.Forms.TabPage();
 			this.panelGPSPoint = new System.Windows.Forms.Panel();
-			this.buttonOrganisationOK = new System.Windows.Forms.Button();
-			this.buttonOrganisationCancel = new System.Windows.Forms.Button();
+			this.buttonGPSPointOK = new System.Windows.Forms.Button();
+			this.buttonGPSPointCancel = new System.Windows.Forms.Button();
 			this.label21 = new System.Windows.Forms.Label();
 			this.label22 = new System.Windows.Forms.Label();
 			this.label23 = new System.Windows.Forms.Label();
@@ -2224,8 +2224,8 @@ namespace Selmerix.DiveAssistant
 			// panelGPSPoint
 			// 
 			this.panelGPSPoint.BackColor = System.Drawing.Color.Silver;
-			this.panelGPSPoint.Controls.Add(this.buttonOrganisationOK);
-			this.panelGPSPoint.Controls.Add(this.buttonOrganisationCancel);
+			this.panelGPSPoint.Controls.Add(this.buttonGPSPointOK);
+			this.panelGPSPoint.Controls.Add(this.buttonGPSPointCancel);
 			this.panelGPSPoint.Controls.Add(this.label21);
 			this.panelGPSPoint.Controls.Add(this.label22);
 			this.panelGPSPoint.Controls.Add(this.label23);
@@ -2240,23 +2240,23 @@ namespace Selmerix.DiveAssistant
 			this.panelGPSPoint.TabIndex = 4;
 			this.panelGPSPoint.Visible = false;
 			// 
-			// buttonOrganisationOK
+			// buttonGPSPointOK
 			// 
-			this.buttonOrganisationOK.Location = new System.Drawing.Point(32, 192);
-			this.buttonOrganisationOK.Name = "buttonOrganisationOK";
-			this.buttonOrganisationOK.Size = new System.Drawing.Size(64, 24);
-			this.buttonOrganisationOK.TabIndex = 10;
-			this.buttonOrganisationOK.Text = "OK";
-			this.buttonOrganisationOK.Click += new System.EventHandler(this.buttonOrganisationOK_Click);
+			this.buttonGPSPointOK.Location = new System.Drawing.Point(32, 192);
+			this.buttonGPSPointOK.Name = "buttonGPSPointOK";
+			this.buttonGPSPointOK.Size = new System.Drawing.Size(64, 24);
+			this.buttonGPSPointOK.TabIndex = 10;
+			this.buttonGPSPointOK.Text = "OK";
+			this.buttonGPSPointOK.Click += new System.EventHandler(this.buttonGPSPointOK_Click);
 			// 
-			// buttonOrganisationCancel
+			// buttonGPSPointCancel
 			// 
-			this.buttonOrganisationCancel.Location = new System.Drawing.Point(104, 192);
-			this.buttonOrganisationCancel.Name = "buttonOrganisationCancel";
-			this.buttonOrganisationCancel.Size = new System.Drawing.Size(64, 24);
-			this.buttonOrganisationCancel.TabIndex = 11;
-			this.buttonOrganisationCancel.Text = "Cancel";
-			this.buttonOrganisationCancel.Click += new System.EventHandler(this.buttonOrganisationCancel_Click);
+			this.buttonGPSPointCancel.Location = new System.Drawing.Point(104, 192);
+			this.buttonGPSPointCancel.Name = "buttonGPSPointCancel";
+			this.buttonGPSPointCancel.Size = new System.Drawing.Size(64, 24);
+			this.buttonGPSPointCancel.TabIndex = 11;
+			this.buttonGPSPointCancel.Text = "Cancel";
+			this.buttonGPSPointCancel.Click += new System.EventHandler(this.buttonGPSPointCancel_Click);
 			// 
 			// label21
 			// 

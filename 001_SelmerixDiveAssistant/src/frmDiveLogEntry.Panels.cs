@@ -471,7 +471,7 @@ namespace Selmerix.DiveAssistant
 		/// <summary>
 		/// The OK button of the GPS point panel.
 		/// </summary>
-		private void buttonOrganisationOK_Click(object sender, System.EventArgs e)
+		private void buttonGPSPointOK_Click(object sender, System.EventArgs e)
 		{
 			double number;
 			if (!ParseNumber(textBoxLongitude, out number) || !ParseNumber(textBoxLatitude, out number))
@@ -492,7 +492,7 @@ namespace Selmerix.DiveAssistant
 		/// <summary>
 		/// The Cancel button of the GPS point panel.
 		/// </summary>
-		private void buttonOrganisationCancel_Click(object sender, System.EventArgs e)
+		private void buttonGPSPointCancel_Click(object sender, System.EventArgs e)
 		{
 			panelGPSPoint.Visible = false;
 		}

@@ -266,8 +266,8 @@ namespace Selmerix.DiveAssistant
         private ColumnHeader columnHeaderLatitude;
         private ColumnHeader columnHeaderLongitude;
         private ColumnHeader columnHeaderComment;
-        private Button buttonOrganisationOK;
-        private Button buttonOrganisationCancel;
+        private Button buttonGPSPointOK;
+        private Button buttonGPSPointCancel;
         private Label label21;
         private Label label22;
         private Label label23;

@@ -190,14 +190,14 @@ namespace DiveAssistant.Tests
 				Call(form, "menuItemGPSNew_Click");
 				Ui.Click(form, "buttonGetCoordinate");
 				Type(form, "textBoxComment", "entry");
-				Ui.Click(form, "buttonOrganisationOK");
+				Ui.Click(form, "buttonGPSPointOK");
 				Call(form, "menuItemGPSNew_Click");
 				Type(form, "textBoxLatitude", "-33.6");
 				Type(form, "textBoxLongitude", "east");
-				Ui.Click(form, "buttonOrganisationOK");
+				Ui.Click(form, "buttonGPSPointOK");
 				Assert.True(Ui.Find<Panel>(form, "panelGPSPoint").Visible);
 				Type(form, "textBoxLongitude", "151.3");
-				Ui.Click(form, "buttonOrganisationOK");
+				Ui.Click(form, "buttonGPSPointOK");
 				int id = Save(form);
 
 				form = Open(main, id);
