@@ -304,10 +304,10 @@ namespace Selmerix.DiveAssistant
 
         /// <summary>
         /// formLog is the log list that owns this entry form. dive is the dive shown and edited,
-        /// and it must not be null because Unit is read from it below. The isNew flag is stored in
+        /// and it must not be null because Unit is read from it below. The editMode flag is stored in
         /// bModeEdit.
         /// </summary>
-        public frmDiveLogEntry(formDiveLogs formLog, bool isNew, Dive dive)
+        public frmDiveLogEntry(formDiveLogs formLog, bool editMode, Dive dive)
         {
             // Designer controls have to exist before anything below touches them, so
             // InitializeComponent must stay first.
@@ -316,7 +316,7 @@ namespace Selmerix.DiveAssistant
             InitializeListView();
 
             fLogs = formLog;
-            bModeEdit = isNew;
+            bModeEdit = editMode;
             aDive = dive;
             // This must run after aDive is assigned, because the previous dive is looked up
             // relative to the dive being shown.
