@@ -271,7 +271,7 @@ namespace Selmerix.DiveAssistant
 		// Depth profile
 
 		/// <summary>
-		/// Puts lp, the dive's profile line, alone on the chart, with the axis labels of the
+		/// Puts profileLine, the dive's profile, alone on the chart, with the axis labels of the
 		/// dive's unit.
 		/// </summary>
 		private void LoadProfileChart()
@@ -280,7 +280,7 @@ namespace Selmerix.DiveAssistant
 			// fitted to the page again here, after that scaling.
 			plotSurface.Size = tabPageProfile.ClientSize - new Size(plotSurface.Left + 8, plotSurface.Top + 8);
 			plotSurface.Clear();
-			plotSurface.Add(lp);
+			plotSurface.Add(profileLine);
 			plotSurface.XAxis1.Label = "Time (seconds)";
 			if (radioButtonUnitMetric.Checked)
 			{
@@ -311,8 +311,8 @@ namespace Selmerix.DiveAssistant
 				times[x] = profilePoint.Time;
 				depths[x] = profilePoint.Depth;
 			}
-			lp.AbscissaData = times;
-			lp.OrdinateData = depths;
+			profileLine.AbscissaData = times;
+			profileLine.OrdinateData = depths;
 			plotSurface.Refresh();
 		}
 

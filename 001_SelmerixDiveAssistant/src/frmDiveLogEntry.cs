@@ -129,7 +129,7 @@ namespace Selmerix.DiveAssistant
             listViewProfile.ListViewItemSorter = (IComparer)lvwColumnSorter;
 
         }
-        NPlot.LinePlot lp = new NPlot.LinePlot();
+        NPlot.LinePlot profileLine = new NPlot.LinePlot();
         private bool buttonExit = false;
         /// <summary>
         /// Created together with the form and added to groupBoxVerification in the constructor, so

@@ -166,7 +166,7 @@ namespace DiveAssistant.Tests
 				Type(form, "textBoxProfileDepth", "10");
 				Ui.Click(form, "buttonProfileOK");
 				Assert.Equal(new string[] { "0;0;", "60;10;", "300;18;" }, Rows(form, "listViewProfile"));
-				Assert.Equal(new int[] { 0, 60, 300 }, (int[])Field<NPlot.LinePlot>(form, "lp").AbscissaData);
+				Assert.Equal(new int[] { 0, 60, 300 }, (int[])Field<NPlot.LinePlot>(form, "profileLine").AbscissaData);
 				int id = Save(form);
 				Assert.Equal("0,0|60,10|300,18", new Dive(id).DiveProfile);
 
@@ -174,7 +174,7 @@ namespace DiveAssistant.Tests
 				Call(form, "plotSurface_DoubleClick");
 				Select(form, "listViewProfile", 0);
 				Call(form, "menuItemDelete_Click");
-				Assert.Equal(new float[] { 10, 18 }, (float[])Field<NPlot.LinePlot>(form, "lp").OrdinateData);
+				Assert.Equal(new float[] { 10, 18 }, (float[])Field<NPlot.LinePlot>(form, "profileLine").OrdinateData);
 			});
 		}
 
