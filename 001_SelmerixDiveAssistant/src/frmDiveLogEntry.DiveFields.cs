@@ -142,7 +142,7 @@ namespace Selmerix.DiveAssistant
 		public void SaveKit()
 		{
 			KitDive kitDive;
-			KitsDive kitsDive = (KitsDive)aDive.Kit;
+			KitsDive kitsDive = aDive.Kit;
 			// Every kit row for the dive is deleted first, then each kit in memory is saved again.
 			// This is simpler than updating rows one by one. A save that fails logs its error and
 			// returns, and the kits after it are still saved.
@@ -152,7 +152,7 @@ namespace Selmerix.DiveAssistant
 			{			
 				for (int x=0; x<kitsDive.Count;x++)
 				{
-					kitDive = (KitDive)kitsDive.getKitDive(x);
+					kitDive = kitsDive.getKitDive(x);
 					kitDive.Save();
 				}
 			}
@@ -373,7 +373,7 @@ namespace Selmerix.DiveAssistant
 			// The first deco stop is shown in the summary labels.
 			if (aDive.decostops.Count > 0)
 			{
-				DecoStop decoStop = (DecoStop)aDive.decostops.getDecoStop(0);
+				DecoStop decoStop = aDive.decostops.getDecoStop(0);
 				this.labelDecoDepth.Text = decoStop.Depth.ToString();
 				this.labelDecoTime.Text = decoStop.Time.ToString();
 			}
@@ -463,7 +463,7 @@ namespace Selmerix.DiveAssistant
 			{
 				for (x = 0;x<decoStops.Count;x++)
 				{
-					DecoStop decoStop = (DecoStop)decoStops.getDecoStop(x);
+					DecoStop decoStop = decoStops.getDecoStop(x);
 					listItem = new ListViewItem(decoStop.ID.ToString());					
 					listItem.Tag = decoStop;						
 					listItem.SubItems.Add(decoStop.Depth.ToString());
@@ -492,7 +492,7 @@ namespace Selmerix.DiveAssistant
 			Tanks tanks = aDive.tanks;
 			for (x = 0;x<tanks.Count;x++)
 			{
-				Tank tank = (Tank)tanks.getTank(x);
+				Tank tank = tanks.getTank(x);
 				listItem = new ListViewItem(tank.ID.ToString());					
 				listItem.SubItems.Add(tank.Size.ToString());
 				listItem.SubItems.Add(tank.PressureStart.ToString());
@@ -711,14 +711,14 @@ namespace Selmerix.DiveAssistant
 			{
 				tableConnection.Open();		
 				
-				Diver diver = (Diver)formMain.DiverList.getIdDiver(formMain.DiverList.getCurrentDiver());
+				Diver diver = formMain.DiverList.getIdDiver(formMain.DiverList.getCurrentDiver());
 
 				String s = "SELECT tableId FROM DiveTables_tab WHERE Name=? AND unit=?";											
 				OleDbCommand cmdTable = new OleDbCommand(s, tableConnection);
 				// Null diver settings are sent as "" because an OleDb parameter cannot take a null
 				// value.
-				cmdTable.Parameters.AddWithValue("@name", (object)diver.DefaultTable ?? "");
-				cmdTable.Parameters.AddWithValue("@unit", (object)diver.Unit ?? "");
+				cmdTable.Parameters.AddWithValue("@name", diver.DefaultTable ?? "");
+				cmdTable.Parameters.AddWithValue("@unit", diver.Unit ?? "");
 				OleDbDataReader drTable = cmdTable.ExecuteReader();
 
 				// Only the first row is read. If there is no row, GetInt32 throws and the catch

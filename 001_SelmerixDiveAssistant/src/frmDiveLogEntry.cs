@@ -126,7 +126,7 @@ namespace Selmerix.DiveAssistant
         {
             // The profile list sorts its rows through lvwColumnSorter, so the sort order follows
             // whatever column and direction that sorter holds.
-            listViewProfile.ListViewItemSorter = (IComparer)lvwColumnSorter;
+            listViewProfile.ListViewItemSorter = lvwColumnSorter;
 
         }
         NPlot.LinePlot profileLine = new NPlot.LinePlot();
