@@ -424,8 +424,7 @@ namespace Selmerix.DiveAssistant
 			// Convert throws, and no exception is caught here.
 			if (aDive.DiveProfile != "")
 			{
-				String profile = aDive.DiveProfile;
-				String[] split = profile.Split('|');
+				String[] split = aDive.DiveProfile.Split('|');
 
 				ListViewItem li;
 				int time;
@@ -434,8 +433,7 @@ namespace Selmerix.DiveAssistant
 
 				foreach (String row in split)
 				{
-					String sProfilePoint = row;
-					String[] splitProfilePoint = sProfilePoint.Split(',');
+					String[] splitProfilePoint = row.Split(',');
 					time = Convert.ToInt32(splitProfilePoint[0]);
 					depth = Convert.ToSingle(splitProfilePoint[1], CultureInfo.InvariantCulture);
 					
@@ -767,7 +765,6 @@ namespace Selmerix.DiveAssistant
 				int iRNT;
 				int iTBT;
 				String sPGStart;
-				String sPGEnd;
 
 				if (this.textBottomMinutes.Text == "")
 				{
@@ -830,8 +827,7 @@ namespace Selmerix.DiveAssistant
 
 					aDive.TBT = this.labelTBT.Text;
 					
-					sPGEnd = Dive.FindPG(tableId, iTBT, dDepth);
-					comboEndPG.Text = sPGEnd;
+					comboEndPG.Text = Dive.FindPG(tableId, iTBT, dDepth);
 				}
 			}
 			catch (Exception err)

@@ -93,9 +93,8 @@ namespace Selmerix.DiveAssistant
 		{
 			if (!buttonExit)
 			{
-				DialogResult saveChanges = MessageBox.Show("Do you want to save the dive?", "Save Dive",
-					MessageBoxButtons.YesNo, MessageBoxIcon.None, MessageBoxDefaultButton.Button1);
-				if (saveChanges == DialogResult.Yes)
+				if (MessageBox.Show("Do you want to save the dive?", "Save Dive",
+					MessageBoxButtons.YesNo, MessageBoxIcon.None, MessageBoxDefaultButton.Button1) == DialogResult.Yes)
 					SaveDive();
 			}
 		}
