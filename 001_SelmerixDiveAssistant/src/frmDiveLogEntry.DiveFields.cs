@@ -1065,7 +1065,7 @@ namespace Selmerix.DiveAssistant
 
 		private void SetInPG(SurfaceInterval si)
 		{
-		// Precondition: prevDive is not null. SetSI is the only shown caller, and it checks
+		// Precondition: prevDive is not null. SetSI is its only caller, and it checks
 		// prevDive first.
 		comboStartPG.Text = Dive.FindSIPG(tableId, prevDive.PressureGroupOut, si);
 		}
