@@ -126,10 +126,10 @@ namespace Selmerix.DiveAssistant
         {
             // The profile list sorts its rows through lvwColumnSorter, so the sort order follows
             // whatever column and direction that sorter holds.
-            listViewProfile.ListViewItemSorter = (IComparer)lvwColumnSorter;
+            listViewProfile.ListViewItemSorter = lvwColumnSorter;
 
         }
-        NPlot.LinePlot lp = new NPlot.LinePlot();
+        NPlot.LinePlot profileLine = new NPlot.LinePlot();
         private bool buttonExit = false;
         /// <summary>
         /// Created together with the form and added to groupBoxVerification in the constructor, so
@@ -266,8 +266,8 @@ namespace Selmerix.DiveAssistant
         private ColumnHeader columnHeaderLatitude;
         private ColumnHeader columnHeaderLongitude;
         private ColumnHeader columnHeaderComment;
-        private Button buttonOrganisationOK;
-        private Button buttonOrganisationCancel;
+        private Button buttonGPSPointOK;
+        private Button buttonGPSPointCancel;
         private Label label21;
         private Label label22;
         private Label label23;
@@ -304,10 +304,10 @@ namespace Selmerix.DiveAssistant
 
         /// <summary>
         /// formLog is the log list that owns this entry form. dive is the dive shown and edited,
-        /// and it must not be null because Unit is read from it below. The isNew flag is stored in
+        /// and it must not be null because Unit is read from it below. The editMode flag is stored in
         /// bModeEdit.
         /// </summary>
-        public frmDiveLogEntry(formDiveLogs formLog, bool isNew, Dive dive)
+        public frmDiveLogEntry(formDiveLogs formLog, bool editMode, Dive dive)
         {
             // Designer controls have to exist before anything below touches them, so
             // InitializeComponent must stay first.
@@ -316,7 +316,7 @@ namespace Selmerix.DiveAssistant
             InitializeListView();
 
             fLogs = formLog;
-            bModeEdit = isNew;
+            bModeEdit = editMode;
             aDive = dive;
             // This must run after aDive is assigned, because the previous dive is looked up
             // relative to the dive being shown.
