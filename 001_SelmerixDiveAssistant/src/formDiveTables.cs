@@ -127,7 +127,7 @@ namespace Selmerix.DiveAssistant
             this.cmdOK.Name = "cmdOK";
             this.cmdOK.TabIndex = 1;
             this.cmdOK.Text = "&Open Table";
-            this.cmdOK.Click += new System.EventHandler(this.button2_Click);
+            this.cmdOK.Click += new System.EventHandler(this.cmdOK_Click);
             // 
             // buttonImport
             // 
@@ -159,7 +159,7 @@ namespace Selmerix.DiveAssistant
             this.Name = "formDiveTables";
             this.SizeGripStyle = System.Windows.Forms.SizeGripStyle.Hide;
             this.Text = "Dive Tables";
-            this.Load += new System.EventHandler(this.Form3_Load);
+            this.Load += new System.EventHandler(this.formDiveTables_Load);
             this.Closed += new System.EventHandler(this.formDiveTables_Closed);
             this.ResumeLayout(false);
 
@@ -177,7 +177,7 @@ namespace Selmerix.DiveAssistant
             listDiveTables.Columns.Add("Type", 100, HorizontalAlignment.Left);
             listDiveTables.Columns.Add("Version", 50, HorizontalAlignment.Left);
         }
-        private void Form3_Load(object sender, System.EventArgs e)
+        private void formDiveTables_Load(object sender, System.EventArgs e)
         {
             LoadList();
         }
@@ -199,7 +199,7 @@ namespace Selmerix.DiveAssistant
             }
         }
 
-        private void button2_Click(object sender, System.EventArgs e)
+        private void cmdOK_Click(object sender, System.EventArgs e)
         {
             loadTable();
         }
