@@ -339,9 +339,8 @@ namespace Selmerix.DiveAssistant
 
         private void listDiveTables_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
         {
-            // Character 13 is Enter, so Enter opens the selected table the same way a double-click
-            // does.
-            if (e.KeyChar == (char)13)
+            // Enter opens the selected table the same way a double-click does.
+            if (e.KeyChar == '\r')
             {
                 loadTable();
             }
