@@ -11,7 +11,7 @@ namespace Selmerix.DiveAssistant
 	{
 		private System.Windows.Forms.Button buttonCancel;
 		private System.Windows.Forms.Button buttonOK;
-		private System.Windows.Forms.Label labUserName;
+		private System.Windows.Forms.Label labLocation;
 		private System.Windows.Forms.TextBox textLocation;
 		private System.Windows.Forms.Label label1;
 		private System.Windows.Forms.Label label2;
@@ -52,7 +52,7 @@ namespace Selmerix.DiveAssistant
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(formLocation));
 			this.buttonCancel = new System.Windows.Forms.Button();
 			this.buttonOK = new System.Windows.Forms.Button();
-			this.labUserName = new System.Windows.Forms.Label();
+			this.labLocation = new System.Windows.Forms.Label();
 			this.textLocation = new System.Windows.Forms.TextBox();
 			this.label1 = new System.Windows.Forms.Label();
 			this.textBoxState = new System.Windows.Forms.TextBox();
@@ -80,14 +80,14 @@ namespace Selmerix.DiveAssistant
 			this.buttonOK.Text = "&OK";
 			this.buttonOK.Click += new System.EventHandler(this.buttonOK_Click);
 			// 
-			// labUserName
+			// labLocation
 			// 
-			this.labUserName.AutoSize = true;
-			this.labUserName.Location = new System.Drawing.Point(8, 8);
-			this.labUserName.Name = "labUserName";
-			this.labUserName.Size = new System.Drawing.Size(48, 13);
-			this.labUserName.TabIndex = 10;
-			this.labUserName.Text = "Location";
+			this.labLocation.AutoSize = true;
+			this.labLocation.Location = new System.Drawing.Point(8, 8);
+			this.labLocation.Name = "labLocation";
+			this.labLocation.Size = new System.Drawing.Size(48, 13);
+			this.labLocation.TabIndex = 10;
+			this.labLocation.Text = "Location";
 			// 
 			// textLocation
 			// 
@@ -140,7 +140,7 @@ namespace Selmerix.DiveAssistant
 			this.Controls.Add(this.textBoxState);
 			this.Controls.Add(this.buttonCancel);
 			this.Controls.Add(this.buttonOK);
-			this.Controls.Add(this.labUserName);
+			this.Controls.Add(this.labLocation);
 			this.Controls.Add(this.textLocation);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
 			this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
