@@ -217,10 +217,6 @@ namespace Selmerix.DiveAssistant
 		/// </summary>
 		public void LoadLocations()
 		{
-			formLocations lf = null;
-			FormDiveSites lf1 = null;
-			FormDiveSite lf2 = null;
-			frmDiveLogEntry lf3 = null;
 			Form objForm;
 			Form[] MdiForms;
 		
@@ -230,26 +226,22 @@ namespace Selmerix.DiveAssistant
 				objForm = MdiForms[i];
 				if (objForm is formLocations)
 				{
-					lf = (formLocations)objForm;
-					lf.loadLocations();
+					((formLocations)objForm).loadLocations();
 				}
 				else 
 					if (objForm is FormDiveSite)
 				{
-					lf2 = (FormDiveSite)objForm;
-					lf2.LoadLocations();
+					((FormDiveSite)objForm).LoadLocations();
 				}
 				else 
 					if (objForm is FormDiveSites)
 				{
-					lf1 = (FormDiveSites)objForm;
-					lf1.LoadLocations();
+					((FormDiveSites)objForm).LoadLocations();
 				}
 				else 
 					if (objForm is frmDiveLogEntry)
 				{
-					lf3 = (frmDiveLogEntry)objForm;
-					lf3.LoadLocations();
+					((frmDiveLogEntry)objForm).LoadLocations();
 				}
 			}
 		}
