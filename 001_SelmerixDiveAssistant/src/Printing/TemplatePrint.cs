@@ -295,7 +295,7 @@ namespace Selmerix.DiveAssistant.Printing
         /// whatever was set before the failure and the rest keep their defaults, so a partial line
         /// is still added.
         /// </summary>
-        private PrintLine LoadLine(XmlElement xmlImage)
+        private PrintLine LoadLine(XmlElement xmlLine)
         {
             XmlElement xChildNode;
 
@@ -305,30 +305,30 @@ namespace Selmerix.DiveAssistant.Printing
             {
                 Point startPoint = new Point();
 
-                xChildNode = xmlImage["startx"];
+                xChildNode = xmlLine["startx"];
                 startPoint.X = Convert.ToInt32(xChildNode.InnerText);
 
-                xChildNode = xmlImage["starty"];
+                xChildNode = xmlLine["starty"];
                 startPoint.Y = Convert.ToInt32(xChildNode.InnerText);
 
                 line.StartPoint = startPoint;
 
                 Point endPoint = new Point();
 
-                xChildNode = xmlImage["endx"];
+                xChildNode = xmlLine["endx"];
                 endPoint.X = Convert.ToInt32(xChildNode.InnerText);
 
-                xChildNode = xmlImage["endy"];
+                xChildNode = xmlLine["endy"];
                 endPoint.Y = Convert.ToInt32(xChildNode.InnerText);
 
                 line.EndPoint = endPoint;
 
-                xChildNode = xmlImage["color"];
+                xChildNode = xmlLine["color"];
                 // The colour is one signed 32-bit ARGB integer, so opaque colours are negative in
                 // the file: opaque red 0xFFFF0000 is written as -65536.
                 line.LineColor = Color.FromArgb(Convert.ToInt32(xChildNode.InnerText));
 
-                xChildNode = xmlImage["width"];
+                xChildNode = xmlLine["width"];
                 line.Width = Convert.ToInt32(xChildNode.InnerText);
 
             }
@@ -347,7 +347,7 @@ namespace Selmerix.DiveAssistant.Printing
         /// Loads the depth profile box. Width is raised to at least 200 and height to at least 100,
         /// so a template asking for 150 x 50 gets 200 x 100.
         /// </summary>
-        private PrintProfile LoadProfile(XmlElement xmlImage)
+        private PrintProfile LoadProfile(XmlElement xmlProfile)
         {
             XmlElement xChildNode;
 
@@ -355,17 +355,17 @@ namespace Selmerix.DiveAssistant.Printing
 
             Point location = new Point();
 
-            xChildNode = xmlImage["x"];
+            xChildNode = xmlProfile["x"];
             location.X = Convert.ToInt32(xChildNode.InnerText);
 
-            xChildNode = xmlImage["y"];
+            xChildNode = xmlProfile["y"];
             location.Y = Convert.ToInt32(xChildNode.InnerText);
 
             profile.Location = location;
 
             Size size = new Size();
 
-            xChildNode = xmlImage["width"];
+            xChildNode = xmlProfile["width"];
             int x = Convert.ToInt32(xChildNode.InnerText);
 
             if (x < 200)
@@ -373,7 +373,7 @@ namespace Selmerix.DiveAssistant.Printing
             else
                 size.Width = x;
             
-            xChildNode = xmlImage["height"];
+            xChildNode = xmlProfile["height"];
             int y = Convert.ToInt32(xChildNode.InnerText);
             
             if (y < 100)
@@ -383,17 +383,17 @@ namespace Selmerix.DiveAssistant.Printing
 
             profile.ImageSize = size;
 
-            xChildNode = xmlImage["bordercolour"];
+            xChildNode = xmlProfile["bordercolour"];
             profile.BorderColour = Color.FromArgb(Convert.ToInt32(xChildNode.InnerText));
 
-            xChildNode = xmlImage["profilelinecolour"];
+            xChildNode = xmlProfile["profilelinecolour"];
             profile.ProfileLineColour = Color.FromArgb(Convert.ToInt32(xChildNode.InnerText));
 
-            xChildNode = xmlImage["showborder"];
+            xChildNode = xmlProfile["showborder"];
             // Convert.ToBoolean accepts "true" or "false" in any case; other text throws.
             profile.ShowBorder = Convert.ToBoolean(xChildNode.InnerText);
 
-            xChildNode = xmlImage["profilelinewidth"];
+            xChildNode = xmlProfile["profilelinewidth"];
             profile.ProfileLineWidth = Convert.ToInt32(xChildNode.InnerText);
 
             return profile;
@@ -457,24 +457,24 @@ namespace Selmerix.DiveAssistant.Printing
         /// <summary>
         /// Same layout as a label, but "item" names the dive value to print, not literal text.
         /// </summary>
-        private PrintLogItem LoadLogItem(XmlElement xmlLabel)
+        private PrintLogItem LoadLogItem(XmlElement xmlLogItem)
         {
             XmlElement xChildNode;
 
             PrintLogItem logItem = new PrintLogItem();
 
-            xChildNode = xmlLabel["item"];
+            xChildNode = xmlLogItem["item"];
             logItem.LogItem = xChildNode.InnerText;
 
 
-            xChildNode = xmlLabel["bold"];
+            xChildNode = xmlLogItem["bold"];
             logItem.Bold = Convert.ToBoolean(xChildNode.InnerText);
 
 
-            xChildNode = xmlLabel["italic"];
+            xChildNode = xmlLogItem["italic"];
             logItem.Italic = Convert.ToBoolean(xChildNode.InnerText);
 
-            xChildNode = xmlLabel["font"];
+            xChildNode = xmlLogItem["font"];
             string fontName = xChildNode.InnerText;
             // An unknown or differently cased font name falls back to generic serif, as for
             // labels.
@@ -489,18 +489,18 @@ namespace Selmerix.DiveAssistant.Printing
             logItem.Font = fontFamily;
 
 
-            xChildNode = xmlLabel["size"];
+            xChildNode = xmlLogItem["size"];
             logItem.FontSize = Convert.ToInt32(xChildNode.InnerText);
 
-            xChildNode = xmlLabel["color"];
+            xChildNode = xmlLogItem["color"];
             logItem.FontColor = Color.FromArgb(Convert.ToInt32(xChildNode.InnerText));
 
             Point location = new Point();
 
-            xChildNode = xmlLabel["x"];
+            xChildNode = xmlLogItem["x"];
             location.X = Convert.ToInt32(xChildNode.InnerText);
 
-            xChildNode = xmlLabel["y"];
+            xChildNode = xmlLogItem["y"];
             location.Y = Convert.ToInt32(xChildNode.InnerText);
 
             logItem.Location = location;
