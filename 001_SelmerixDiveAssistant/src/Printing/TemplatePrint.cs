@@ -62,8 +62,7 @@ namespace Selmerix.DiveAssistant.Printing
                         // "...\templates\basic.xml" gives "basic.xml", which LoadTemplate joins
                         // back to the same folder.
                         int end = file.LastIndexOfAny(new char[] { '\\', '/' });
-                        string filename = file.Substring(end + 1);
-                        templates.Add(filename);
+                        templates.Add(file.Substring(end + 1));
                     }
                 }
 
@@ -110,24 +109,19 @@ namespace Selmerix.DiveAssistant.Printing
                 switch(element.Name)
                 {
                     case "line":
-                            PrintLine line = LoadLine(element);
-                            printItems.Add(line);
+                            printItems.Add(LoadLine(element));
                             break;
                     case "image":
-                            PrintImage image = LoadImage(element);
-                            printItems.Add(image);
+                            printItems.Add(LoadImage(element));
                             break;
                     case "label":
-                            PrintLabel label = LoadLabel(element);
-                            printItems.Add(label);
+                            printItems.Add(LoadLabel(element));
                             break;
                     case "logitem":
-                            PrintLogItem logItem = LoadLogItem(element);
-                            printItems.Add(logItem);
+                            printItems.Add(LoadLogItem(element));
                             break;
                     case "profile":
-                            PrintProfile profile = LoadProfile(element);
-                            printItems.Add(profile);
+                            printItems.Add(LoadProfile(element));
                             break;
                     case "page":
                             // Only sets the orientation; a template with several page elements
@@ -206,30 +200,25 @@ namespace Selmerix.DiveAssistant.Printing
 
                 if (printItem is PrintImage)
                 {
-                    PrintImage printImage = (PrintImage)printItem;
-                    printImage.Print(graphic);
+                    ((PrintImage)printItem).Print(graphic);
                 }
                 else if (printItem is PrintLine)
                 {
-                    PrintLine printLine = (PrintLine)printItem;
-                    printLine.Print(graphic);
+                    ((PrintLine)printItem).Print(graphic);
                 }
                 else if (printItem is PrintLabel)
                 {
-                    PrintLabel printLabel = (PrintLabel)printItem;
-                    printLabel.Print(graphic);
+                    ((PrintLabel)printItem).Print(graphic);
                 }
                 else if (printItem is PrintLogItem)
                 {
-                    PrintLogItem printLogItem = (PrintLogItem)printItem;
                     // Log items and the profile read the diver and dive stored by PrintDive, so
                     // those must be set before printing.
-                    printLogItem.Print(graphic, diver, dive);
+                    ((PrintLogItem)printItem).Print(graphic, diver, dive);
                 }
                 else if (printItem is PrintProfile)
                 {
-                    PrintProfile printProfile = (PrintProfile)printItem;
-                    printProfile.Print(graphic, diver, dive);
+                    ((PrintProfile)printItem).Print(graphic, diver, dive);
                 }
             }    
         }
