@@ -52,7 +52,7 @@ namespace Selmerix.DiveAssistant.Printing
         {
             try
             {
-                Pen pen = new Pen(mLineColor, (float)mWidth);
+                Pen pen = new Pen(mLineColor, mWidth);
                 printGraphics.DrawLine(pen, mStartPoint, mEndPoint);
                 pen.Dispose();
                 return true;
