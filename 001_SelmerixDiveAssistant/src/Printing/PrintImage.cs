@@ -42,7 +42,7 @@ namespace Selmerix.DiveAssistant.Printing
             {
                 string filePathPrefix = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + @"\Selmerix\Dive Assistant\templates\images\";
                 // The image is scaled to ImageSize whatever its own pixel size.
-                printGraphics.DrawImage(Image.FromFile((filePathPrefix+@mImagePath).Replace('\\', System.IO.Path.DirectorySeparatorChar)), mLocation.X, mLocation.Y, mSize.Width, mSize.Height);
+                printGraphics.DrawImage(Image.FromFile((filePathPrefix+mImagePath).Replace('\\', System.IO.Path.DirectorySeparatorChar)), mLocation.X, mLocation.Y, mSize.Width, mSize.Height);
                 return true;
             }
             catch (Exception)
