@@ -570,7 +570,6 @@ namespace Selmerix.DiveAssistant
 		{
 			Cursor.Current = Cursors.WaitCursor;
 			
-			int i;
 			Dive dive;
 			frmDiveLogEntry frmSub = null;
 
@@ -578,7 +577,6 @@ namespace Selmerix.DiveAssistant
 			{
 				if (listDiveLog.SelectedIndices.Count>0)
 				{
-					i = listDiveLog.SelectedIndices[0];
 					dive = (Dive)listDiveLog.SelectedItems[0].Tag;
 					
 					// MdiParent must be set by whoever opens this window; if it is null this
@@ -614,7 +612,6 @@ namespace Selmerix.DiveAssistant
 			catch (Exception ex)
 			{
 				Log.LogEntry(ex.Message,"formDiveLogs","buttonUpdate_Click");
-				string errorMessage=ex.ToString();
 				Cursor.Current = Cursors.Default;
 				MessageBox.Show("The dive log entry could not be opened.", "Edit Error");
 			}
@@ -625,10 +622,8 @@ namespace Selmerix.DiveAssistant
 			DialogResult result = MessageBox.Show("Do you want to delete the dive?", "Confirm Delete", MessageBoxButtons.YesNo, MessageBoxIcon.None, MessageBoxDefaultButton.Button1); 
 			if (result == DialogResult.Yes) 
 			{ 
-				int i;
 				if (listDiveLog.SelectedIndices.Count>0)
 				{
-					i = listDiveLog.SelectedIndices[0];
 					Dive dive = (Dive)listDiveLog.SelectedItems[0].Tag;
 					// Deletes by the dive's ID, not its list index, since sorting makes the index
 					// differ from the position in formMain.dives.

@@ -219,9 +219,6 @@ namespace Selmerix.DiveAssistant
             // is opened.
             if (listDiveTables.SelectedIndices.Count > 0)
             {
-                String fileName;
-                int index = listDiveTables.SelectedIndices[0];
-                fileName = listDiveTables.SelectedItems[0].Text;
                 DiveTable diveTable = (DiveTable)listDiveTables.SelectedItems[0].Tag;
                 // The lookup window is modeless and shares this dialog's MDI parent, so it stays
                 // open after this dialog closes.

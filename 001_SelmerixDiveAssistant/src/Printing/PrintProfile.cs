@@ -320,7 +320,6 @@ namespace Selmerix.DiveAssistant.Printing
         {
             int width = endX - startX;
             int height = endY - startY;
-            int num = profilePoints.Count;
 
             Brush profileBrush = new SolidBrush(ProfileLineColour);
             Pen profilePen = new Pen(profileBrush, ProfileLineWidth);
