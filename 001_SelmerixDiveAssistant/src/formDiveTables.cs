@@ -127,7 +127,7 @@ namespace Selmerix.DiveAssistant
             this.cmdOK.Name = "cmdOK";
             this.cmdOK.TabIndex = 1;
             this.cmdOK.Text = "&Open Table";
-            this.cmdOK.Click += new System.EventHandler(this.button2_Click);
+            this.cmdOK.Click += new System.EventHandler(this.cmdOK_Click);
             // 
             // buttonImport
             // 
@@ -159,7 +159,7 @@ namespace Selmerix.DiveAssistant
             this.Name = "formDiveTables";
             this.SizeGripStyle = System.Windows.Forms.SizeGripStyle.Hide;
             this.Text = "Dive Tables";
-            this.Load += new System.EventHandler(this.Form3_Load);
+            this.Load += new System.EventHandler(this.formDiveTables_Load);
             this.Closed += new System.EventHandler(this.formDiveTables_Closed);
             this.ResumeLayout(false);
 
@@ -177,7 +177,7 @@ namespace Selmerix.DiveAssistant
             listDiveTables.Columns.Add("Type", 100, HorizontalAlignment.Left);
             listDiveTables.Columns.Add("Version", 50, HorizontalAlignment.Left);
         }
-        private void Form3_Load(object sender, System.EventArgs e)
+        private void formDiveTables_Load(object sender, System.EventArgs e)
         {
             LoadList();
         }
@@ -199,7 +199,7 @@ namespace Selmerix.DiveAssistant
             }
         }
 
-        private void button2_Click(object sender, System.EventArgs e)
+        private void cmdOK_Click(object sender, System.EventArgs e)
         {
             loadTable();
         }
@@ -219,9 +219,6 @@ namespace Selmerix.DiveAssistant
             // is opened.
             if (listDiveTables.SelectedIndices.Count > 0)
             {
-                String fileName;
-                int index = listDiveTables.SelectedIndices[0];
-                fileName = listDiveTables.SelectedItems[0].Text;
                 DiveTable diveTable = (DiveTable)listDiveTables.SelectedItems[0].Tag;
                 // The lookup window is modeless and shares this dialog's MDI parent, so it stays
                 // open after this dialog closes.
@@ -339,9 +336,8 @@ namespace Selmerix.DiveAssistant
 
         private void listDiveTables_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
         {
-            // Character 13 is Enter, so Enter opens the selected table the same way a double-click
-            // does.
-            if (e.KeyChar == (char)13)
+            // Enter opens the selected table the same way a double-click does.
+            if (e.KeyChar == '\r')
             {
                 loadTable();
             }
