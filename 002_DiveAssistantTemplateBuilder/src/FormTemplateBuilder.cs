@@ -2385,7 +2385,7 @@ namespace DiveAssistant.TemplateBuilder
             this.MainMenuStrip = this.menuStrip1;
             this.Name = "FormTemplateBuilder";
             this.Text = "Dive Assistant - Template Builder";
-            this.Load += new System.EventHandler(this.Form2_Load);
+            this.Load += new System.EventHandler(this.FormTemplateBuilder_Load);
             this.splitContainer2.Panel1.ResumeLayout(false);
             this.splitContainer2.Panel2.ResumeLayout(false);
             this.splitContainer2.ResumeLayout(false);
@@ -2450,7 +2450,7 @@ namespace DiveAssistant.TemplateBuilder
         /// <summary>
         /// Wires up the controls that are not built by the designer and draws the first preview.
         /// </summary>
-        private void Form2_Load(object sender, System.EventArgs e)
+        private void FormTemplateBuilder_Load(object sender, System.EventArgs e)
         {
             
             // populate the list of log items
