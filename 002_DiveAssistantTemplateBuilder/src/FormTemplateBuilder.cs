@@ -262,7 +262,7 @@ namespace DiveAssistant.TemplateBuilder
 
         private ToolStripMenuItem aboutToolStripMenuItem;
 
-        private Button buttonLotItemCancel;
+        private Button buttonLogItemCancel;
 
         private ColorDialog colorDialog1;
 
@@ -554,7 +554,7 @@ namespace DiveAssistant.TemplateBuilder
             this.textBoxProfileLocationY = new System.Windows.Forms.TextBox();
             this.label29 = new System.Windows.Forms.Label();
             this.tabPageLogItem = new System.Windows.Forms.TabPage();
-            this.buttonLotItemCancel = new System.Windows.Forms.Button();
+            this.buttonLogItemCancel = new System.Windows.Forms.Button();
             this.label38 = new System.Windows.Forms.Label();
             this.buttonLogItemAdd = new System.Windows.Forms.Button();
             this.groupBox12 = new System.Windows.Forms.GroupBox();
@@ -1672,7 +1672,7 @@ namespace DiveAssistant.TemplateBuilder
             // tabPageLogItem
             // 
             this.tabPageLogItem.BackColor = System.Drawing.Color.Transparent;
-            this.tabPageLogItem.Controls.Add(this.buttonLotItemCancel);
+            this.tabPageLogItem.Controls.Add(this.buttonLogItemCancel);
             this.tabPageLogItem.Controls.Add(this.label38);
             this.tabPageLogItem.Controls.Add(this.buttonLogItemAdd);
             this.tabPageLogItem.Controls.Add(this.groupBox12);
@@ -1686,15 +1686,15 @@ namespace DiveAssistant.TemplateBuilder
             this.tabPageLogItem.Text = "Log Item";
             this.tabPageLogItem.UseVisualStyleBackColor = true;
             // 
-            // buttonLotItemCancel
+            // buttonLogItemCancel
             // 
-            this.buttonLotItemCancel.Location = new System.Drawing.Point(88, 232);
-            this.buttonLotItemCancel.Name = "buttonLotItemCancel";
-            this.buttonLotItemCancel.Size = new System.Drawing.Size(75, 23);
-            this.buttonLotItemCancel.TabIndex = 9;
-            this.buttonLotItemCancel.Text = "Cancel";
-            this.buttonLotItemCancel.UseVisualStyleBackColor = true;
-            this.buttonLotItemCancel.Click += new System.EventHandler(this.buttonLotItemCancel_Click);
+            this.buttonLogItemCancel.Location = new System.Drawing.Point(88, 232);
+            this.buttonLogItemCancel.Name = "buttonLogItemCancel";
+            this.buttonLogItemCancel.Size = new System.Drawing.Size(75, 23);
+            this.buttonLogItemCancel.TabIndex = 9;
+            this.buttonLogItemCancel.Text = "Cancel";
+            this.buttonLogItemCancel.UseVisualStyleBackColor = true;
+            this.buttonLogItemCancel.Click += new System.EventHandler(this.buttonLogItemCancel_Click);
             // 
             // label38
             // 
@@ -3904,7 +3904,7 @@ namespace DiveAssistant.TemplateBuilder
 
         #endregion
 
-        private void buttonLotItemCancel_Click(object sender, System.EventArgs e)
+        private void buttonLogItemCancel_Click(object sender, System.EventArgs e)
         {
             ResetLogItemForm();
             isDirty = false;
