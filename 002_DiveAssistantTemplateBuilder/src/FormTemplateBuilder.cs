@@ -284,7 +284,7 @@ namespace DiveAssistant.TemplateBuilder
 
         private Panel panelLabelFontColour;
 
-        private Panel panel1;
+        private Panel panelLineColour;
 
         private Panel panel2;
 
@@ -487,7 +487,7 @@ namespace DiveAssistant.TemplateBuilder
             this.buttonLineCancel = new System.Windows.Forms.Button();
             this.label41 = new System.Windows.Forms.Label();
             this.groupBox6 = new System.Windows.Forms.GroupBox();
-            this.panel1 = new System.Windows.Forms.Panel();
+            this.panelLineColour = new System.Windows.Forms.Panel();
             this.label6 = new System.Windows.Forms.Label();
             this.label14 = new System.Windows.Forms.Label();
             this.label15 = new System.Windows.Forms.Label();
@@ -997,7 +997,7 @@ namespace DiveAssistant.TemplateBuilder
             // 
             // groupBox6
             // 
-            this.groupBox6.Controls.Add(this.panel1);
+            this.groupBox6.Controls.Add(this.panelLineColour);
             this.groupBox6.Controls.Add(this.label6);
             this.groupBox6.Controls.Add(this.label14);
             this.groupBox6.Controls.Add(this.label15);
@@ -1010,15 +1010,15 @@ namespace DiveAssistant.TemplateBuilder
             this.groupBox6.TabStop = false;
             this.groupBox6.Text = "Details";
             // 
-            // panel1
+            // panelLineColour
             // 
-            this.panel1.BackColor = System.Drawing.Color.Black;
-            this.panel1.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
-            this.panel1.Location = new System.Drawing.Point(56, 16);
-            this.panel1.Name = "panel1";
-            this.panel1.Size = new System.Drawing.Size(48, 24);
-            this.panel1.TabIndex = 203;
-            this.panel1.MouseClick += new System.Windows.Forms.MouseEventHandler(this.panel1_MouseClick);
+            this.panelLineColour.BackColor = System.Drawing.Color.Black;
+            this.panelLineColour.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
+            this.panelLineColour.Location = new System.Drawing.Point(56, 16);
+            this.panelLineColour.Name = "panelLineColour";
+            this.panelLineColour.Size = new System.Drawing.Size(48, 24);
+            this.panelLineColour.TabIndex = 203;
+            this.panelLineColour.MouseClick += new System.Windows.Forms.MouseEventHandler(this.panelLineColour_MouseClick);
             // 
             // label6
             // 
@@ -2898,7 +2898,7 @@ namespace DiveAssistant.TemplateBuilder
 
         private void ResetLineForm()
         {
-            panel1.BackColor = Color.Black;
+            panelLineColour.BackColor = Color.Black;
             // A width of 1 is the default, so a line can be added without choosing a width.
             comboBoxLineWidth.Text = "1";
             textBoxLineFromX.Text = "";
@@ -3873,7 +3873,7 @@ namespace DiveAssistant.TemplateBuilder
         private void PopulateLineTab(PrintLine pItem)
         {
             comboBoxLineWidth.Text = pItem.Width.ToString();
-            panel1.BackColor = pItem.LineColor;
+            panelLineColour.BackColor = pItem.LineColor;
             
             textBoxLineFromX.Text = pItem.StartPoint.X.ToString();
             textBoxLineFromY.Text = pItem.StartPoint.Y.ToString();
@@ -4449,7 +4449,7 @@ namespace DiveAssistant.TemplateBuilder
             PrintLine line = new PrintLine();
             line.StartPoint = new System.Drawing.Point(x1, y1);
             line.EndPoint = new System.Drawing.Point(x2, y2);
-            line.LineColor = panel1.BackColor;
+            line.LineColor = panelLineColour.BackColor;
             // The width list holds 1 to 10, used as the pen width in page units.
             line.Width = Convert.ToInt32(comboBoxLineWidth.Text);
 
@@ -4752,14 +4752,14 @@ namespace DiveAssistant.TemplateBuilder
             }
         }
 
-        private void panel1_MouseClick(object sender, MouseEventArgs e)
+        private void panelLineColour_MouseClick(object sender, MouseEventArgs e)
         {
             DialogResult result = colorDialog1.ShowDialog(this);
                 // See if user pressed ok.
             if (result == DialogResult.OK)  
             {
 
-                panel1.BackColor = colorDialog1.Color;
+                panelLineColour.BackColor = colorDialog1.Color;
                 isDirty = true;
             }
         }

@@ -115,7 +115,7 @@ namespace DiveAssistant.Tests
 			Call(form, "buttonLineCancel_Click");
 			Type(form, "textBoxLineFromX", x1.ToString(), "textBoxLineFromY", y1.ToString(), "textBoxLineToX", x2.ToString(), "textBoxLineToY", y2.ToString());
 			((ColorDialog)Field(form, "colorDialog1")).Color = colour;
-			Dialogs.Answer(() => Call(form, "panel1_MouseClick"), "OK");
+			Dialogs.Answer(() => Call(form, "panelLineColour_MouseClick"), "OK");
 			((ComboBox)C(form, "comboBoxLineWidth")).SelectedIndex = 4;
 			Call(form, "buttonLineAdd_Click");
 		}
