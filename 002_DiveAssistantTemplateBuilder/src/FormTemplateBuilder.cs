@@ -286,7 +286,7 @@ namespace DiveAssistant.TemplateBuilder
 
         private Panel panelLineColour;
 
-        private Panel panel2;
+        private Panel panelLogItemFontColour;
 
         private Button buttonPreview;
 
@@ -565,7 +565,7 @@ namespace DiveAssistant.TemplateBuilder
             this.textBoxLogItemLocationY = new System.Windows.Forms.TextBox();
             this.label34 = new System.Windows.Forms.Label();
             this.groupBoxFontLog = new System.Windows.Forms.GroupBox();
-            this.panel2 = new System.Windows.Forms.Panel();
+            this.panelLogItemFontColour = new System.Windows.Forms.Panel();
             this.checkBoxLogItemFontItalic = new System.Windows.Forms.CheckBox();
             this.checkBoxLogItemFontBold = new System.Windows.Forms.CheckBox();
             this.comboBoxLogItemFontSize = new System.Windows.Forms.ComboBox();
@@ -1782,7 +1782,7 @@ namespace DiveAssistant.TemplateBuilder
             // 
             // groupBoxFontLog
             // 
-            this.groupBoxFontLog.Controls.Add(this.panel2);
+            this.groupBoxFontLog.Controls.Add(this.panelLogItemFontColour);
             this.groupBoxFontLog.Controls.Add(this.checkBoxLogItemFontItalic);
             this.groupBoxFontLog.Controls.Add(this.checkBoxLogItemFontBold);
             this.groupBoxFontLog.Controls.Add(this.comboBoxLogItemFontSize);
@@ -1796,15 +1796,15 @@ namespace DiveAssistant.TemplateBuilder
             this.groupBoxFontLog.TabStop = false;
             this.groupBoxFontLog.Text = "Font";
             // 
-            // panel2
+            // panelLogItemFontColour
             // 
-            this.panel2.BackColor = System.Drawing.Color.Black;
-            this.panel2.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
-            this.panel2.Location = new System.Drawing.Point(168, 48);
-            this.panel2.Name = "panel2";
-            this.panel2.Size = new System.Drawing.Size(48, 24);
-            this.panel2.TabIndex = 204;
-            this.panel2.MouseClick += new System.Windows.Forms.MouseEventHandler(this.panel2_MouseClick);
+            this.panelLogItemFontColour.BackColor = System.Drawing.Color.Black;
+            this.panelLogItemFontColour.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
+            this.panelLogItemFontColour.Location = new System.Drawing.Point(168, 48);
+            this.panelLogItemFontColour.Name = "panelLogItemFontColour";
+            this.panelLogItemFontColour.Size = new System.Drawing.Size(48, 24);
+            this.panelLogItemFontColour.TabIndex = 204;
+            this.panelLogItemFontColour.MouseClick += new System.Windows.Forms.MouseEventHandler(this.panelLogItemFontColour_MouseClick);
             // 
             // checkBoxLogItemFontItalic
             // 
@@ -2800,7 +2800,7 @@ namespace DiveAssistant.TemplateBuilder
 
                 printFontText.Font = new FontFamily(m_fontComboLog.SelectedFontFamily.Name);
                 printFontText.LogItem = comboBoxLogItem.Text;
-                printFontText.FontColor = panel2.BackColor;
+                printFontText.FontColor = panelLogItemFontColour.BackColor;
                 printFontText.Location = new System.Drawing.Point(x, y);
                 // As on the Label tab, nothing is added if no size has been chosen.
                 if (comboBoxLogItemFontSize.Text == "") 
@@ -2877,7 +2877,7 @@ namespace DiveAssistant.TemplateBuilder
             // stay in step.
             comboBoxLogItem.SelectedIndex = 0;
             this.m_fontComboLog.SelectedFontFamily = null;
-            this.panel2.BackColor = Color.Black;
+            this.panelLogItemFontColour.BackColor = Color.Black;
             selectedLvi = null;
             buttonLogItemAdd.Text = "Add";
         }
@@ -3818,7 +3818,7 @@ namespace DiveAssistant.TemplateBuilder
         {
             textBoxLogItemLocationX.Text = pItem.Location.X.ToString();
             textBoxLogItemLocationY.Text = pItem.Location.Y.ToString();
-            panel2.BackColor = pItem.FontColor;
+            panelLogItemFontColour.BackColor = pItem.FontColor;
             comboBoxLogItem.Text = pItem.LogItem;
             comboBoxLogItemFontSize.Text = pItem.FontSize.ToString();
             // A new FontFamily is built from the stored name. The picker needs the family to be
@@ -4764,14 +4764,14 @@ namespace DiveAssistant.TemplateBuilder
             }
         }
 
-        private void panel2_MouseClick(object sender, MouseEventArgs e)
+        private void panelLogItemFontColour_MouseClick(object sender, MouseEventArgs e)
         {
             DialogResult result = colorDialog1.ShowDialog(this);
                 // See if user pressed ok.
             if (result == DialogResult.OK)  
             {
 
-                panel2.BackColor = colorDialog1.Color;
+                panelLogItemFontColour.BackColor = colorDialog1.Color;
                 isDirty = true;
             }
         }
