@@ -39,7 +39,7 @@ namespace DiveAssistant.TemplateBuilder
 
         private ColumnHeader columnHeaderY;
 
-        private TabControl tabControlProfile;
+        private TabControl tabControlPrintItems;
 
         private TabPage tabPageLabel;
         
@@ -460,7 +460,7 @@ namespace DiveAssistant.TemplateBuilder
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FormTemplateBuilder));
             this.splitContainer2 = new System.Windows.Forms.SplitContainer();
             this.splitContainer1 = new System.Windows.Forms.SplitContainer();
-            this.tabControlProfile = new System.Windows.Forms.TabControl();
+            this.tabControlPrintItems = new System.Windows.Forms.TabControl();
             this.tabPageLabel = new System.Windows.Forms.TabPage();
             this.buttonLabelCancel = new System.Windows.Forms.Button();
             this.label40 = new System.Windows.Forms.Label();
@@ -638,7 +638,7 @@ namespace DiveAssistant.TemplateBuilder
             this.splitContainer1.Panel1.SuspendLayout();
             this.splitContainer1.Panel2.SuspendLayout();
             this.splitContainer1.SuspendLayout();
-            this.tabControlProfile.SuspendLayout();
+            this.tabControlPrintItems.SuspendLayout();
             this.tabPageLabel.SuspendLayout();
             this.groupBox9.SuspendLayout();
             this.groupBoxFont.SuspendLayout();
@@ -700,7 +700,7 @@ namespace DiveAssistant.TemplateBuilder
             // 
             // splitContainer1.Panel1
             // 
-            this.splitContainer1.Panel1.Controls.Add(this.tabControlProfile);
+            this.splitContainer1.Panel1.Controls.Add(this.tabControlPrintItems);
             // 
             // splitContainer1.Panel2
             // 
@@ -712,22 +712,22 @@ namespace DiveAssistant.TemplateBuilder
             this.splitContainer1.SplitterDistance = 294;
             this.splitContainer1.TabIndex = 19;
             // 
-            // tabControlProfile
+            // tabControlPrintItems
             // 
-            this.tabControlProfile.Controls.Add(this.tabPageLabel);
-            this.tabControlProfile.Controls.Add(this.tabPageLine);
-            this.tabControlProfile.Controls.Add(this.tabPageImage);
-            this.tabControlProfile.Controls.Add(this.tabPageProfile);
-            this.tabControlProfile.Controls.Add(this.tabPageLogItem);
-            this.tabControlProfile.Controls.Add(this.tabPagePage);
-            this.tabControlProfile.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.tabControlProfile.Location = new System.Drawing.Point(0, 0);
-            this.tabControlProfile.Name = "tabControlProfile";
-            this.tabControlProfile.SelectedIndex = 0;
-            this.tabControlProfile.Size = new System.Drawing.Size(395, 294);
-            this.tabControlProfile.TabIndex = 0;
-            this.tabControlProfile.Selecting += new System.Windows.Forms.TabControlCancelEventHandler(this.tabControlProfile_Selecting);
-            this.tabControlProfile.SelectedIndexChanged += new System.EventHandler(this.tabControlProfile_SelectedIndexChanged);
+            this.tabControlPrintItems.Controls.Add(this.tabPageLabel);
+            this.tabControlPrintItems.Controls.Add(this.tabPageLine);
+            this.tabControlPrintItems.Controls.Add(this.tabPageImage);
+            this.tabControlPrintItems.Controls.Add(this.tabPageProfile);
+            this.tabControlPrintItems.Controls.Add(this.tabPageLogItem);
+            this.tabControlPrintItems.Controls.Add(this.tabPagePage);
+            this.tabControlPrintItems.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.tabControlPrintItems.Location = new System.Drawing.Point(0, 0);
+            this.tabControlPrintItems.Name = "tabControlPrintItems";
+            this.tabControlPrintItems.SelectedIndex = 0;
+            this.tabControlPrintItems.Size = new System.Drawing.Size(395, 294);
+            this.tabControlPrintItems.TabIndex = 0;
+            this.tabControlPrintItems.Selecting += new System.Windows.Forms.TabControlCancelEventHandler(this.tabControlPrintItems_Selecting);
+            this.tabControlPrintItems.SelectedIndexChanged += new System.EventHandler(this.tabControlPrintItems_SelectedIndexChanged);
             // 
             // tabPageLabel
             // 
@@ -2392,7 +2392,7 @@ namespace DiveAssistant.TemplateBuilder
             this.splitContainer1.Panel1.ResumeLayout(false);
             this.splitContainer1.Panel2.ResumeLayout(false);
             this.splitContainer1.ResumeLayout(false);
-            this.tabControlProfile.ResumeLayout(false);
+            this.tabControlPrintItems.ResumeLayout(false);
             this.tabPageLabel.ResumeLayout(false);
             this.groupBox9.ResumeLayout(false);
             this.groupBox9.PerformLayout();
@@ -3752,8 +3752,8 @@ namespace DiveAssistant.TemplateBuilder
                 // Switching tabs raises the Selecting handler, which may reset forms and clear
                 // selectedLvi, so selectedLvi is set after the tab changes. If Cancel there keeps
                 // the current tab and its edits, nothing is loaded.
-                tabControlProfile.SelectTab(tabPageLogItem);
-                if (tabControlProfile.SelectedTab != tabPageLogItem) 
+                tabControlPrintItems.SelectTab(tabPageLogItem);
+                if (tabControlPrintItems.SelectedTab != tabPageLogItem) 
                 {
                     return;
                 }
@@ -3763,8 +3763,8 @@ namespace DiveAssistant.TemplateBuilder
             {
                 // profile
                 PrintProfile profile = (PrintProfile) printItem;
-                tabControlProfile.SelectTab(tabPageProfile);
-                if (tabControlProfile.SelectedTab != tabPageProfile) 
+                tabControlPrintItems.SelectTab(tabPageProfile);
+                if (tabControlPrintItems.SelectedTab != tabPageProfile) 
                 {
                     return;
                 }
@@ -3775,8 +3775,8 @@ namespace DiveAssistant.TemplateBuilder
                 // image
                 PrintImage image = (PrintImage) printItem;
                 
-                tabControlProfile.SelectTab(tabPageImage);
-                if (tabControlProfile.SelectedTab != tabPageImage) 
+                tabControlPrintItems.SelectTab(tabPageImage);
+                if (tabControlPrintItems.SelectedTab != tabPageImage) 
                 {
                     return;
                 }
@@ -3787,8 +3787,8 @@ namespace DiveAssistant.TemplateBuilder
                 // line
                 PrintLine line = (PrintLine) printItem;
 
-                tabControlProfile.SelectTab(tabPageLine);
-                if (tabControlProfile.SelectedTab != tabPageLine) 
+                tabControlPrintItems.SelectTab(tabPageLine);
+                if (tabControlPrintItems.SelectedTab != tabPageLine) 
                 {
                     return;
                 }
@@ -3798,8 +3798,8 @@ namespace DiveAssistant.TemplateBuilder
             {
                 PrintLabel label = (PrintLabel) printItem;
 
-                tabControlProfile.SelectTab(tabPageLabel);
-                if (tabControlProfile.SelectedTab != tabPageLabel) 
+                tabControlPrintItems.SelectTab(tabPageLabel);
+                if (tabControlPrintItems.SelectedTab != tabPageLabel) 
                 {
                     return;
                 }
@@ -3942,7 +3942,7 @@ namespace DiveAssistant.TemplateBuilder
             }
         }
 
-        private void tabControlProfile_SelectedIndexChanged(object sender, System.EventArgs e)
+        private void tabControlPrintItems_SelectedIndexChanged(object sender, System.EventArgs e)
         {
         }
 
@@ -4621,9 +4621,9 @@ namespace DiveAssistant.TemplateBuilder
         /// Runs before the tab changes. Unsaved edits on the current tab can be saved, discarded,
         /// or the change can be cancelled.
         /// </summary>
-        private void tabControlProfile_Selecting(object sender, TabControlCancelEventArgs e)
+        private void tabControlPrintItems_Selecting(object sender, TabControlCancelEventArgs e)
         {
-            TabPage selecting = tabControlProfile.SelectedTab;
+            TabPage selecting = tabControlPrintItems.SelectedTab;
 
             if (selecting != selectedTabPage) 
             {

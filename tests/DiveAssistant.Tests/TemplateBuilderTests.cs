@@ -453,7 +453,7 @@ namespace DiveAssistant.Tests
 		{
 			using (FormTemplateBuilder form = Builder())
 			{
-				TabControl tabs = (TabControl)C(form, "tabControlProfile");
+				TabControl tabs = (TabControl)C(form, "tabControlPrintItems");
 				tabs.SelectedTab = (TabPage)C(form, "tabPageLogItem");
 				((ComboBox)C(form, "comboBoxLogItem")).Text = "Buddy";
 				Type(form, "textBoxLogItemLocationX", "5", "textBoxLogItemLocationY", "6");
