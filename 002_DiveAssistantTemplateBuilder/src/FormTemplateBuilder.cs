@@ -3158,34 +3158,34 @@ namespace DiveAssistant.TemplateBuilder
         /// <summary>
         /// Method to load a line form the xml file
         /// </summary>
-        /// <param name="xmlImage">XmlElement representing the line</param>
-        private PrintLine LoadLine(XmlElement xmlImage)
+        /// <param name="xmlLine">XmlElement representing the line</param>
+        private PrintLine LoadLine(XmlElement xmlLine)
         {
             XmlElement element;
 
             PrintLine line = new PrintLine();
 
             System.Drawing.Point point = new System.Drawing.Point();
-            element = xmlImage["startx"];
+            element = xmlLine["startx"];
             point.X = System.Convert.ToInt32(element.InnerText);
-            element = xmlImage["starty"];
+            element = xmlLine["starty"];
             point.Y = System.Convert.ToInt32(element.InnerText);
 
             line.StartPoint = point;
 
             System.Drawing.Point point2 = new System.Drawing.Point();
-            element = xmlImage["endx"];
+            element = xmlLine["endx"];
             point2.X = System.Convert.ToInt32(element.InnerText);
-            element = xmlImage["endy"];
+            element = xmlLine["endy"];
             point2.Y = System.Convert.ToInt32(element.InnerText);
 
             line.EndPoint = point2;
 
-            element = xmlImage["color"];
+            element = xmlLine["color"];
             // FromArgb on the stored integer restores all four channels, including alpha.
             line.LineColor = System.Drawing.Color.FromArgb(Convert.ToInt32(element.InnerText));
             
-            element = xmlImage["width"];
+            element = xmlLine["width"];
             line.Width = System.Convert.ToInt32(element.InnerText);
             
             return line;
