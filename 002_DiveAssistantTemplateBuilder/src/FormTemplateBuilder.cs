@@ -3269,9 +3269,9 @@ namespace DiveAssistant.TemplateBuilder
         /// <summary>
         /// Method to load a profile
         /// </summary>
-        /// <param name="xmlImage">XML Profile object</param>
+        /// <param name="xmlProfile">XML Profile object</param>
         /// <returns>Profile loaded as a PrintProfile</returns>
-        private PrintProfile LoadProfile(XmlElement xmlImage)
+        private PrintProfile LoadProfile(XmlElement xmlProfile)
         {
             XmlElement element;
 
@@ -3281,35 +3281,35 @@ namespace DiveAssistant.TemplateBuilder
             System.Drawing.Size size = new System.Drawing.Size();
 
             // loaction
-            element = xmlImage["x"];
+            element = xmlProfile["x"];
             point.X = System.Convert.ToInt32(element.InnerText);
-            element = xmlImage["y"];
+            element = xmlProfile["y"];
             point.Y = System.Convert.ToInt32(element.InnerText);
 
             profile.Location = point;
 
             // size
-            element = xmlImage["width"];
+            element = xmlProfile["width"];
             size.Width = System.Convert.ToInt32(element.InnerText);
-            element = xmlImage["height"];
+            element = xmlProfile["height"];
             size.Height = System.Convert.ToInt32(element.InnerText);
 
             profile.ImageSize = size;
 
             // border colour
-            element = xmlImage["bordercolour"];
+            element = xmlProfile["bordercolour"];
             profile.BorderColour = System.Drawing.Color.FromArgb(Convert.ToInt32(element.InnerText));
 
             // profile line colour
-            element = xmlImage["profilelinecolour"];
+            element = xmlProfile["profilelinecolour"];
             profile.ProfileLineColour = System.Drawing.Color.FromArgb(Convert.ToInt32(element.InnerText));
 
             // show border
-            element = xmlImage["showborder"];
+            element = xmlProfile["showborder"];
             profile.ShowBorder = Convert.ToBoolean(element.InnerText);
 
             // profile line width
-            element = xmlImage["profilelinewidth"];
+            element = xmlProfile["profilelinewidth"];
             profile.ProfileLineWidth = Convert.ToInt32(element.InnerText);
 
             return profile;
