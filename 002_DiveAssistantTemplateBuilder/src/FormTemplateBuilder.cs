@@ -3479,21 +3479,21 @@ namespace DiveAssistant.TemplateBuilder
         /// <summary>
         /// Method to load a log item from an xml element
         /// </summary>
-        /// <param name="xmlLabel">XmlElement containing the log item</param>
-        private PrintLogItem LoadLogItem(XmlElement xmlLabel)
+        /// <param name="xmlLogItem">XmlElement containing the log item</param>
+        private PrintLogItem LoadLogItem(XmlElement xmlLogItem)
         {
             XmlElement element;
             
             PrintLogItem logItem = new PrintLogItem();
-            element = xmlLabel["item"];
+            element = xmlLogItem["item"];
             logItem.LogItem = element.InnerText;
-            element = xmlLabel["bold"];
+            element = xmlLogItem["bold"];
             logItem.Bold = Convert.ToBoolean(element.InnerText);
-            element = xmlLabel["italic"];
+            element = xmlLogItem["italic"];
             logItem.Italic = Convert.ToBoolean(element.InnerText);
             
             // Same font lookup as LoadLabel, with the same serif fallback for a missing family.
-            element = xmlLabel["font"];
+            element = xmlLogItem["font"];
 
             String fontName = element.InnerText;
             FontFamily fam = FontFamily.GenericSerif;
@@ -3506,16 +3506,16 @@ namespace DiveAssistant.TemplateBuilder
 
             logItem.Font =  fam;
 
-            element = xmlLabel["size"];
+            element = xmlLogItem["size"];
             logItem.FontSize = System.Convert.ToInt32(element.InnerText);
 
-            element = xmlLabel["color"];
+            element = xmlLogItem["color"];
             logItem.FontColor = System.Drawing.Color.FromArgb(Convert.ToInt32(element.InnerText));
 
             System.Drawing.Point point = new System.Drawing.Point();
-            element = xmlLabel["x"];
+            element = xmlLogItem["x"];
             point.X = System.Convert.ToInt32(element.InnerText);
-            element = xmlLabel["y"];
+            element = xmlLogItem["y"];
             point.Y = System.Convert.ToInt32(element.InnerText);
 
             logItem.Location = point;
