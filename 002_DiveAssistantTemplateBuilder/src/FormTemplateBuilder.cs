@@ -4949,45 +4949,45 @@ namespace DiveAssistant.TemplateBuilder
         /// <summary>
         /// Method to print a text item such as dive site etc
         /// </summary>
-        /// <param name="text">Log item to print.</param>
+        /// <param name="logItem">Log item to print.</param>
         /// <param name="printGraphics">Graphics to draw on.</param>
-        private void PrintLogItem(PrintLogItem text, System.Drawing.Graphics printGraphics) 
+        private void PrintLogItem(PrintLogItem logItem, System.Drawing.Graphics printGraphics) 
         {
             // Create solid brush.
-            SolidBrush blueBrush = new SolidBrush(text.FontColor);
+            SolidBrush blueBrush = new SolidBrush(logItem.FontColor);
 
             // Create font and brush.
-            Font drawFont = new Font(text.Font, text.FontSize, (text.Bold ? FontStyle.Bold : FontStyle.Regular) | (text.Italic ? FontStyle.Italic : FontStyle.Regular));
+            Font drawFont = new Font(logItem.Font, logItem.FontSize, (logItem.Bold ? FontStyle.Bold : FontStyle.Regular) | (logItem.Italic ? FontStyle.Italic : FontStyle.Regular));
             
             Pen pen = new Pen(blueBrush, 2);
 
-            float x = text.Location.X;
-            float y = text.Location.Y;
+            float x = logItem.Location.X;
+            float y = logItem.Location.Y;
 
             
             // Signature and Comments are drawn as fixed-size boxes that match the sizes given in
             // their descriptions, whatever the font size.
-            if (text.LogItem == "Signature") 
+            if (logItem.LogItem == "Signature") 
             {
                 // signature size is 345x100
                 printGraphics.DrawRectangle(pen, x, y, 345, 100);
                 printGraphics.DrawString("SIGNATURE", drawFont, blueBrush, x + 100, y + 40);
             }
-            else if (text.LogItem == "Comments") 
+            else if (logItem.LogItem == "Comments") 
             {
                 // comment size is (465x250)
                 printGraphics.DrawRectangle(pen, x, y, 465, 250);
                 printGraphics.DrawString("COMMENTS", drawFont, blueBrush, x + 5, y + 5);
             }
-            else if (text.LogItem.Contains("Conditions") || text.LogItem.Contains("Exposure")) 
+            else if (logItem.LogItem.Contains("Conditions") || logItem.LogItem.Contains("Exposure")) 
             {
                 System.Windows.Forms.ControlPaint.DrawCheckBox(printGraphics, (int)x+20, (int)y, 15,15, ButtonState.Checked);
-                printGraphics.DrawString(text.LogItem, drawFont, blueBrush, x+20, y, new StringFormat());
+                printGraphics.DrawString(logItem.LogItem, drawFont, blueBrush, x+20, y, new StringFormat());
             }
             else 
             {
                 // Draw string to screen.
-                printGraphics.DrawString(text.LogItem, drawFont, blueBrush, x, y, new StringFormat());
+                printGraphics.DrawString(logItem.LogItem, drawFont, blueBrush, x, y, new StringFormat());
             }
 
             blueBrush.Dispose();
