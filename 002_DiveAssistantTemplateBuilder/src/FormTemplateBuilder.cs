@@ -4919,12 +4919,12 @@ namespace DiveAssistant.TemplateBuilder
             System.Drawing.SolidBrush myBrush = new SolidBrush(line.LineColor);
             // The line width is used directly as the pen width in the graphics' current page
             // units.
-            System.Drawing.Pen blackPen = new Pen(myBrush, (float)line.Width);
+            System.Drawing.Pen pen = new Pen(myBrush, (float)line.Width);
 
             // Draw line to screen.
-            printGraphics.DrawLine(blackPen, line.StartPoint, line.EndPoint);
+            printGraphics.DrawLine(pen, line.StartPoint, line.EndPoint);
             myBrush.Dispose();
-            blackPen.Dispose();
+            pen.Dispose();
         }
         /// <summary>
         /// Method to print a label
@@ -4934,15 +4934,15 @@ namespace DiveAssistant.TemplateBuilder
         private void PrintLabel(PrintLabel label, System.Drawing.Graphics printGraphics) 
         {
             // Create solid brush.
-            SolidBrush blueBrush = new SolidBrush(label.FontColor);
+            SolidBrush brush = new SolidBrush(label.FontColor);
 
             // Create font and brush.
             Font drawFont = new Font(label.Font, label.FontSize, (label.Bold ? FontStyle.Bold : FontStyle.Regular) | (label.Italic ? FontStyle.Italic : FontStyle.Regular));
             
 
             // Draw string to screen.
-            printGraphics.DrawString(label.LabelText, drawFont, blueBrush, label.Location.X, label.Location.Y, new StringFormat());
-            blueBrush.Dispose();
+            printGraphics.DrawString(label.LabelText, drawFont, brush, label.Location.X, label.Location.Y, new StringFormat());
+            brush.Dispose();
             drawFont.Dispose();
         }
 
@@ -4954,12 +4954,12 @@ namespace DiveAssistant.TemplateBuilder
         private void PrintLogItem(PrintLogItem logItem, System.Drawing.Graphics printGraphics) 
         {
             // Create solid brush.
-            SolidBrush blueBrush = new SolidBrush(logItem.FontColor);
+            SolidBrush brush = new SolidBrush(logItem.FontColor);
 
             // Create font and brush.
             Font drawFont = new Font(logItem.Font, logItem.FontSize, (logItem.Bold ? FontStyle.Bold : FontStyle.Regular) | (logItem.Italic ? FontStyle.Italic : FontStyle.Regular));
             
-            Pen pen = new Pen(blueBrush, 2);
+            Pen pen = new Pen(brush, 2);
 
             float x = logItem.Location.X;
             float y = logItem.Location.Y;
@@ -4971,26 +4971,26 @@ namespace DiveAssistant.TemplateBuilder
             {
                 // signature size is 345x100
                 printGraphics.DrawRectangle(pen, x, y, 345, 100);
-                printGraphics.DrawString("SIGNATURE", drawFont, blueBrush, x + 100, y + 40);
+                printGraphics.DrawString("SIGNATURE", drawFont, brush, x + 100, y + 40);
             }
             else if (logItem.LogItem == "Comments") 
             {
                 // comment size is (465x250)
                 printGraphics.DrawRectangle(pen, x, y, 465, 250);
-                printGraphics.DrawString("COMMENTS", drawFont, blueBrush, x + 5, y + 5);
+                printGraphics.DrawString("COMMENTS", drawFont, brush, x + 5, y + 5);
             }
             else if (logItem.LogItem.Contains("Conditions") || logItem.LogItem.Contains("Exposure")) 
             {
                 System.Windows.Forms.ControlPaint.DrawCheckBox(printGraphics, (int)x+20, (int)y, 15,15, ButtonState.Checked);
-                printGraphics.DrawString(logItem.LogItem, drawFont, blueBrush, x+20, y, new StringFormat());
+                printGraphics.DrawString(logItem.LogItem, drawFont, brush, x+20, y, new StringFormat());
             }
             else 
             {
                 // Draw string to screen.
-                printGraphics.DrawString(logItem.LogItem, drawFont, blueBrush, x, y, new StringFormat());
+                printGraphics.DrawString(logItem.LogItem, drawFont, brush, x, y, new StringFormat());
             }
 
-            blueBrush.Dispose();
+            brush.Dispose();
             drawFont.Dispose();
             pen.Dispose();
         }
