@@ -4828,21 +4828,21 @@ namespace DiveAssistant.TemplateBuilder
 
             // Multiplying inches by the graphics DPI gives device pixels. For example, 8.27" at
             // 100 dpi gives 827 px.
-            float cmResX = e.Graphics.DpiX ;
-            float cmResY = e.Graphics.DpiY ;
+            float dpiX = e.Graphics.DpiX ;
+            float dpiY = e.Graphics.DpiY ;
             
             // pWide comes from the paper height and pDeep from the width, and they are shown in
             // the height and width labels to match.
-            int pWide = System.Convert.ToInt32(height * cmResY);
-            int pDeep = System.Convert.ToInt32(width * cmResX);
+            int pWide = System.Convert.ToInt32(height * dpiY);
+            int pDeep = System.Convert.ToInt32(width * dpiX);
 
             // margin height
-            int marginHeight = System.Convert.ToInt32(top * cmResY);
-            int marginBottom = System.Convert.ToInt32(bottom * cmResY);
+            int marginHeight = System.Convert.ToInt32(top * dpiY);
+            int marginBottom = System.Convert.ToInt32(bottom * dpiY);
             
             // margin width
-            int marginLeft = System.Convert.ToInt32(left * cmResX);
-            int marginRight = System.Convert.ToInt32(right * cmResX);
+            int marginLeft = System.Convert.ToInt32(left * dpiX);
+            int marginRight = System.Convert.ToInt32(right * dpiX);
             
             labelPaperType.Text = e.PageSettings.PaperSize.Kind.ToString();
             labelHeight.Text = pWide + "px ( " + height + "\" )";
