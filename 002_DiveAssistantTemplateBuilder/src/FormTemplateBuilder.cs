@@ -4831,10 +4831,9 @@ namespace DiveAssistant.TemplateBuilder
             float dpiX = e.Graphics.DpiX ;
             float dpiY = e.Graphics.DpiY ;
             
-            // pWide comes from the paper height and pDeep from the width, and they are shown in
-            // the height and width labels to match.
-            int pWide = System.Convert.ToInt32(height * dpiY);
-            int pDeep = System.Convert.ToInt32(width * dpiX);
+            // the paper's height and width in device pixels
+            int pixelHeight = System.Convert.ToInt32(height * dpiY);
+            int pixelWidth = System.Convert.ToInt32(width * dpiX);
 
             // margin height
             int marginHeight = System.Convert.ToInt32(top * dpiY);
@@ -4845,8 +4844,8 @@ namespace DiveAssistant.TemplateBuilder
             int marginRight = System.Convert.ToInt32(right * dpiX);
             
             labelPaperType.Text = e.PageSettings.PaperSize.Kind.ToString();
-            labelHeight.Text = pWide + "px ( " + height + "\" )";
-            labelWidth.Text = pDeep + "px ( " + width + "\" )";
+            labelHeight.Text = pixelHeight + "px ( " + height + "\" )";
+            labelWidth.Text = pixelWidth + "px ( " + width + "\" )";
             labelPaperMarginBottom.Text = marginBottom + "px ( " + bottom + "\" )";
             labelPaperMarginTop.Text = marginHeight + "px ( " + top + "\" )";
             labelPaperMarginLeft.Text = marginLeft + "px ( " + left + "\" )";
