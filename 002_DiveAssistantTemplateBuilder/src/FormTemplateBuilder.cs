@@ -4836,7 +4836,7 @@ namespace DiveAssistant.TemplateBuilder
             int pixelWidth = System.Convert.ToInt32(width * dpiX);
 
             // margin height
-            int marginHeight = System.Convert.ToInt32(top * dpiY);
+            int marginTop = System.Convert.ToInt32(top * dpiY);
             int marginBottom = System.Convert.ToInt32(bottom * dpiY);
             
             // margin width
@@ -4847,7 +4847,7 @@ namespace DiveAssistant.TemplateBuilder
             labelHeight.Text = pixelHeight + "px ( " + height + "\" )";
             labelWidth.Text = pixelWidth + "px ( " + width + "\" )";
             labelPaperMarginBottom.Text = marginBottom + "px ( " + bottom + "\" )";
-            labelPaperMarginTop.Text = marginHeight + "px ( " + top + "\" )";
+            labelPaperMarginTop.Text = marginTop + "px ( " + top + "\" )";
             labelPaperMarginLeft.Text = marginLeft + "px ( " + left + "\" )";
             labelPaperMarginRight.Text = marginRight + "px ( " + right + "\" )";
 
