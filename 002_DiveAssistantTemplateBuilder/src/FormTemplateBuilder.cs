@@ -4284,13 +4284,11 @@ namespace DiveAssistant.TemplateBuilder
             //resize the image
             float ratio = ((float)imageSize.Width / imageSize.Height);
 
-            float ratio2 = 1;
-
 
             int x;
             int y;
             
-            if (ratio > ratio2) 
+            if (ratio > 1) 
             {
                 // landscape
                 x = 76;
