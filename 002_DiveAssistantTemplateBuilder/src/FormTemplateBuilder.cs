@@ -395,8 +395,7 @@ namespace DiveAssistant.TemplateBuilder
         /// </summary>
         private void SplashMethod()
         {
-            Splashscreen splashScreen = new Splashscreen();
-            splashScreen.ShowDialog();
+            new Splashscreen().ShowDialog();
         }
 
 
@@ -5119,8 +5118,7 @@ namespace DiveAssistant.TemplateBuilder
 
         private void aboutToolStripMenuItem_Click(object sender, System.EventArgs e)
         {
-            FormAboutBox box = new FormAboutBox();
-            box.ShowDialog();
+            new FormAboutBox().ShowDialog();
         }
 
         /// <summary>
