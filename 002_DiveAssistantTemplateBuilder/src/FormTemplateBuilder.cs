@@ -4739,9 +4739,8 @@ namespace DiveAssistant.TemplateBuilder
         /// </summary>
         private void panelLabelFontColour_MouseClick(object sender, MouseEventArgs e)
         {
-            DialogResult result = colorDialog1.ShowDialog(this);
                 // See if user pressed ok.
-            if (result == DialogResult.OK)  
+            if (colorDialog1.ShowDialog(this) == DialogResult.OK)  
             {
 
                 panelLabelFontColour.BackColor = colorDialog1.Color;
@@ -4751,9 +4750,8 @@ namespace DiveAssistant.TemplateBuilder
 
         private void panelLineColour_MouseClick(object sender, MouseEventArgs e)
         {
-            DialogResult result = colorDialog1.ShowDialog(this);
                 // See if user pressed ok.
-            if (result == DialogResult.OK)  
+            if (colorDialog1.ShowDialog(this) == DialogResult.OK)  
             {
 
                 panelLineColour.BackColor = colorDialog1.Color;
@@ -4763,9 +4761,8 @@ namespace DiveAssistant.TemplateBuilder
 
         private void panelLogItemFontColour_MouseClick(object sender, MouseEventArgs e)
         {
-            DialogResult result = colorDialog1.ShowDialog(this);
                 // See if user pressed ok.
-            if (result == DialogResult.OK)  
+            if (colorDialog1.ShowDialog(this) == DialogResult.OK)  
             {
 
                 panelLogItemFontColour.BackColor = colorDialog1.Color;
@@ -5139,9 +5136,8 @@ namespace DiveAssistant.TemplateBuilder
 
         private void panelProfileBorderColour_MouseClick(object sender, MouseEventArgs e)
         {
-            DialogResult result = colorDialog1.ShowDialog(this);
                 // See if user pressed ok.
-            if (result == DialogResult.OK)  
+            if (colorDialog1.ShowDialog(this) == DialogResult.OK)  
             {
 
                 panelProfileBorderColour.BackColor = colorDialog1.Color;
@@ -5151,9 +5147,8 @@ namespace DiveAssistant.TemplateBuilder
 
         private void panelProfileLineColour_MouseClick(object sender, MouseEventArgs e)
         {
-            DialogResult result = colorDialog1.ShowDialog(this);
                 // See if user pressed ok.
-            if (result == DialogResult.OK)  
+            if (colorDialog1.ShowDialog(this) == DialogResult.OK)  
             {
 
                 panelProfileLineColour.BackColor = colorDialog1.Color;
