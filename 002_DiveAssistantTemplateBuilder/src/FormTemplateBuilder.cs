@@ -2671,8 +2671,7 @@ namespace DiveAssistant.TemplateBuilder
 
             // The list is bound to ComboBoxItem objects, so the selected item can be cast straight
             // back.
-            ComboBoxItem comboItem = (ComboBoxItem) comboBoxLogItem.SelectedItem;
-            labelLogItemDescription.Text = comboItem.Description;
+            labelLogItemDescription.Text = ((ComboBoxItem) comboBoxLogItem.SelectedItem).Description;
             
         }
 
@@ -4235,8 +4234,7 @@ namespace DiveAssistant.TemplateBuilder
                     foreach (string file in newfiles)
                     {
                         int index = file.LastIndexOf(Path.DirectorySeparatorChar);
-                        string filename = file.Substring(index + 1);
-                        files.Add(filename);
+                        files.Add(file.Substring(index + 1));
                     }
                 }
 
@@ -4252,8 +4250,7 @@ namespace DiveAssistant.TemplateBuilder
                 MessageBox.Show("An error has occurred while loading your image files. Please ensure that there is a [ProgramData]\\Selmerix\\Dive Assistant\\templates\\images folder on your pc.", "Error loading files");
 
                 // log the exception
-                log4net.ILog log = log4net.LogManager.GetLogger("File");
-                log.Error("RSSFeedProcessor, LoadHistory, " + ex.Message);
+                log4net.LogManager.GetLogger("File").Error("RSSFeedProcessor, LoadHistory, " + ex.Message);
             }
         }
 
@@ -5027,8 +5024,7 @@ namespace DiveAssistant.TemplateBuilder
             // MultiSelect is off, so at most one row is removed.
             if (listViewPrintItems.SelectedItems.Count > 0) 
             {
-                ListViewItem lvi = listViewPrintItems.SelectedItems[0];
-                listViewPrintItems.Items.Remove(lvi);
+                listViewPrintItems.Items.Remove(listViewPrintItems.SelectedItems[0]);
                 this.documentChanged = true;
             }
         }
