@@ -39,7 +39,7 @@ namespace DiveAssistant.TemplateBuilder
 
         private ColumnHeader columnHeaderY;
 
-        private TabControl tabControlProfile;
+        private TabControl tabControlPrintItems;
 
         private TabPage tabPageLabel;
         
@@ -262,7 +262,7 @@ namespace DiveAssistant.TemplateBuilder
 
         private ToolStripMenuItem aboutToolStripMenuItem;
 
-        private Button buttonLotItemCancel;
+        private Button buttonLogItemCancel;
 
         private ColorDialog colorDialog1;
 
@@ -284,9 +284,9 @@ namespace DiveAssistant.TemplateBuilder
 
         private Panel panelLabelFontColour;
 
-        private Panel panel1;
+        private Panel panelLineColour;
 
-        private Panel panel2;
+        private Panel panelLogItemFontColour;
 
         private Button buttonPreview;
 
@@ -395,8 +395,7 @@ namespace DiveAssistant.TemplateBuilder
         /// </summary>
         private void SplashMethod()
         {
-            Splashscreen splashScreen = new Splashscreen();
-            splashScreen.ShowDialog();
+            new Splashscreen().ShowDialog();
         }
 
 
@@ -460,7 +459,7 @@ namespace DiveAssistant.TemplateBuilder
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FormTemplateBuilder));
             this.splitContainer2 = new System.Windows.Forms.SplitContainer();
             this.splitContainer1 = new System.Windows.Forms.SplitContainer();
-            this.tabControlProfile = new System.Windows.Forms.TabControl();
+            this.tabControlPrintItems = new System.Windows.Forms.TabControl();
             this.tabPageLabel = new System.Windows.Forms.TabPage();
             this.buttonLabelCancel = new System.Windows.Forms.Button();
             this.label40 = new System.Windows.Forms.Label();
@@ -487,7 +486,7 @@ namespace DiveAssistant.TemplateBuilder
             this.buttonLineCancel = new System.Windows.Forms.Button();
             this.label41 = new System.Windows.Forms.Label();
             this.groupBox6 = new System.Windows.Forms.GroupBox();
-            this.panel1 = new System.Windows.Forms.Panel();
+            this.panelLineColour = new System.Windows.Forms.Panel();
             this.label6 = new System.Windows.Forms.Label();
             this.label14 = new System.Windows.Forms.Label();
             this.label15 = new System.Windows.Forms.Label();
@@ -554,7 +553,7 @@ namespace DiveAssistant.TemplateBuilder
             this.textBoxProfileLocationY = new System.Windows.Forms.TextBox();
             this.label29 = new System.Windows.Forms.Label();
             this.tabPageLogItem = new System.Windows.Forms.TabPage();
-            this.buttonLotItemCancel = new System.Windows.Forms.Button();
+            this.buttonLogItemCancel = new System.Windows.Forms.Button();
             this.label38 = new System.Windows.Forms.Label();
             this.buttonLogItemAdd = new System.Windows.Forms.Button();
             this.groupBox12 = new System.Windows.Forms.GroupBox();
@@ -565,7 +564,7 @@ namespace DiveAssistant.TemplateBuilder
             this.textBoxLogItemLocationY = new System.Windows.Forms.TextBox();
             this.label34 = new System.Windows.Forms.Label();
             this.groupBoxFontLog = new System.Windows.Forms.GroupBox();
-            this.panel2 = new System.Windows.Forms.Panel();
+            this.panelLogItemFontColour = new System.Windows.Forms.Panel();
             this.checkBoxLogItemFontItalic = new System.Windows.Forms.CheckBox();
             this.checkBoxLogItemFontBold = new System.Windows.Forms.CheckBox();
             this.comboBoxLogItemFontSize = new System.Windows.Forms.ComboBox();
@@ -638,7 +637,7 @@ namespace DiveAssistant.TemplateBuilder
             this.splitContainer1.Panel1.SuspendLayout();
             this.splitContainer1.Panel2.SuspendLayout();
             this.splitContainer1.SuspendLayout();
-            this.tabControlProfile.SuspendLayout();
+            this.tabControlPrintItems.SuspendLayout();
             this.tabPageLabel.SuspendLayout();
             this.groupBox9.SuspendLayout();
             this.groupBoxFont.SuspendLayout();
@@ -700,7 +699,7 @@ namespace DiveAssistant.TemplateBuilder
             // 
             // splitContainer1.Panel1
             // 
-            this.splitContainer1.Panel1.Controls.Add(this.tabControlProfile);
+            this.splitContainer1.Panel1.Controls.Add(this.tabControlPrintItems);
             // 
             // splitContainer1.Panel2
             // 
@@ -712,22 +711,22 @@ namespace DiveAssistant.TemplateBuilder
             this.splitContainer1.SplitterDistance = 294;
             this.splitContainer1.TabIndex = 19;
             // 
-            // tabControlProfile
+            // tabControlPrintItems
             // 
-            this.tabControlProfile.Controls.Add(this.tabPageLabel);
-            this.tabControlProfile.Controls.Add(this.tabPageLine);
-            this.tabControlProfile.Controls.Add(this.tabPageImage);
-            this.tabControlProfile.Controls.Add(this.tabPageProfile);
-            this.tabControlProfile.Controls.Add(this.tabPageLogItem);
-            this.tabControlProfile.Controls.Add(this.tabPagePage);
-            this.tabControlProfile.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.tabControlProfile.Location = new System.Drawing.Point(0, 0);
-            this.tabControlProfile.Name = "tabControlProfile";
-            this.tabControlProfile.SelectedIndex = 0;
-            this.tabControlProfile.Size = new System.Drawing.Size(395, 294);
-            this.tabControlProfile.TabIndex = 0;
-            this.tabControlProfile.Selecting += new System.Windows.Forms.TabControlCancelEventHandler(this.tabControlProfile_Selecting);
-            this.tabControlProfile.SelectedIndexChanged += new System.EventHandler(this.tabControlProfile_SelectedIndexChanged);
+            this.tabControlPrintItems.Controls.Add(this.tabPageLabel);
+            this.tabControlPrintItems.Controls.Add(this.tabPageLine);
+            this.tabControlPrintItems.Controls.Add(this.tabPageImage);
+            this.tabControlPrintItems.Controls.Add(this.tabPageProfile);
+            this.tabControlPrintItems.Controls.Add(this.tabPageLogItem);
+            this.tabControlPrintItems.Controls.Add(this.tabPagePage);
+            this.tabControlPrintItems.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.tabControlPrintItems.Location = new System.Drawing.Point(0, 0);
+            this.tabControlPrintItems.Name = "tabControlPrintItems";
+            this.tabControlPrintItems.SelectedIndex = 0;
+            this.tabControlPrintItems.Size = new System.Drawing.Size(395, 294);
+            this.tabControlPrintItems.TabIndex = 0;
+            this.tabControlPrintItems.Selecting += new System.Windows.Forms.TabControlCancelEventHandler(this.tabControlPrintItems_Selecting);
+            this.tabControlPrintItems.SelectedIndexChanged += new System.EventHandler(this.tabControlPrintItems_SelectedIndexChanged);
             // 
             // tabPageLabel
             // 
@@ -997,7 +996,7 @@ namespace DiveAssistant.TemplateBuilder
             // 
             // groupBox6
             // 
-            this.groupBox6.Controls.Add(this.panel1);
+            this.groupBox6.Controls.Add(this.panelLineColour);
             this.groupBox6.Controls.Add(this.label6);
             this.groupBox6.Controls.Add(this.label14);
             this.groupBox6.Controls.Add(this.label15);
@@ -1010,15 +1009,15 @@ namespace DiveAssistant.TemplateBuilder
             this.groupBox6.TabStop = false;
             this.groupBox6.Text = "Details";
             // 
-            // panel1
+            // panelLineColour
             // 
-            this.panel1.BackColor = System.Drawing.Color.Black;
-            this.panel1.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
-            this.panel1.Location = new System.Drawing.Point(56, 16);
-            this.panel1.Name = "panel1";
-            this.panel1.Size = new System.Drawing.Size(48, 24);
-            this.panel1.TabIndex = 203;
-            this.panel1.MouseClick += new System.Windows.Forms.MouseEventHandler(this.panel1_MouseClick);
+            this.panelLineColour.BackColor = System.Drawing.Color.Black;
+            this.panelLineColour.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
+            this.panelLineColour.Location = new System.Drawing.Point(56, 16);
+            this.panelLineColour.Name = "panelLineColour";
+            this.panelLineColour.Size = new System.Drawing.Size(48, 24);
+            this.panelLineColour.TabIndex = 203;
+            this.panelLineColour.MouseClick += new System.Windows.Forms.MouseEventHandler(this.panelLineColour_MouseClick);
             // 
             // label6
             // 
@@ -1672,7 +1671,7 @@ namespace DiveAssistant.TemplateBuilder
             // tabPageLogItem
             // 
             this.tabPageLogItem.BackColor = System.Drawing.Color.Transparent;
-            this.tabPageLogItem.Controls.Add(this.buttonLotItemCancel);
+            this.tabPageLogItem.Controls.Add(this.buttonLogItemCancel);
             this.tabPageLogItem.Controls.Add(this.label38);
             this.tabPageLogItem.Controls.Add(this.buttonLogItemAdd);
             this.tabPageLogItem.Controls.Add(this.groupBox12);
@@ -1686,15 +1685,15 @@ namespace DiveAssistant.TemplateBuilder
             this.tabPageLogItem.Text = "Log Item";
             this.tabPageLogItem.UseVisualStyleBackColor = true;
             // 
-            // buttonLotItemCancel
+            // buttonLogItemCancel
             // 
-            this.buttonLotItemCancel.Location = new System.Drawing.Point(88, 232);
-            this.buttonLotItemCancel.Name = "buttonLotItemCancel";
-            this.buttonLotItemCancel.Size = new System.Drawing.Size(75, 23);
-            this.buttonLotItemCancel.TabIndex = 9;
-            this.buttonLotItemCancel.Text = "Cancel";
-            this.buttonLotItemCancel.UseVisualStyleBackColor = true;
-            this.buttonLotItemCancel.Click += new System.EventHandler(this.buttonLotItemCancel_Click);
+            this.buttonLogItemCancel.Location = new System.Drawing.Point(88, 232);
+            this.buttonLogItemCancel.Name = "buttonLogItemCancel";
+            this.buttonLogItemCancel.Size = new System.Drawing.Size(75, 23);
+            this.buttonLogItemCancel.TabIndex = 9;
+            this.buttonLogItemCancel.Text = "Cancel";
+            this.buttonLogItemCancel.UseVisualStyleBackColor = true;
+            this.buttonLogItemCancel.Click += new System.EventHandler(this.buttonLogItemCancel_Click);
             // 
             // label38
             // 
@@ -1782,7 +1781,7 @@ namespace DiveAssistant.TemplateBuilder
             // 
             // groupBoxFontLog
             // 
-            this.groupBoxFontLog.Controls.Add(this.panel2);
+            this.groupBoxFontLog.Controls.Add(this.panelLogItemFontColour);
             this.groupBoxFontLog.Controls.Add(this.checkBoxLogItemFontItalic);
             this.groupBoxFontLog.Controls.Add(this.checkBoxLogItemFontBold);
             this.groupBoxFontLog.Controls.Add(this.comboBoxLogItemFontSize);
@@ -1796,15 +1795,15 @@ namespace DiveAssistant.TemplateBuilder
             this.groupBoxFontLog.TabStop = false;
             this.groupBoxFontLog.Text = "Font";
             // 
-            // panel2
+            // panelLogItemFontColour
             // 
-            this.panel2.BackColor = System.Drawing.Color.Black;
-            this.panel2.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
-            this.panel2.Location = new System.Drawing.Point(168, 48);
-            this.panel2.Name = "panel2";
-            this.panel2.Size = new System.Drawing.Size(48, 24);
-            this.panel2.TabIndex = 204;
-            this.panel2.MouseClick += new System.Windows.Forms.MouseEventHandler(this.panel2_MouseClick);
+            this.panelLogItemFontColour.BackColor = System.Drawing.Color.Black;
+            this.panelLogItemFontColour.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
+            this.panelLogItemFontColour.Location = new System.Drawing.Point(168, 48);
+            this.panelLogItemFontColour.Name = "panelLogItemFontColour";
+            this.panelLogItemFontColour.Size = new System.Drawing.Size(48, 24);
+            this.panelLogItemFontColour.TabIndex = 204;
+            this.panelLogItemFontColour.MouseClick += new System.Windows.Forms.MouseEventHandler(this.panelLogItemFontColour_MouseClick);
             // 
             // checkBoxLogItemFontItalic
             // 
@@ -2385,14 +2384,14 @@ namespace DiveAssistant.TemplateBuilder
             this.MainMenuStrip = this.menuStrip1;
             this.Name = "FormTemplateBuilder";
             this.Text = "Dive Assistant - Template Builder";
-            this.Load += new System.EventHandler(this.Form2_Load);
+            this.Load += new System.EventHandler(this.FormTemplateBuilder_Load);
             this.splitContainer2.Panel1.ResumeLayout(false);
             this.splitContainer2.Panel2.ResumeLayout(false);
             this.splitContainer2.ResumeLayout(false);
             this.splitContainer1.Panel1.ResumeLayout(false);
             this.splitContainer1.Panel2.ResumeLayout(false);
             this.splitContainer1.ResumeLayout(false);
-            this.tabControlProfile.ResumeLayout(false);
+            this.tabControlPrintItems.ResumeLayout(false);
             this.tabPageLabel.ResumeLayout(false);
             this.groupBox9.ResumeLayout(false);
             this.groupBox9.PerformLayout();
@@ -2450,7 +2449,7 @@ namespace DiveAssistant.TemplateBuilder
         /// <summary>
         /// Wires up the controls that are not built by the designer and draws the first preview.
         /// </summary>
-        private void Form2_Load(object sender, System.EventArgs e)
+        private void FormTemplateBuilder_Load(object sender, System.EventArgs e)
         {
             
             // populate the list of log items
@@ -2672,8 +2671,7 @@ namespace DiveAssistant.TemplateBuilder
 
             // The list is bound to ComboBoxItem objects, so the selected item can be cast straight
             // back.
-            ComboBoxItem comboItem = (ComboBoxItem) comboBoxLogItem.SelectedItem;
-            labelLogItemDescription.Text = comboItem.Description;
+            labelLogItemDescription.Text = ((ComboBoxItem) comboBoxLogItem.SelectedItem).Description;
             
         }
 
@@ -2800,7 +2798,7 @@ namespace DiveAssistant.TemplateBuilder
 
                 printFontText.Font = new FontFamily(m_fontComboLog.SelectedFontFamily.Name);
                 printFontText.LogItem = comboBoxLogItem.Text;
-                printFontText.FontColor = panel2.BackColor;
+                printFontText.FontColor = panelLogItemFontColour.BackColor;
                 printFontText.Location = new System.Drawing.Point(x, y);
                 // As on the Label tab, nothing is added if no size has been chosen.
                 if (comboBoxLogItemFontSize.Text == "") 
@@ -2877,7 +2875,7 @@ namespace DiveAssistant.TemplateBuilder
             // stay in step.
             comboBoxLogItem.SelectedIndex = 0;
             this.m_fontComboLog.SelectedFontFamily = null;
-            this.panel2.BackColor = Color.Black;
+            this.panelLogItemFontColour.BackColor = Color.Black;
             selectedLvi = null;
             buttonLogItemAdd.Text = "Add";
         }
@@ -2898,7 +2896,7 @@ namespace DiveAssistant.TemplateBuilder
 
         private void ResetLineForm()
         {
-            panel1.BackColor = Color.Black;
+            panelLineColour.BackColor = Color.Black;
             // A width of 1 is the default, so a line can be added without choosing a width.
             comboBoxLineWidth.Text = "1";
             textBoxLineFromX.Text = "";
@@ -3158,34 +3156,34 @@ namespace DiveAssistant.TemplateBuilder
         /// <summary>
         /// Method to load a line form the xml file
         /// </summary>
-        /// <param name="xmlImage">XmlElement representing the line</param>
-        private PrintLine LoadLine(XmlElement xmlImage)
+        /// <param name="xmlLine">XmlElement representing the line</param>
+        private PrintLine LoadLine(XmlElement xmlLine)
         {
             XmlElement element;
 
             PrintLine line = new PrintLine();
 
             System.Drawing.Point point = new System.Drawing.Point();
-            element = xmlImage["startx"];
+            element = xmlLine["startx"];
             point.X = System.Convert.ToInt32(element.InnerText);
-            element = xmlImage["starty"];
+            element = xmlLine["starty"];
             point.Y = System.Convert.ToInt32(element.InnerText);
 
             line.StartPoint = point;
 
             System.Drawing.Point point2 = new System.Drawing.Point();
-            element = xmlImage["endx"];
+            element = xmlLine["endx"];
             point2.X = System.Convert.ToInt32(element.InnerText);
-            element = xmlImage["endy"];
+            element = xmlLine["endy"];
             point2.Y = System.Convert.ToInt32(element.InnerText);
 
             line.EndPoint = point2;
 
-            element = xmlImage["color"];
+            element = xmlLine["color"];
             // FromArgb on the stored integer restores all four channels, including alpha.
             line.LineColor = System.Drawing.Color.FromArgb(Convert.ToInt32(element.InnerText));
             
-            element = xmlImage["width"];
+            element = xmlLine["width"];
             line.Width = System.Convert.ToInt32(element.InnerText);
             
             return line;
@@ -3269,9 +3267,9 @@ namespace DiveAssistant.TemplateBuilder
         /// <summary>
         /// Method to load a profile
         /// </summary>
-        /// <param name="xmlImage">XML Profile object</param>
+        /// <param name="xmlProfile">XML Profile object</param>
         /// <returns>Profile loaded as a PrintProfile</returns>
-        private PrintProfile LoadProfile(XmlElement xmlImage)
+        private PrintProfile LoadProfile(XmlElement xmlProfile)
         {
             XmlElement element;
 
@@ -3281,35 +3279,35 @@ namespace DiveAssistant.TemplateBuilder
             System.Drawing.Size size = new System.Drawing.Size();
 
             // loaction
-            element = xmlImage["x"];
+            element = xmlProfile["x"];
             point.X = System.Convert.ToInt32(element.InnerText);
-            element = xmlImage["y"];
+            element = xmlProfile["y"];
             point.Y = System.Convert.ToInt32(element.InnerText);
 
             profile.Location = point;
 
             // size
-            element = xmlImage["width"];
+            element = xmlProfile["width"];
             size.Width = System.Convert.ToInt32(element.InnerText);
-            element = xmlImage["height"];
+            element = xmlProfile["height"];
             size.Height = System.Convert.ToInt32(element.InnerText);
 
             profile.ImageSize = size;
 
             // border colour
-            element = xmlImage["bordercolour"];
+            element = xmlProfile["bordercolour"];
             profile.BorderColour = System.Drawing.Color.FromArgb(Convert.ToInt32(element.InnerText));
 
             // profile line colour
-            element = xmlImage["profilelinecolour"];
+            element = xmlProfile["profilelinecolour"];
             profile.ProfileLineColour = System.Drawing.Color.FromArgb(Convert.ToInt32(element.InnerText));
 
             // show border
-            element = xmlImage["showborder"];
+            element = xmlProfile["showborder"];
             profile.ShowBorder = Convert.ToBoolean(element.InnerText);
 
             // profile line width
-            element = xmlImage["profilelinewidth"];
+            element = xmlProfile["profilelinewidth"];
             profile.ProfileLineWidth = Convert.ToInt32(element.InnerText);
 
             return profile;
@@ -3479,21 +3477,21 @@ namespace DiveAssistant.TemplateBuilder
         /// <summary>
         /// Method to load a log item from an xml element
         /// </summary>
-        /// <param name="xmlLabel">XmlElement containing the log item</param>
-        private PrintLogItem LoadLogItem(XmlElement xmlLabel)
+        /// <param name="xmlLogItem">XmlElement containing the log item</param>
+        private PrintLogItem LoadLogItem(XmlElement xmlLogItem)
         {
             XmlElement element;
             
             PrintLogItem logItem = new PrintLogItem();
-            element = xmlLabel["item"];
+            element = xmlLogItem["item"];
             logItem.LogItem = element.InnerText;
-            element = xmlLabel["bold"];
+            element = xmlLogItem["bold"];
             logItem.Bold = Convert.ToBoolean(element.InnerText);
-            element = xmlLabel["italic"];
+            element = xmlLogItem["italic"];
             logItem.Italic = Convert.ToBoolean(element.InnerText);
             
             // Same font lookup as LoadLabel, with the same serif fallback for a missing family.
-            element = xmlLabel["font"];
+            element = xmlLogItem["font"];
 
             String fontName = element.InnerText;
             FontFamily fam = FontFamily.GenericSerif;
@@ -3506,16 +3504,16 @@ namespace DiveAssistant.TemplateBuilder
 
             logItem.Font =  fam;
 
-            element = xmlLabel["size"];
+            element = xmlLogItem["size"];
             logItem.FontSize = System.Convert.ToInt32(element.InnerText);
 
-            element = xmlLabel["color"];
+            element = xmlLogItem["color"];
             logItem.FontColor = System.Drawing.Color.FromArgb(Convert.ToInt32(element.InnerText));
 
             System.Drawing.Point point = new System.Drawing.Point();
-            element = xmlLabel["x"];
+            element = xmlLogItem["x"];
             point.X = System.Convert.ToInt32(element.InnerText);
-            element = xmlLabel["y"];
+            element = xmlLogItem["y"];
             point.Y = System.Convert.ToInt32(element.InnerText);
 
             logItem.Location = point;
@@ -3752,8 +3750,8 @@ namespace DiveAssistant.TemplateBuilder
                 // Switching tabs raises the Selecting handler, which may reset forms and clear
                 // selectedLvi, so selectedLvi is set after the tab changes. If Cancel there keeps
                 // the current tab and its edits, nothing is loaded.
-                tabControlProfile.SelectTab(tabPageLogItem);
-                if (tabControlProfile.SelectedTab != tabPageLogItem) 
+                tabControlPrintItems.SelectTab(tabPageLogItem);
+                if (tabControlPrintItems.SelectedTab != tabPageLogItem) 
                 {
                     return;
                 }
@@ -3763,8 +3761,8 @@ namespace DiveAssistant.TemplateBuilder
             {
                 // profile
                 PrintProfile profile = (PrintProfile) printItem;
-                tabControlProfile.SelectTab(tabPageProfile);
-                if (tabControlProfile.SelectedTab != tabPageProfile) 
+                tabControlPrintItems.SelectTab(tabPageProfile);
+                if (tabControlPrintItems.SelectedTab != tabPageProfile) 
                 {
                     return;
                 }
@@ -3775,8 +3773,8 @@ namespace DiveAssistant.TemplateBuilder
                 // image
                 PrintImage image = (PrintImage) printItem;
                 
-                tabControlProfile.SelectTab(tabPageImage);
-                if (tabControlProfile.SelectedTab != tabPageImage) 
+                tabControlPrintItems.SelectTab(tabPageImage);
+                if (tabControlPrintItems.SelectedTab != tabPageImage) 
                 {
                     return;
                 }
@@ -3787,8 +3785,8 @@ namespace DiveAssistant.TemplateBuilder
                 // line
                 PrintLine line = (PrintLine) printItem;
 
-                tabControlProfile.SelectTab(tabPageLine);
-                if (tabControlProfile.SelectedTab != tabPageLine) 
+                tabControlPrintItems.SelectTab(tabPageLine);
+                if (tabControlPrintItems.SelectedTab != tabPageLine) 
                 {
                     return;
                 }
@@ -3798,8 +3796,8 @@ namespace DiveAssistant.TemplateBuilder
             {
                 PrintLabel label = (PrintLabel) printItem;
 
-                tabControlProfile.SelectTab(tabPageLabel);
-                if (tabControlProfile.SelectedTab != tabPageLabel) 
+                tabControlPrintItems.SelectTab(tabPageLabel);
+                if (tabControlPrintItems.SelectedTab != tabPageLabel) 
                 {
                     return;
                 }
@@ -3818,7 +3816,7 @@ namespace DiveAssistant.TemplateBuilder
         {
             textBoxLogItemLocationX.Text = pItem.Location.X.ToString();
             textBoxLogItemLocationY.Text = pItem.Location.Y.ToString();
-            panel2.BackColor = pItem.FontColor;
+            panelLogItemFontColour.BackColor = pItem.FontColor;
             comboBoxLogItem.Text = pItem.LogItem;
             comboBoxLogItemFontSize.Text = pItem.FontSize.ToString();
             // A new FontFamily is built from the stored name. The picker needs the family to be
@@ -3873,7 +3871,7 @@ namespace DiveAssistant.TemplateBuilder
         private void PopulateLineTab(PrintLine pItem)
         {
             comboBoxLineWidth.Text = pItem.Width.ToString();
-            panel1.BackColor = pItem.LineColor;
+            panelLineColour.BackColor = pItem.LineColor;
             
             textBoxLineFromX.Text = pItem.StartPoint.X.ToString();
             textBoxLineFromY.Text = pItem.StartPoint.Y.ToString();
@@ -3904,7 +3902,7 @@ namespace DiveAssistant.TemplateBuilder
 
         #endregion
 
-        private void buttonLotItemCancel_Click(object sender, System.EventArgs e)
+        private void buttonLogItemCancel_Click(object sender, System.EventArgs e)
         {
             ResetLogItemForm();
             isDirty = false;
@@ -3942,7 +3940,7 @@ namespace DiveAssistant.TemplateBuilder
             }
         }
 
-        private void tabControlProfile_SelectedIndexChanged(object sender, System.EventArgs e)
+        private void tabControlPrintItems_SelectedIndexChanged(object sender, System.EventArgs e)
         {
         }
 
@@ -4236,8 +4234,7 @@ namespace DiveAssistant.TemplateBuilder
                     foreach (string file in newfiles)
                     {
                         int index = file.LastIndexOf(Path.DirectorySeparatorChar);
-                        string filename = file.Substring(index + 1);
-                        files.Add(filename);
+                        files.Add(file.Substring(index + 1));
                     }
                 }
 
@@ -4253,8 +4250,7 @@ namespace DiveAssistant.TemplateBuilder
                 MessageBox.Show("An error has occurred while loading your image files. Please ensure that there is a [ProgramData]\\Selmerix\\Dive Assistant\\templates\\images folder on your pc.", "Error loading files");
 
                 // log the exception
-                log4net.ILog log = log4net.LogManager.GetLogger("File");
-                log.Error("RSSFeedProcessor, LoadHistory, " + ex.Message);
+                log4net.LogManager.GetLogger("File").Error("RSSFeedProcessor, LoadHistory, " + ex.Message);
             }
         }
 
@@ -4284,13 +4280,11 @@ namespace DiveAssistant.TemplateBuilder
             //resize the image
             float ratio = ((float)imageSize.Width / imageSize.Height);
 
-            float ratio2 = 1;
-
 
             int x;
             int y;
             
-            if (ratio > ratio2) 
+            if (ratio > 1) 
             {
                 // landscape
                 x = 76;
@@ -4449,7 +4443,7 @@ namespace DiveAssistant.TemplateBuilder
             PrintLine line = new PrintLine();
             line.StartPoint = new System.Drawing.Point(x1, y1);
             line.EndPoint = new System.Drawing.Point(x2, y2);
-            line.LineColor = panel1.BackColor;
+            line.LineColor = panelLineColour.BackColor;
             // The width list holds 1 to 10, used as the pen width in page units.
             line.Width = Convert.ToInt32(comboBoxLineWidth.Text);
 
@@ -4621,9 +4615,9 @@ namespace DiveAssistant.TemplateBuilder
         /// Runs before the tab changes. Unsaved edits on the current tab can be saved, discarded,
         /// or the change can be cancelled.
         /// </summary>
-        private void tabControlProfile_Selecting(object sender, TabControlCancelEventArgs e)
+        private void tabControlPrintItems_Selecting(object sender, TabControlCancelEventArgs e)
         {
-            TabPage selecting = tabControlProfile.SelectedTab;
+            TabPage selecting = tabControlPrintItems.SelectedTab;
 
             if (selecting != selectedTabPage) 
             {
@@ -4742,9 +4736,8 @@ namespace DiveAssistant.TemplateBuilder
         /// </summary>
         private void panelLabelFontColour_MouseClick(object sender, MouseEventArgs e)
         {
-            DialogResult result = colorDialog1.ShowDialog(this);
                 // See if user pressed ok.
-            if (result == DialogResult.OK)  
+            if (colorDialog1.ShowDialog(this) == DialogResult.OK)  
             {
 
                 panelLabelFontColour.BackColor = colorDialog1.Color;
@@ -4752,26 +4745,24 @@ namespace DiveAssistant.TemplateBuilder
             }
         }
 
-        private void panel1_MouseClick(object sender, MouseEventArgs e)
+        private void panelLineColour_MouseClick(object sender, MouseEventArgs e)
         {
-            DialogResult result = colorDialog1.ShowDialog(this);
                 // See if user pressed ok.
-            if (result == DialogResult.OK)  
+            if (colorDialog1.ShowDialog(this) == DialogResult.OK)  
             {
 
-                panel1.BackColor = colorDialog1.Color;
+                panelLineColour.BackColor = colorDialog1.Color;
                 isDirty = true;
             }
         }
 
-        private void panel2_MouseClick(object sender, MouseEventArgs e)
+        private void panelLogItemFontColour_MouseClick(object sender, MouseEventArgs e)
         {
-            DialogResult result = colorDialog1.ShowDialog(this);
                 // See if user pressed ok.
-            if (result == DialogResult.OK)  
+            if (colorDialog1.ShowDialog(this) == DialogResult.OK)  
             {
 
-                panel2.BackColor = colorDialog1.Color;
+                panelLogItemFontColour.BackColor = colorDialog1.Color;
                 isDirty = true;
             }
         }
@@ -4828,27 +4819,26 @@ namespace DiveAssistant.TemplateBuilder
 
             // Multiplying inches by the graphics DPI gives device pixels. For example, 8.27" at
             // 100 dpi gives 827 px.
-            float cmResX = e.Graphics.DpiX ;
-            float cmResY = e.Graphics.DpiY ;
+            float dpiX = e.Graphics.DpiX ;
+            float dpiY = e.Graphics.DpiY ;
             
-            // pWide comes from the paper height and pDeep from the width, and they are shown in
-            // the height and width labels to match.
-            int pWide = System.Convert.ToInt32(height * cmResY);
-            int pDeep = System.Convert.ToInt32(width * cmResX);
+            // the paper's height and width in device pixels
+            int pixelHeight = System.Convert.ToInt32(height * dpiY);
+            int pixelWidth = System.Convert.ToInt32(width * dpiX);
 
             // margin height
-            int marginHeight = System.Convert.ToInt32(top * cmResY);
-            int marginBottom = System.Convert.ToInt32(bottom * cmResY);
+            int marginTop = System.Convert.ToInt32(top * dpiY);
+            int marginBottom = System.Convert.ToInt32(bottom * dpiY);
             
             // margin width
-            int marginLeft = System.Convert.ToInt32(left * cmResX);
-            int marginRight = System.Convert.ToInt32(right * cmResX);
+            int marginLeft = System.Convert.ToInt32(left * dpiX);
+            int marginRight = System.Convert.ToInt32(right * dpiX);
             
             labelPaperType.Text = e.PageSettings.PaperSize.Kind.ToString();
-            labelHeight.Text = pWide + "px ( " + height + "\" )";
-            labelWidth.Text = pDeep + "px ( " + width + "\" )";
+            labelHeight.Text = pixelHeight + "px ( " + height + "\" )";
+            labelWidth.Text = pixelWidth + "px ( " + width + "\" )";
             labelPaperMarginBottom.Text = marginBottom + "px ( " + bottom + "\" )";
-            labelPaperMarginTop.Text = marginHeight + "px ( " + top + "\" )";
+            labelPaperMarginTop.Text = marginTop + "px ( " + top + "\" )";
             labelPaperMarginLeft.Text = marginLeft + "px ( " + left + "\" )";
             labelPaperMarginRight.Text = marginRight + "px ( " + right + "\" )";
 
@@ -4919,12 +4909,12 @@ namespace DiveAssistant.TemplateBuilder
             System.Drawing.SolidBrush myBrush = new SolidBrush(line.LineColor);
             // The line width is used directly as the pen width in the graphics' current page
             // units.
-            System.Drawing.Pen blackPen = new Pen(myBrush, (float)line.Width);
+            System.Drawing.Pen pen = new Pen(myBrush, (float)line.Width);
 
             // Draw line to screen.
-            printGraphics.DrawLine(blackPen, line.StartPoint, line.EndPoint);
+            printGraphics.DrawLine(pen, line.StartPoint, line.EndPoint);
             myBrush.Dispose();
-            blackPen.Dispose();
+            pen.Dispose();
         }
         /// <summary>
         /// Method to print a label
@@ -4934,63 +4924,63 @@ namespace DiveAssistant.TemplateBuilder
         private void PrintLabel(PrintLabel label, System.Drawing.Graphics printGraphics) 
         {
             // Create solid brush.
-            SolidBrush blueBrush = new SolidBrush(label.FontColor);
+            SolidBrush brush = new SolidBrush(label.FontColor);
 
             // Create font and brush.
             Font drawFont = new Font(label.Font, label.FontSize, (label.Bold ? FontStyle.Bold : FontStyle.Regular) | (label.Italic ? FontStyle.Italic : FontStyle.Regular));
             
 
             // Draw string to screen.
-            printGraphics.DrawString(label.LabelText, drawFont, blueBrush, label.Location.X, label.Location.Y, new StringFormat());
-            blueBrush.Dispose();
+            printGraphics.DrawString(label.LabelText, drawFont, brush, label.Location.X, label.Location.Y, new StringFormat());
+            brush.Dispose();
             drawFont.Dispose();
         }
 
         /// <summary>
         /// Method to print a text item such as dive site etc
         /// </summary>
-        /// <param name="text">Log item to print.</param>
+        /// <param name="logItem">Log item to print.</param>
         /// <param name="printGraphics">Graphics to draw on.</param>
-        private void PrintLogItem(PrintLogItem text, System.Drawing.Graphics printGraphics) 
+        private void PrintLogItem(PrintLogItem logItem, System.Drawing.Graphics printGraphics) 
         {
             // Create solid brush.
-            SolidBrush blueBrush = new SolidBrush(text.FontColor);
+            SolidBrush brush = new SolidBrush(logItem.FontColor);
 
             // Create font and brush.
-            Font drawFont = new Font(text.Font, text.FontSize, (text.Bold ? FontStyle.Bold : FontStyle.Regular) | (text.Italic ? FontStyle.Italic : FontStyle.Regular));
+            Font drawFont = new Font(logItem.Font, logItem.FontSize, (logItem.Bold ? FontStyle.Bold : FontStyle.Regular) | (logItem.Italic ? FontStyle.Italic : FontStyle.Regular));
             
-            Pen pen = new Pen(blueBrush, 2);
+            Pen pen = new Pen(brush, 2);
 
-            float x = text.Location.X;
-            float y = text.Location.Y;
+            float x = logItem.Location.X;
+            float y = logItem.Location.Y;
 
             
             // Signature and Comments are drawn as fixed-size boxes that match the sizes given in
             // their descriptions, whatever the font size.
-            if (text.LogItem == "Signature") 
+            if (logItem.LogItem == "Signature") 
             {
                 // signature size is 345x100
                 printGraphics.DrawRectangle(pen, x, y, 345, 100);
-                printGraphics.DrawString("SIGNATURE", drawFont, blueBrush, x + 100, y + 40);
+                printGraphics.DrawString("SIGNATURE", drawFont, brush, x + 100, y + 40);
             }
-            else if (text.LogItem == "Comments") 
+            else if (logItem.LogItem == "Comments") 
             {
                 // comment size is (465x250)
                 printGraphics.DrawRectangle(pen, x, y, 465, 250);
-                printGraphics.DrawString("COMMENTS", drawFont, blueBrush, x + 5, y + 5);
+                printGraphics.DrawString("COMMENTS", drawFont, brush, x + 5, y + 5);
             }
-            else if (text.LogItem.Contains("Conditions") || text.LogItem.Contains("Exposure")) 
+            else if (logItem.LogItem.Contains("Conditions") || logItem.LogItem.Contains("Exposure")) 
             {
                 System.Windows.Forms.ControlPaint.DrawCheckBox(printGraphics, (int)x+20, (int)y, 15,15, ButtonState.Checked);
-                printGraphics.DrawString(text.LogItem, drawFont, blueBrush, x+20, y, new StringFormat());
+                printGraphics.DrawString(logItem.LogItem, drawFont, brush, x+20, y, new StringFormat());
             }
             else 
             {
                 // Draw string to screen.
-                printGraphics.DrawString(text.LogItem, drawFont, blueBrush, x, y, new StringFormat());
+                printGraphics.DrawString(logItem.LogItem, drawFont, brush, x, y, new StringFormat());
             }
 
-            blueBrush.Dispose();
+            brush.Dispose();
             drawFont.Dispose();
             pen.Dispose();
         }
@@ -5034,8 +5024,7 @@ namespace DiveAssistant.TemplateBuilder
             // MultiSelect is off, so at most one row is removed.
             if (listViewPrintItems.SelectedItems.Count > 0) 
             {
-                ListViewItem lvi = listViewPrintItems.SelectedItems[0];
-                listViewPrintItems.Items.Remove(lvi);
+                listViewPrintItems.Items.Remove(listViewPrintItems.SelectedItems[0]);
                 this.documentChanged = true;
             }
         }
@@ -5122,8 +5111,7 @@ namespace DiveAssistant.TemplateBuilder
 
         private void aboutToolStripMenuItem_Click(object sender, System.EventArgs e)
         {
-            FormAboutBox box = new FormAboutBox();
-            box.ShowDialog();
+            new FormAboutBox().ShowDialog();
         }
 
         /// <summary>
@@ -5144,9 +5132,8 @@ namespace DiveAssistant.TemplateBuilder
 
         private void panelProfileBorderColour_MouseClick(object sender, MouseEventArgs e)
         {
-            DialogResult result = colorDialog1.ShowDialog(this);
                 // See if user pressed ok.
-            if (result == DialogResult.OK)  
+            if (colorDialog1.ShowDialog(this) == DialogResult.OK)  
             {
 
                 panelProfileBorderColour.BackColor = colorDialog1.Color;
@@ -5156,9 +5143,8 @@ namespace DiveAssistant.TemplateBuilder
 
         private void panelProfileLineColour_MouseClick(object sender, MouseEventArgs e)
         {
-            DialogResult result = colorDialog1.ShowDialog(this);
                 // See if user pressed ok.
-            if (result == DialogResult.OK)  
+            if (colorDialog1.ShowDialog(this) == DialogResult.OK)  
             {
 
                 panelProfileLineColour.BackColor = colorDialog1.Color;
